@@ -1,0 +1,258 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class BrokenMonsterPiece : MenuMonoBehaviour {
+    [System.NonSerialized]
+    public static int BOUNCE_LINE;
+    
+    [System.NonSerialized]
+    public static List DEFAULT_COLORS;
+    
+    [System.NonSerialized]
+    public static Hash COLORS;
+    
+    protected Vector3 velocity;
+    
+    protected float rotation;
+    
+    protected bool bounced;
+    
+    public void Initialize(Vector3 p, string name) {
+        List colors;
+        float bright;
+        BrokenMonsterPiece.PieceColors pieceColors = new BrokenMonsterPiece.PieceColors();
+        // Pieces are thrown left or right at random at 50–500 horizontally and 50–650 upward, and
+        // gravity pulls them down each frame.
+        this.velocity = new Vector3(UnityEngine.Random.Range(50f, 500f) * (UnityEngine.Random.Range(0f, 1f) >= 0.5f ? 1f : -1f), UnityEngine.Random.Range(50f, 650f), 0f);
+        this.rotation = UnityEngine.Random.Range(0f, 360f);
+        this.transform.localPosition = p;
+        this.transform.localScale = new Vector3(UnityEngine.Random.Range(0.2f, 0.55f), UnityEngine.Random.Range(0.2f, 0.55f), 1f);
+        this.transform.localRotation = ((Quaternion)(Quaternion.Euler(((int)(0)), ((int)(0)), ((float)(this.rotation)))));
+        // Unknown monster names fall back to DEFAULT_COLORS. Range over float with the count as
+        // the upper bound picks an index from 0 to count-1.
+        colors = (((Hashtable)(BrokenMonsterPiece.COLORS))[((object)(name))] as List) ?? BrokenMonsterPiece.DEFAULT_COLORS;
+        pieceColors.BaseColor = MenuMonoBehaviour.RGB(Boo.Lang.Runtime.RuntimeServices.UnboxUInt32(((Boo.Lang.List<object>)(colors))[((int)(UnityEngine.Random.Range(0f, (float)(((ICollection)(colors)).Count))))]));
+        pieceColors.LightColor = MenuMonoBehaviour.Brightness(pieceColors.BaseColor, ((int)(34)));
+        // The light colour gets extra red; Color channels are not clamped here.
+        pieceColors.LightColor = new Color(pieceColors.LightColor.r + 0.75f, pieceColors.LightColor.g, pieceColors.LightColor.b, pieceColors.LightColor.a);
+        // Shadow colour is the base colour's luma, from weighted RGB channels, darkened by 0.2.
+        bright = (float)((((pieceColors.BaseColor.r * 0.298912f) + (pieceColors.BaseColor.g * 0.586611f)) + (pieceColors.BaseColor.b * 0.114478f) - 0.2f));
+        pieceColors.ShadowColor = new Color(bright, bright, bright, ((float)(1f)));
+        MenuMonoBehaviour.Animate(MenuMonoBehaviour.TweenC(((GameObject)(this.gameObject)), ((float)(1d)), pieceColors.BaseColor), false);
+        // Colour sequence: flash to the light colour, return to the base colour in 0.4s, then fade
+        // to the shadow colour in 0.5s after 0.25s.
+        MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(this.gameObject, (float)(0.15 + UnityEngine.Random.Range(0f, 0.1f)), pieceColors.LightColor), 0.1f), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(new BrokenMonsterPiece.ColorTweenFactory(this, pieceColors).Invoke)));
+    }
+    
+    public void Update() {
+        float delta = ((float)(UnityEngine.Time.deltaTime));
+        this.transform.localPosition = this.transform.localPosition + this.velocity * delta;
+        this.transform.localRotation = ((Quaternion)(Quaternion.Euler(((int)(0)), ((int)(0)), ((float)(this.rotation)))));
+        // Gravity is 1568 units per second squared; spin follows horizontal speed, in the opposite
+        // direction.
+        this.velocity += new Vector3(0f, -1568f, 0f) * delta;
+        this.rotation += ((float)(((this.velocity.x * -0.5f) * delta)));
+        float positionY = this.transform.localPosition.y;
+        // Only one bounce: the piece is reflected 30% back above the line and keeps 30% of its
+        // vertical speed, upward.
+        if (!((bool)bounced) && positionY < BOUNCE_LINE) {
+            this.bounced = true;
+            float bouncedY = (float)((this.transform.localPosition.y + ((BOUNCE_LINE - positionY) * 0.3f)));
+            Vector3 localPosition = this.transform.localPosition;
+            localPosition.y = bouncedY;
+            this.transform.localPosition = localPosition;
+            this.velocity.y *= -0.3f;
+        }
+        // Uses the Y read before any bounce correction; pieces are destroyed once below -600.
+        if (positionY < -600f) {
+            UnityEngine.Object.Destroy(((UnityEngine.Object)(this.gameObject)));
+        }
+    }
+    
+    static BrokenMonsterPiece() {
+        BOUNCE_LINE = -568;
+        BrokenMonsterPiece.DEFAULT_COLORS = new List(new System.Object[] {
+            ((int)(16777215)), 
+            ((int)(16777215)), 
+            ((int)(16777215))}, 
+            true);
+        // Repeated entries weight the random pick, e.g. three of the nine soldier entries give
+        // each of them a one-in-nine chance.
+        Hash colors = new Hash();
+        colors.Add(((object)("geryon")), ((object)(new List(new System.Object[] {
+            ((int)(13657666)), 
+            ((int)(10961702)), 
+            ((int)(13657666)), 
+            ((int)(10961702)), 
+            ((int)(3485994))}, 
+            true))));
+        colors.Add(((object)("minotaur")), ((object)(new List(new System.Object[] {
+            ((int)(3420464)), 
+            ((int)(3420464)), 
+            ((int)(0)), 
+            ((int)(9328415))}, 
+            true))));
+        colors.Add(((object)("hydra")), ((object)(new List(new System.Object[] {
+            ((int)(0)), 
+            ((int)(0)), 
+            ((int)(6441546)), 
+            ((int)(11419455))}, 
+            true))));
+        colors.Add(((object)("chimera")), ((object)(new List(new System.Object[] {
+            ((int)(12868645)), 
+            ((int)(5531282)), 
+            ((int)(3104514)), 
+            ((int)(3420464))}, 
+            true))));
+        colors.Add(((object)("cyclops")), ((object)(new List(new System.Object[] {
+            ((int)(15240284)), 
+            ((int)(15240284)), 
+            ((int)(13657666))}, 
+            true))));
+        colors.Add(((object)("nemean lion")), ((object)(new List(new System.Object[] {
+            ((int)(12868645)), 
+            ((int)(14786409)), 
+            ((int)(6235917))}, 
+            true))));
+        colors.Add(((object)("gorgon")), ((object)(new List(new System.Object[] {
+            ((int)(11458181)), 
+            ((int)(3825152)), 
+            ((int)(1058835))}, 
+            true))));
+        colors.Add(((object)("ceto")), ((object)(new List(new System.Object[] {
+            ((int)(3513730)), 
+            ((int)(678733)), 
+            ((int)(12971490))}, 
+            true))));
+        colors.Add(((object)("kerberos")), ((object)(new List(new System.Object[] {
+            ((int)(1709847)), 
+            ((int)(1709847)), 
+            ((int)(1709847)), 
+            ((int)(5990242)), 
+            ((int)(9328415))}, 
+            true))));
+        colors.Add(((object)("hades")), ((object)(new List(new System.Object[] {
+            ((int)(1709847)), 
+            ((int)(1709847)), 
+            ((int)(5990242)), 
+            ((int)(11981524)), 
+            ((int)(9328415))}, 
+            true))));
+        colors.Add(((object)("soldier")), ((object)(new List(new System.Object[] {
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(14024794))}, 
+            true))));
+        colors.Add(((object)("soldierdouble")), ((object)(new List(new System.Object[] {
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(14024794))}, 
+            true))));
+        colors.Add(((object)("soldiertriple")), ((object)(new List(new System.Object[] {
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(14024794))}, 
+            true))));
+        colors.Add(((object)("knight")), ((object)(new List(new System.Object[] {
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(14024794))}, 
+            true))));
+        colors.Add(((object)("knightdouble")), ((object)(new List(new System.Object[] {
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(14024794))}, 
+            true))));
+        colors.Add(((object)("knighttriple")), ((object)(new List(new System.Object[] {
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(525316)), 
+            ((int)(525316)), 
+            ((int)(2039840)), 
+            ((int)(2039840)), 
+            ((int)(14024794))}, 
+            true))));
+        BrokenMonsterPiece.COLORS = colors;
+    }
+
+    [System.Serializable]
+    internal class PieceColors {
+        internal Color BaseColor;
+        
+        internal Color LightColor;
+        
+        internal Color ShadowColor;
+        
+        public PieceColors() {
+        }
+    }
+
+    [System.Serializable]
+    internal class ShadowFadeFactory {
+        internal BrokenMonsterPiece Piece;
+        
+        internal BrokenMonsterPiece.PieceColors Colors;
+        
+        public ShadowFadeFactory(BrokenMonsterPiece piece, BrokenMonsterPiece.PieceColors colors) {
+            this.Piece = piece;
+            this.Colors = colors;
+        }
+        
+        public UITweener Invoke() {
+            return MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromC(MenuMonoBehaviour.TweenC(this.Piece.gameObject, 0.5f, this.Colors.ShadowColor), this.Colors.BaseColor), 0.25f);
+        }
+    }
+
+    [System.Serializable]
+    internal class ColorTweenFactory {
+        internal BrokenMonsterPiece Piece;
+        
+        internal BrokenMonsterPiece.PieceColors Colors;
+        
+        public ColorTweenFactory(BrokenMonsterPiece piece, BrokenMonsterPiece.PieceColors colors) {
+            this.Piece = piece;
+            this.Colors = colors;
+        }
+        
+        public UITweener Invoke() {
+            return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.FromC(MenuMonoBehaviour.TweenC(this.Piece.gameObject, 0.4f, this.Colors.BaseColor), this.Colors.LightColor), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(new BrokenMonsterPiece.ShadowFadeFactory(this.Piece, this.Colors).Invoke)));
+        }
+    }
+}

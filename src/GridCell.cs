@@ -1,0 +1,16 @@
+using System;
+
+[Serializable]
+public class GridCell<D> : MenuMonoBehaviour
+{
+		public D data;
+		public uint index;
+		
+		public GridCell ()
+		{
+		}
+		
+		public override void Initialize ()
+		{
+		}
+}

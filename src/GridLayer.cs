@@ -1,0 +1,77 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public partial class GridLayer<C,D> : MenuMonoBehaviour
+{
+		public GameObject cellPrefab;
+		protected GameObject cell_layer;
+		protected List cells;
+		
+		public GridLayer ()
+		{
+			cells = new List ();
+		}
+		
+		public Int32 numCells {
+						get { return ((System.Collections.ICollection)cells).Count; }
+		}
+		
+		public C cellAt (int index)
+		{
+			GridLayer<C,D> self = this;
+			return self.cell_at (index);
+		}
+		
+		public int indexOf (D data)
+		{
+			GridLayer<C,D> self = this;
+			return self.index_of (self.cell_of (data));
+		}
+		
+		public override float cell_offset {
+						get { return 0; }
+		}
+		
+		public override float cell_gap {
+						get { return 0; }
+		}
+		
+		public override void setup_cell (C cell, D data)
+		{
+		}
+		
+		public GridCell<D> as_component (UnityEngine.GameObject cell)
+		{
+			// Returns null when the object has no GridCell<D> component.
+			return cell.GetComponent (typeof(GridCell<D>)) as GridCell<D>;
+		}
+		
+		public int index_of (C cell)
+		{
+			// Cells are stored untyped, so each entry is coerced to a GameObject before its cell
+			// component is compared.
+			Int32 count = ((System.Collections.ICollection)this.cells).Count;
+			for (Int32 i = 0; i < count; i++) {
+				object obj = this.cells [i];
+				if (!(obj is UnityEngine.GameObject)) {
+					obj = RuntimeServices.Coerce (obj, typeof(UnityEngine.GameObject));
+				}
+				GridCell<D> component = as_component ((UnityEngine.GameObject)obj);
+				if (RuntimeServices.EqualityOperator (component, cell)) {
+					return i;
+				}
+			}
+			// -1 means the cell is not in this layer, including when the list is empty.
+			return -1;
+		}
+		
+		public override Vector3 cell_position_of (int index)
+		{
+			// Cells run along x only: with offset 10 and gap 50, index 3 sits at x = 160. With the
+			// zero defaults every cell lands at the origin.
+			return new Vector3 (cell_offset + cell_gap * index, 0, 0);
+		}
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class LoadPlayer : UnityEngine.MonoBehaviour {
+	public new void Start() {
+		Player.Load();
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang;
+using UnityEditor;
+using UnityEngine;
+
+public partial class Piece
+{
+    [Serializable]
+    internal sealed partial class NonBombPieces : GenericGenerator<Piece>
+    {
+        /// <summary>
+        /// Source for normalCount; a fresh enumerator each time.
+        /// </summary>
+        public override IEnumerator<Piece> GetEnumerator()
+        {
+            return new Enumerator();
+        }
+    }
+}

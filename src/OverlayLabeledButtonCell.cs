@@ -1,0 +1,55 @@
+[System.Serializable]
+public class OverlayLabeledButtonCell : OverlayLabeledCell
+{
+    public CompilerGenerated.CellClickHandler clickHandler;
+
+    public OverlayLabeledButtonCell()
+    {
+    }
+
+    /// <summary>
+    /// This property maps to the button's SoundEffect, not to its text.
+    /// </summary>
+    public string ButtonLabel
+    {
+        get
+        {
+            return as_button().SoundEffect;
+        }
+        set
+        {
+            as_button().SoundEffect = value;
+        }
+    }
+
+    /// <summary>
+    /// The click is wired in Start so that clickHandler can still be assigned after construction.
+    /// </summary>
+    public override void Start()
+    {
+        base.Start();
+        as_button().clickHandler = new CompilerGenerated.VoidCallback(click_handler);
+        as_button().AdjustWidgetColor();
+    }
+
+    public override void color_was_changed()
+    {
+        as_button().AdjustWidgetColor();
+    }
+
+    public ColorButton as_button()
+    {
+        return MenuMonoBehaviour.AsButton(this.gameObject) as ColorButton;
+    }
+
+    /// <summary>
+    /// With no handler set, a click does nothing.
+    /// </summary>
+    public override void click_handler()
+    {
+        if (clickHandler != null)
+        {
+            clickHandler.Invoke(this);
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+using System.Collections;
+using Boo.Lang;
+
+[System.Serializable]
+public partial class OverlayLayer : MenuMonoBehaviour {
+	/// <summary>
+	/// Stack of overlays. Each overlay has a background at the same index in backgrounds, and both
+	/// lists must stay in step.
+	/// </summary>
+	public GameObject backgroundPrefab = null;
+	public GameObject overlayPrefab = null;
+	
+	protected List<GameObject> backgrounds = new List<GameObject>();
+	protected List<OverlayBase> overlaies = new List<OverlayBase>();
+	protected bool puzzle_controller_touch_enabled = false;
+	protected bool player_pausing = false;
+	
+	public OverlayLayer() {
+	}
+	
+	public void Awake() {
+		var self = this;
+
+		self.RemoveAllChildren();
+	}
+
+	public T Present<T>(bool animated) where T : OverlayBase {
+		var self = this;
+
+		return self.Present<T>(animated, null);
+	}
+
+	/// <summary>
+	/// Dismisses the topmost overlay. The stack must not be empty, or the index is -1.
+	/// </summary>
+	public void Dismiss(bool animated) {
+		var self = this;
+
+		self.dismiss_at(((ICollection)overlaies).Count - 1, animated);
+	}
+	
+	public void Dismiss(OverlayBase overlay, bool animated) {
+		var self = this;
+
+		// Overlays not in the stack are ignored.
+		int index = overlaies.IndexOf(overlay);
+		if (index >= 0) {
+			self.dismiss_at(index, animated);
+		}
+	}
+
+	public void dismiss_at(int index, bool animated) {
+		var overlay = (OverlayBase)overlaies[index];
+		var o = overlay.gameObject;
+		var background = (GameObject)backgrounds[index];
+
+		// Both entries are removed at once so the indices stay paired for the next dismissal.
+		overlaies.RemoveAt(index);
+		backgrounds.RemoveAt(index);
+
+		// Touch and pause state are restored at once, when the last overlay leaves, not after the
+		// animations finish.
+		if (((ICollection)overlaies).Count == 0) {
+			if (puzzle_controller_touch_enabled) {
+				PuzzleController p;
+				if ((p = GetPuzzleController()) != null) {
+					p.isTouchEnable = true;
+				}
+				puzzle_controller_touch_enabled = false;
+			}
+
+			if (!player_pausing) {
+				Player.isPausing = player_pausing;
+			}
+		}
+
+		bool background_closed = false;
+		bool overlay_closed = false;
+
+		// The overlay object is destroyed only after both the background fade and the overlay's
+		// hide have reported back, in either order.
+		var closed = new CompilerGenerated.VoidCallback(delegate {
+			if (background_closed && overlay_closed) {
+				Destroy(o);
+			}
+		});
+
+		AnimateAndThen(
+			EaseOutSine(
+				TweenA(background, 0.4f, 0)
+			),
+			animated,
+			new CompilerGenerated.VoidCallback(delegate {
+				background_closed = true;
+				closed();
+			})
+		);
+
+		overlay.Hide(animated, new CompilerGenerated.VoidCallback(delegate {
+			overlay.Closed();
+			overlay_closed = true;
+			closed();
+		}));
+	}
+	
+	public void overlay_close_requested_handler(OverlayBase o) {
+		var self = this;
+
+		self.Dismiss(o, true);
+	}
+}

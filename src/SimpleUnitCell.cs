@@ -1,0 +1,147 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+
+[Serializable]
+public class SimpleUnitCell : GridCell<Unit> {
+
+  protected UnityEngine.GameObject unit_image;
+  protected UISprite unit_image_sprite;
+  protected bool unit_image_visible;
+  protected float unit_image_y;
+  protected UnityEngine.GameObject shadow;
+  protected UIWidget shadow_widget;
+  protected bool shadow_visible;
+
+
+  public SimpleUnitCell(){
+    this.unit_image_visible = true;
+    this.shadow_visible = true;
+  }
+
+  public Unit unit {
+    get { return data; }
+    set { data = value; }
+  }
+
+  public void Awake(){
+    var self = this;
+    this.unit_image = self.GetChild("UnitImage");
+    this.unit_image_sprite = ((UISprite)(this.unit_image.GetComponent<UISprite>()));
+    this.unit_image_sprite.pivot = UIWidget.Pivot.Bottom;
+    this.unit_image_y = this.unit_image.transform.localPosition.y;
+    this.shadow = self.GetChild("Shadow");
+    this.shadow_widget = ((UIWidget)(this.shadow.GetComponent<UIWidget>()));
+  }
+
+  public override void Initialize(){
+    var self = this;
+    // Shadow tint comes from UnitCell.COLORS only when index is in range; other cells keep their
+    // existing color.
+    if (((int)(index) < UnitCell.COLORS.Count)) {
+      UnityEngine.Color color = RGB(RuntimeServices.UnboxUInt32(UnitCell.COLORS[((int)(index))]));
+      this.shadow_widget.color = color;
+    }
+    self.update(false);
+  }
+
+  public void NotifyCongratulations(){
+    var self = this;
+    this.start_congratulations();
+  }
+
+  public void start_congratulations(){
+    // A random 0 to 0.5 second start keeps the cells from celebrating in unison.
+    Invoke("congratulations", UnityEngine.Random.Range(((float)(0)), 0.5f));
+  }
+
+  public void congratulations(){
+    // Squash to 0.72 then stretch to 0.8 while the image dips 3 units, rises 36 above rest, and
+    // bounces back down.
+    AnimateAndThen(EaseOutSine(TweenSY(this.unit_image, ((float)(0.05)), 0.72f)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+      return EaseInSine(TweenSY(this.unit_image, ((float)(0.1)), 0.8f));
+    })));
+    AnimateAndThen(EaseOutSine(TweenY(this.unit_image, ((float)(0.05)), (this.unit_image_y - 3))), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+      return AnimateAndThen(EaseInSine(TweenY(this.unit_image, ((float)(0.3)), (this.unit_image_y + 36))), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+        // Each finished hop schedules the next, so the celebration loops with no stop shown here.
+        return AnimateAndThen(EaseOutBounce(TweenY(this.unit_image, ((float)(0.2)), this.unit_image_y)), true, (() => {
+          var self = this;
+          self.start_congratulations();
+        }));
+      })));
+    })));
+  }
+
+  /// <summary>
+  /// The visible flags track state, so repeated calls with the same unit start no new tweens.
+  /// </summary>
+  public void update(bool animated){
+    var self = this;
+    bool SHOULD_CHANGE_SPRITE_NAME = true;
+    float delay;
+    if ((this.unit != null)) {
+      delay = 0;
+      if ((!this.unit_image_visible)) {
+        this.unit_image_visible = true;
+        self.activate(this.unit_image);
+        // Scale is reset to 1 without animation because the hide tween leaves it at 0.
+        Animate(TweenS(this.unit_image, ((float)(1)), 1f), false);
+        Animate(Delay(EaseOutSine(FromA(TweenA(this.unit_image, ((float)(0.3)), 1f), 0)), delay), animated);
+        // Enters by fading in while dropping 80 units onto its rest y.
+        Animate(Delay(EaseOutBounce(FromY(TweenY(this.unit_image, ((float)(0.5)), this.unit_image_y), (this.unit_image_y + 80))), delay), animated);
+      }
+    }
+    else {
+      delay = 0;
+      if (this.unit_image_visible) {
+        this.unit_image_visible = false;
+        AnimateAndThen(EaseInBack(FromS(TweenS(this.unit_image, ((float)(0.4)), 0), 1f)), animated, (() => {
+          var self = this;
+          self.deactivate(this.unit_image);
+        }));
+        // The sprite name is kept while the shrink plays, so the old unit stays visible until it
+        // vanishes.
+        SHOULD_CHANGE_SPRITE_NAME = false;
+        delay = 0.3f;
+      }
+    }
+    if ((this.unit != null)) {
+      if ((!this.shadow_visible)) {
+        this.shadow_visible = true;
+        self.activate(this.shadow);
+        // The shadow fades in 0.45 seconds late, after the unit has mostly landed.
+        Animate(Delay(EaseOutSine(TweenA(this.shadow, ((float)(0.3)), 1f)), ((float)(0.45))), animated);
+      }
+    }
+    else {
+      if (this.shadow_visible) {
+        this.shadow_visible = false;
+        AnimateAndThen(EaseOutSine(TweenA(this.shadow, ((float)(0.3)), 0)), animated, (() => {
+          var self = this;
+          self.deactivate(this.shadow);
+        }));
+      }
+    }
+    if (SHOULD_CHANGE_SPRITE_NAME) {
+      // Spaces in the unit name become underscores, so "Red Cat" gives "character_Red_Cat".
+      this.unit_image_sprite.spriteName = ((this.unit == null) ? null : ("character_" + this.unit.name.Replace(" ", "_")));
+    }
+  }
+
+  public void activate(UnityEngine.GameObject g){
+    SetWidgetActive(g, true);
+    Button btn;
+    if ((!((UnityEngine.Object)((btn = AsButton(g))) == (UnityEngine.Object)null))) {
+      btn.touchEnabled = true;
+    }
+  }
+
+  public void deactivate(UnityEngine.GameObject g){
+    SetWidgetActive(g, false);
+    Button btn;
+    if ((!((UnityEngine.Object)((btn = AsButton(g))) == (UnityEngine.Object)null))) {
+      btn.touchEnabled = false;
+    }
+  }
+}

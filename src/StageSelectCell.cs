@@ -1,0 +1,178 @@
+using System;
+using System.Text;
+
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class StageSelectCell : OverlayLabeledButtonCell {
+    /// <summary>
+    /// Each cell stores a stage number, a check mark and a connecting line; the visual state is set
+    /// by chaining Locked, Cleared and Current on the cell.
+    /// </summary>
+    protected int stage_number;
+    protected GameObject check;
+    protected GameObject line;
+    
+    public StageSelectCell() {
+    }
+
+    
+    public int stageNumber {
+        get {
+            return this.stage_number;
+        }
+        // Setting the number also rewrites the label through the "Stage %0" localization key, so
+        // the label is never out of step with stage_number.
+        set {
+            StageSelectCell self_ = (StageSelectCell)this;
+            this.stage_number = value;
+            self_.labelText = I18NModule.Localize(((string)("Stage %0")), ((System.Object[])(new System.Object[] {
+                new System.Text.StringBuilder().Append(value).ToString()})));
+        }
+    }
+    
+    public override void Awake() {
+        base.Awake();
+        this.check = this.GetChild(((string)("Check")));
+        this.line = this.GetChild(((string)("Line")));
+        // The line sprite is tinted once in Awake; Locked(false) does not reset it, so the tint
+        // persists across state changes.
+        UISprite component = ((UISprite)(this.line.GetComponent<UISprite>() as UISprite));
+        Color color0 = (Color)(new Color32(((byte)(153)), ((byte)(204)), ((byte)(51)), ((byte)(255))));
+        ((UIWidget)component).color = (Color)color0;
+    }
+    
+    public StageSelectCell StageNumber(int s) {
+        StageSelectCell self_ = (StageSelectCell)this;
+        self_.stageNumber = s;
+        return ((StageSelectCell)this);
+    }
+    
+    public override int active_color() {
+        return 14221240;
+    }
+    
+    public override int active_label_color() {
+        return 20595;
+    }
+    
+    /// <summary>
+    /// Locking hides both the check and the line. Unlocking only restores the colours and leaves
+    /// those widgets hidden until UnlockEffect re-enables them.
+    /// </summary>
+    public override StageSelectCell Locked(bool b) {
+        StageSelectCell self_0 = (StageSelectCell)this;
+        if (b) {
+            MenuMonoBehaviour.SetWidgetActive(((GameObject)this.check), false);
+            GameObject line = (GameObject)this.line;
+            bool active = false;
+            MenuMonoBehaviour.SetWidgetActive(((GameObject)line), ((bool)(active)));
+            self_0.color = ((uint)(10079283));
+            self_0.labelColor = ((uint)(1343508));
+        } else {
+            self_0.color = ((uint)(((uint)(this.active_color()))));
+            self_0.labelColor = ((uint)(((uint)(this.active_label_color()))));
+        }
+        return ((StageSelectCell)this);
+    }
+    
+    /// <summary>
+    /// Cleared(false) does nothing, so a cell that has shown the checked sprite keeps it until the
+    /// cell is rebuilt.
+    /// </summary>
+    public override StageSelectCell Cleared(bool b) {
+        if ((b)) {
+            UISprite component = this.check.GetComponent<UISprite>();
+            component.spriteName = ((string)("mark_stage_checked"));
+        }
+        return ((StageSelectCell)this);
+    }
+    
+    /// <summary>
+    /// Current(false) also does nothing; the colour from the previous Locked call stays in place.
+    /// </summary>
+    public override StageSelectCell Current(bool b) {
+        StageSelectCell self_0 = (StageSelectCell)this;
+        if (b) {
+            self_0.color = ((uint)(13428883));
+        }
+        return ((StageSelectCell)this);
+    }
+    
+    /// <summary>
+    /// Every clear and unlock animation is offset from this base delay, which sequences them after
+    /// whatever plays first.
+    /// </summary>
+    public float base_effect_delay() {
+        return 1.3f;
+    }
+    
+    public override void ClearEffect() {
+        StageSelectCell self_ = (StageSelectCell)this;
+        // The check scales to 2 over 0.1s after the delay, and only then is the checked sprite
+        // applied by PlayClearedEffect, which bounces it back to 1.
+        MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.1f, 2f), self_.base_effect_delay())), true, new CompilerGenerated.VoidCallback(this.PlayClearedEffect));
+    }
+    
+    public override void UnlockEffect() {
+        StageSelectCell self_ = (StageSelectCell)this;
+        // The widgets are re-enabled before being scaled to zero, so they are visible yet
+        // collapsed until their tweens grow them.
+        MenuMonoBehaviour.SetWidgetActive(((GameObject)this.check), true);
+        GameObject gameObject = (GameObject)this.line;
+        bool active = true;
+        MenuMonoBehaviour.SetWidgetActive(((GameObject)gameObject), ((bool)(active)));
+        this.check.transform.localScale = Vector3.zero;
+        float num = 0f;
+        Vector3 vector0 = this.line.transform.localScale;
+        vector0.y = num;
+        this.line.transform.localScale = vector0;
+        // With the base delay of 1.3s, the line starts growing at 1.45s, the colours at 1.5s and
+        // the check at 1.75s, so the check pops after the line is under way.
+        MenuMonoBehaviour.EaseOutExpo(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(((GameObject)this.line), 0.8f, 1f), self_.base_effect_delay() + 0.15f));
+        MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.1f, 2f), self_.base_effect_delay() + 0.45f)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(this.CreateClearTween)));
+        MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(this.gameObject, 0.6f, MenuMonoBehaviour.RGB(((uint)this.active_color()))), self_.base_effect_delay() + 0.2f));
+        MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(((Component)this.label).gameObject, 0.8f, MenuMonoBehaviour.RGB(((uint)this.active_label_color()))), self_.base_effect_delay() + 0.2f));
+    }
+    
+    public StageSelectCell Color(uint c) {
+        StageSelectCell self_0 = (StageSelectCell)this;
+        self_0.color = c;
+        return ((StageSelectCell)this);
+    }
+    
+    public StageSelectCell LabelColor(uint c) {
+        StageSelectCell self_0 = (StageSelectCell)this;
+        self_0.labelColor = c;
+        return ((StageSelectCell)this);
+    }
+    
+    public StageSelectCell LabelText(string t) {
+        StageSelectCell self_0 = (StageSelectCell)this;
+        self_0.labelText = t;
+        return ((StageSelectCell)this);
+    }
+    
+    public StageSelectCell ClickHandler(CompilerGenerated.CellClickHandler f) {
+        this.clickHandler = f;
+        return ((StageSelectCell)this);
+    }
+    
+    /// <summary>
+    /// Runs when the clear tween ends; the sprite is swapped while the check is at its largest
+    /// scale.
+    /// </summary>
+    internal void PlayClearedEffect() {
+        StageSelectCell self_ = (StageSelectCell)this;
+        self_.Cleared(true);
+        MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.3f, 1f));
+    }
+    
+    /// <summary>
+    /// Returns the follow-up tween so the unlock check pop settles back to scale 1.
+    /// </summary>
+    internal UITweener CreateClearTween() {
+        return MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.3f, 1f));
+    }
+}

@@ -1,0 +1,281 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class UnitListCell : OverlayLabeledButtonCell {
+    /// <summary>
+    /// A cell can show a master alone (a unit not owned yet) or both a master and a unit; both
+    /// setters end by recomputing the deploy cost.
+    /// </summary>
+    protected UnitMaster master_value;
+    
+    protected Unit unit_value;
+    
+    protected UISprite image_sprite;
+    
+    protected UILabel status_label;
+    
+    protected List box_marks;
+    
+    protected GameObject or_g;
+    
+    protected GameObject deploy_cost;
+    
+    protected UILabel deploy_cost_label;
+    
+    protected bool deploy_cost_visible;
+    
+    protected GameObject deploy_lightning;
+    
+    protected List weapons;
+    
+    protected List weapon_sprite_names;
+    
+    public UnitListCell() {
+        this.deploy_cost_visible = true;
+    }
+
+    
+    /// <summary>
+    /// Cells in this list are twice the default row height.
+    /// </summary>
+    public override float cellHeight {
+        get {
+            return 2f;
+        }
+    }
+
+    
+    public UnitMaster master {
+        get {
+            return this.master_value;
+        }
+        // A null master leaves the name, image and box marks as they were; only the deploy cost is
+        // refreshed.
+        set {
+            UnitListCell self_ = (UnitListCell)this;
+            this.master_value = value;
+            if ((this.master_value != null)) {
+                self_.LabelText(((string)(self_.master.localizedName)));
+                UISprite uISprite = this.image_sprite;
+                // Spaces in the master name become underscores to form the sprite name, e.g.
+                // "nemean lion" gives "character_nemean_lion".
+                uISprite.spriteName = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)("character_")), self_.master.name.Replace(((string)(" ")), ((string)("_"))))));
+                List box = master_value.boxs;
+                // There are always exactly three box slots. Slots past the end of boxs get a null
+                // sprite name, and if boxs has more than three entries only the first three are
+                // shown.
+                for (int i = 0; i < 3; i++) {
+                    GameObject goTmp1;
+                    goTmp1 = (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject);
+                    UISprite component = goTmp1.GetComponent<UISprite>();
+                    string spriteName;
+                    if ((i < ((int)(((ICollection)(box)).Count)))) {
+                        spriteName = new System.Text.StringBuilder("mark_box_").Append(((Boo.Lang.List<object>)(box))[i]).ToString();
+                    } else {
+                        spriteName = ((string)(null));
+                    }
+                    component.spriteName = spriteName;
+                }
+                // The "OR" mark appears only when there is at least one box.
+                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.or_g), ((bool)((((int)(((ICollection)(box)).Count)) > ((int)(0))))));
+            }
+            self_.update_deploy_cost();
+        }
+    }
+    
+    public Unit unit {
+        get {
+            return this.unit_value;
+        }
+        set {
+            UnitListCell self_ = (UnitListCell)this;
+            this.unit_value = value;
+            // A null unit means the unit is not owned: the image is half transparent and the
+            // status reads "NOT GET YET".
+            if ((this.unit_value == null)) {
+                self_.LabelColor(((uint)(11849681)));
+                UIWidget uIWidget = ((UIWidget)(UIWidget)this.image_sprite);
+                float alpha = ((float)(0.5f));
+                ((UIWidget)(uIWidget)).alpha = ((float)(alpha));
+                UILabel uILabel0 = this.status_label;
+                uILabel0.text = ((string)(I18NModule.Localize(((string)("NOT GET YET")))));
+                UIWidget uIWidget0 = ((UIWidget)this.status_label);
+                uIWidget0.color = MenuMonoBehaviour.RGB(((uint)(15493239)));
+            } else {
+                self_.LabelColor(((uint)(20595)));
+                UIWidget uIWidget1 = ((UIWidget)(UIWidget)this.image_sprite);
+                float alpha0 = ((float)(1f));
+                ((UIWidget)(uIWidget1)).alpha = ((float)(alpha0));
+                UILabel uILabel = this.status_label;
+                // The status joins three parts: in-unit state, level, and attack. Attack is atk
+                // times 100, cut to one decimal place, e.g. atk 0.1234 gives 1234/10 = 12.3.
+                uILabel.text = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(I18NModule.Localize(((string)("%0 / Level:%1")), ((System.Object[])(new System.Object[] {
+                    ((string)((!Player.HasUnit(((string)(this.unit_value.name))) ? I18NModule.Localize(((string)("Not In Unit"))) : I18NModule.Localize(((string)("In Unit")))))), ((string)(new System.Text.StringBuilder().Append(this.unit_value.lv).ToString()))}))), ((string)(" / "))))), ((string)(I18NModule.Localize(((string)("Attack:+%0%")), ((System.Object[])(new System.Object[] {
+                    ((string)(new System.Text.StringBuilder().Append(((object)((((int)(this.unit_value.atk * 1000f))) / 10f))).ToString()))}))))))));
+                UIWidget gameObject = ((UIWidget)this.status_label);
+                gameObject.color = MenuMonoBehaviour.RGB(((uint)(20595)));
+            }
+            // An empty list stands in for no unit. The lookup in Player.weapons can still return
+            // null, and the loop below treats that like an empty list.
+            List weapons = (unit_value == null ? new List() : ((Hashtable)(Player.weapons))[((object)(unit_value.name))] as List);
+            for (int i0 = 0; i0 < ((ICollection)(this.weapons)).Count; i0++) {
+                GameObject weapon = (((Boo.Lang.List<object>)this.weapons)[i0] as GameObject);
+                if ((weapon != null)) {
+                    // A slot with no entry or a value of zero or less shows the empty base sprite;
+                    // otherwise it shows the sprite name recorded in Awake for that slot.
+                    if (((weapons == null || ((int)(((ICollection)(weapons)).Count)) <= i0) ? 0 : ((int)(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(((Boo.Lang.List<object>)(weapons))[i0])))) <= 0) {
+                        UISprite uISprite0 = ((UISprite)(weapon.GetComponent<UISprite>() as UISprite));
+                        uISprite0.spriteName = ((string)("mark_equip_base"));
+                    } else {
+                        if ((this.weapon_sprite_names != null)) {
+                            UISprite uISprite1 = ((UISprite)(weapon.GetComponent<UISprite>() as UISprite));
+                            UISprite uISprite2 = uISprite1;
+                            object expr0_ = (((Boo.Lang.List<object>)weapon_sprite_names)[i0]);
+                            uISprite2.spriteName = (!((expr0_ is string)) ? ((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(((object)(expr0_)), typeof(string)))) : ((string)(expr0_)));
+                        }
+                    }
+                }
+            }
+            self_.update_deploy_cost();
+        }
+    }
+    
+    /// <summary>
+    /// The unit's master cost takes priority over the bare master's unlockCost; if neither allows
+    /// unlockforce, the cost widgets are hidden and Update stops laying them out.
+    /// </summary>
+    public void update_deploy_cost() {
+        if ((unit_value != null) && unit_value.master.canUnlockforce) {
+            this.deploy_cost_visible = true;
+            MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_cost), true);
+            MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_lightning), true);
+            UILabel deploy_cost_label0 = this.deploy_cost_label;
+            object[] deploy_cost_label_tmp_arg0 = new object[] {
+                ((object)(Boo.Lang.Runtime.RuntimeServices.op_Modulus(((string)("{0:#,0}")), ((System.Collections.IEnumerable)(new int[] {
+                    ((int)(this.unit_value.master.cost))})))))};
+            deploy_cost_label0.text = ((string)(I18NModule.Localize(((string)("x %0")), ((System.Object[])(deploy_cost_label_tmp_arg0)))));
+        } else {
+            if ((master_value != null) && master_value.canUnlockforce) {
+                this.deploy_cost_visible = true;
+                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_cost), true);
+                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_lightning), true);
+                UILabel deploy_cost_label1 = this.deploy_cost_label;
+                object[] deploy_cost_label_tmp_arg1 = new object[] {
+                    ((object)(Boo.Lang.Runtime.RuntimeServices.op_Modulus(((string)("{0:#,0}")), ((System.Collections.IEnumerable)(new int[] {
+                        ((int)(this.master_value.unlockCost))})))))};
+                deploy_cost_label1.text = ((string)(I18NModule.Localize(((string)("x %0")), ((System.Object[])(deploy_cost_label_tmp_arg1)))));
+            } else {
+                this.deploy_cost_visible = false;
+                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_cost), false);
+                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_lightning), false);
+            }
+        }
+    }
+    
+    public override void Awake() {
+        UnitListCell self_ = (UnitListCell)this;
+        base.Awake();
+        UISprite uISprite = ((UISprite)(self_.GetChild(((string)("Image"))).GetComponent<UISprite>() as UISprite));
+        this.image_sprite = uISprite;
+        UILabel uILabel = ((UILabel)(self_.GetChild(((string)("Status"))).GetComponent<UILabel>() as UILabel));
+        this.status_label = uILabel;
+        this.box_marks = new List(new object[] {
+            self_.GetChild(((string)("Box_0"))), 
+            self_.GetChild(((string)("Box_1"))), 
+            self_.GetChild(((string)("Box_2")))}, 
+            true);
+        this.or_g = self_.GetChild(((string)("OR")));
+        this.deploy_cost = self_.GetChild(((string)("DeployCost")));
+        GameObject component = this.deploy_cost;
+        UILabel deploy_cost_label = (component.GetComponent<UILabel>() as UILabel);
+        self_.deploy_cost_label = ((UILabel)(deploy_cost_label));
+        this.deploy_lightning = self_.GetChild(((string)("MarkLightning")));
+        this.weapons = new List(new object[] {
+            self_.GetChild(((string)("Weapon_0"))), 
+            self_.GetChild(((string)("Weapon_1"))), 
+            self_.GetChild(((string)("Weapon_2")))}, 
+            true);
+        this.weapon_sprite_names = new List();
+        for (int i = 0; i < ((ICollection)(this.weapons)).Count; i++) {
+            ((Boo.Lang.List<object>)this.weapon_sprite_names).Add((object)(((Boo.Lang.List<object>)this.weapons)[i] as GameObject).GetComponent<UISprite>().spriteName);
+        }
+        self_.Color(((uint)(14221240)));
+        self_.LabelColor(((uint)(20595)));
+        // Reapplying the current values runs the setters once the child widgets exist, so values
+        // assigned before Awake still reach the widgets.
+        self_.Master(((UnitMaster)self_.master));
+        self_.Unit(((Unit)self_.unit));
+    }
+    
+    public override void Start() {
+        base.Start();
+        UILabel oR = this.or_g.GetComponent<UILabel>();
+        oR.text = ((string)(I18NModule.Localize(((string)("OR")))));
+    }
+    
+    public void Update() {
+        if ((this.deploy_cost_visible)) {
+            // The row is laid out right to left from the printed width of the cost label. For
+            // example, a 40-wide label puts the lightning at 320-66-21=233, the OR mark at 178,
+            // and the boxes at 124, 77 and 30.
+            float f = (float)(((320f - (10f + this.deploy_cost_label.printedSize.x + 16f)) - 21f));
+            Vector3 deploy_lightning_vector = this.deploy_lightning.transform.localPosition;
+            deploy_lightning_vector.x = f;
+            Vector3 lightning_position = deploy_lightning_vector;
+            this.deploy_lightning.transform.localPosition = lightning_position;
+            float f0 = (float)((this.deploy_lightning.transform.localPosition.x - 55f));
+            Vector3 or_g_vector = this.or_g.transform.localPosition;
+            or_g_vector.x = f0;
+            Vector3 or_g_position = or_g_vector;
+            this.or_g.transform.localPosition = or_g_position;
+            for (int i = 0; i < 3; i++) {
+                float f1 = (float)(this.or_g.transform.localPosition.x - 54f - 47f * i);
+                Vector3 mark_vector = (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject).transform.localPosition;
+                mark_vector.x = f1;
+                Vector3 mark = mark_vector;
+                (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject).transform.localPosition = mark;
+            }
+        }
+    }
+    
+    public UnitListCell Color(uint c) {
+        UnitListCell self_0 = (UnitListCell)this;
+        self_0.color = c;
+        return ((UnitListCell)this);
+    }
+    
+    public UnitListCell LabelColor(uint c) {
+        UnitListCell self_0 = (UnitListCell)this;
+        self_0.labelColor = c;
+        return ((UnitListCell)this);
+    }
+    
+    public UnitListCell LabelText(string t) {
+        UnitListCell self_0 = (UnitListCell)this;
+        self_0.labelText = t;
+        return ((UnitListCell)this);
+    }
+    
+    public UnitListCell Master(UnitMaster m) {
+        UnitListCell self_0 = (UnitListCell)this;
+        self_0.master = m;
+        return ((UnitListCell)this);
+    }
+    
+    public UnitListCell Unit(Unit u) {
+        UnitListCell self_0 = (UnitListCell)this;
+        self_0.unit = u;
+        return ((UnitListCell)this);
+    }
+    
+    public UnitListCell ClickHandler(CompilerGenerated.CellClickHandler f) {
+        this.clickHandler = f;
+        return ((UnitListCell)this);
+    }
+}

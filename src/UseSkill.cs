@@ -1,0 +1,36 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class UseSkill : MenuMonoBehaviour {
+
+  public UseSkill(){
+  }
+
+  public void Start(){
+    var self = this;
+    this.reset();
+  }
+
+  public void Reset(){
+  }
+
+  /// <summary>
+  /// Fades in over 0.3 seconds, waits 2, then fade starts the cycle.
+  /// </summary>
+  public void reset(){
+    Animate(TweenA(this.gameObject, ((float)(0.3)), 1f), false);
+    Invoke("fade", 2f);
+  }
+
+  public void fade(){
+    // Out over 2 seconds, a 2 second pause, in over 2, then reset again, so it pulses endlessly.
+    AnimateAndThen(EaseInOutSine(TweenA(this.gameObject, ((float)(2)), 0)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+      return AnimateAndThen(Delay(EaseInOutSine(TweenA(this.gameObject, ((float)(2)), 1f)), 2f), true, (() => {
+        var self = this;
+        self.reset();
+      }));
+    })));
+  }
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class UseSkillConfirm : MenuMonoBehaviour
+{
+    public void Start() {
+        GetChild("Label").GetComponent<UILabel>().text
+            = I18NModule.Localize("Use the skill");
+    }
+
+    /// <summary>
+    /// Shows l as a plain number without grouping.
+    /// </summary>
+    public void Lightning(int l) {
+        GetChild("Lightning").GetComponent<UILabel>().text
+            = new System.Text.StringBuilder().Append(l).ToString();
+    }
+}
