@@ -15,7 +15,11 @@ public partial class Piece
         /// </summary>
         public override IEnumerator<Piece> GetEnumerator()
         {
-            return new Enumerator();
+            // Reads the raw buffer directly; empty slots are skipped by reference, bypassing
+            // Unity's destroyed-object check.
+            foreach (Piece p in piece_buffer)
+                if (!ReferenceEquals(p, null))
+                    yield return p;
         }
     }
 }

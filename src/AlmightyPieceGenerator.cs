@@ -22,7 +22,10 @@ public partial class Piece
         /// </summary>
         public override IEnumerator<Piece> GetEnumerator()
         {
-            return new Enumerator(seed);
+            // The Unity bool check also skips pieces that were destroyed but still referenced.
+            foreach (Piece p in piece_buffer)
+                if (p && p.isAlmighty)
+                    yield return p;
         }
     }
 }

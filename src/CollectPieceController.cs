@@ -1,3 +1,4 @@
+using Boo.Lang.Runtime;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -646,28 +647,36 @@ public partial class CollectPieceController : PieceController
 		internal Boo.Lang.List Pieces;
 	}
 
-	[Serializable]
-	internal sealed partial class ZipCountSequence : Boo.Lang.GenericGenerator<int>
+	///////////////// results
+	internal sealed class ZipCountSequence : GenericGenerator<int>
 	{
-		internal CollectState State;
+		private readonly CollectState state;
 
 		public ZipCountSequence(CollectState state)
 		{
-			State = state;
+			this.state = state;
 		}
 
 		public override IEnumerator<int> GetEnumerator()
 		{
-			return new Enumerator(State);
+			foreach (object item in state.Pieces)
+			{
+				// Each collected item is coerced to Piece; the zip counts come in collection
+				// order.
+				Piece p = item as Piece ?? (Piece)RuntimeServices.Coerce(item, typeof(Piece));
+				yield return p.zipCount;
+			}
 		}
 	}
 
-	[Serializable]
-	internal sealed partial class AliveUnits : Boo.Lang.GenericGenerator<Unit>
+	internal sealed class AliveUnits : GenericGenerator<Unit>
 	{
 		public override IEnumerator<Unit> GetEnumerator()
 		{
-			return new Enumerator();
+			// Null slots in Player.units are skipped.
+			foreach (Unit unit in Player.units)
+				if (unit != null)
+					yield return unit;
 		}
 	}
 }

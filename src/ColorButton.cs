@@ -36,12 +36,12 @@ public class ColorButton : Button
 			}
 		}
 		
-		public override UnityEngine.Color normal_color ()
+		public virtual UnityEngine.Color normal_color ()
 		{
 			return widget_color;
 		}
 		
-		public override UnityEngine.Color active_color ()
+		public virtual UnityEngine.Color active_color ()
 		{
 			// Active colour is always derived from the captured normal colour, so repeated presses
 			// never compound the brightening.

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang;
+using Boo.Lang.Runtime;
 using UnityEditor;
 using UnityEngine;
 
@@ -22,7 +23,10 @@ public partial class Piece
         /// </summary>
         public override IEnumerator<Piece> GetEnumerator()
         {
-            return new Enumerator(capture);
+            // Uses the runtime equality operator so boxed colour indices compare by value.
+            foreach (Piece p in FindAll())
+                if (RuntimeServices.EqualityOperator(p.colorIndex, capture.act))
+                    yield return p;
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
@@ -181,7 +183,7 @@ public partial class GameParam {
 
     public static bool HasUnit(List units, string name) {
 		foreach(Unit unit in units) {
-			if(unit.unitName == name)
+			if(unit.name == name)
 				return true;
 		}
 		return false;
@@ -221,4 +223,29 @@ public partial class GameParam {
     public static int RandomBelow(int size) {
 		return UtilsModule.rand(size);
 	}
+
+    /// <summary>
+    /// Yields units from args.Units whose name equals args.Name; null and duplicate matches are
+    /// handled by skipping nulls and yielding each match.
+    /// </summary>
+    internal sealed class HasUnitEnumerable : GenericGenerator<Unit>
+    {
+        private readonly HasUnitArgs args;
+
+        public HasUnitEnumerable(HasUnitArgs args)
+        {
+            this.args = args;
+        }
+
+        public override IEnumerator<Unit> GetEnumerator()
+        {
+            foreach (object item in args.Units)
+            {
+                // Items that are not Unit are coerced; null results are skipped below.
+                Unit unit = item as Unit ?? (Unit)RuntimeServices.Coerce(item, typeof(Unit));
+                if (unit != null && unit.name == args.Name)
+                    yield return unit;
+            }
+        }
+    }
 }

@@ -31,15 +31,15 @@ public partial class GridLayer<C,D> : MenuMonoBehaviour
 			return self.index_of (self.cell_of (data));
 		}
 		
-		public override float cell_offset {
+		public virtual float cell_offset {
 						get { return 0; }
 		}
 		
-		public override float cell_gap {
+		public virtual float cell_gap {
 						get { return 0; }
 		}
 		
-		public override void setup_cell (C cell, D data)
+		public virtual void setup_cell (C cell, D data)
 		{
 		}
 		
@@ -68,10 +68,47 @@ public partial class GridLayer<C,D> : MenuMonoBehaviour
 			return -1;
 		}
 		
-		public override Vector3 cell_position_of (int index)
+		public virtual Vector3 cell_position_of (int index)
 		{
 			// Cells run along x only: with offset 10 and gap 50, index 3 sits at x = 160. With the
 			// zero defaults every cell lands at the origin.
 			return new Vector3 (cell_offset + cell_gap * index, 0, 0);
+		}
+
+		public C cell_at (int index)
+		{
+			return (C)(object)((UnityEngine.GameObject)cells [index]).GetComponent (typeof(C));
+		}
+		
+		public C cell_of (D data)
+		{
+			// The first cell holding this data, or null.
+			foreach (UnityEngine.GameObject o in cells) {
+				if (RuntimeServices.EqualityOperator (as_component (o).data, data)) {
+					return (C)(object)o.GetComponent (typeof(C));
+				}
+			}
+			return default(C);
+		}
+		
+		/// <summary>
+		/// Puts a cell for data at the end of the row: a copy of cellPrefab under cell_layer, at
+		/// cell_position_of its index, set up and initialized.
+		/// </summary>
+		public void add_cell (D data)
+		{
+			GridLayer<C,D> self = this;
+			int index = ((System.Collections.ICollection)cells).Count;
+			UnityEngine.GameObject o = (UnityEngine.GameObject)Instantiate (cellPrefab);
+			o.transform.parent = cell_layer.transform;
+			o.transform.localPosition = self.cell_position_of (index);
+			o.transform.localScale = Vector3.one;
+			C cell = (C)(object)o.GetComponent (typeof(C));
+			GridCell<D> grid_cell = (GridCell<D>)(object)cell;
+			grid_cell.data = data;
+			grid_cell.index = (uint)index;
+			cells.Add (o);
+			self.setup_cell (cell, data);
+			grid_cell.Initialize ();
 		}
 }

@@ -19,7 +19,7 @@ public class Hint : MenuMonoBehaviour, HintProvider
         hint = "Hint";
     }
 
-    public override string MakeHint()
+    public string MakeHint()
     {
         return I18NModule.Localize(hint);
     }

@@ -296,9 +296,9 @@ public class Lobby : BaconActor {
 
 			else if(Equals(i, 2)) {
 				enable_unit_all();
-			} else {
-				// Any entry other than 0 and 2 loads the scene whose name is the label, so label 1
-				// has to be a real scene name.
+			} else if(Equals(i, 1)) {
+				// Entry 1 loads the scene whose name is the label, so label 1 has to be a real scene
+				// name; the "----" separator does nothing.
 				Application.LoadLevel(ms[Convert.ToInt32(i)] as string);
 			}
 		})));

@@ -15,7 +15,9 @@ public partial class Piece
         /// </summary>
         public override IEnumerator<Piece> GetEnumerator()
         {
-            return new Enumerator();
+            foreach (Piece p in FindAll())
+                if (!p.isBomb)
+                    yield return p;
         }
     }
 }

@@ -16,7 +16,7 @@ public class OverlayCell : MenuMonoBehaviour {
 	public OverlayCell() {
 	}
 
-	public override float cellHeight {
+	public virtual float cellHeight {
 		get {
 			return 1.0f;
 		}

@@ -45,7 +45,7 @@ public class OverlayLabeledButtonCell : OverlayLabeledCell
     /// <summary>
     /// With no handler set, a click does nothing.
     /// </summary>
-    public override void click_handler()
+    public virtual void click_handler()
     {
         if (clickHandler != null)
         {

@@ -83,7 +83,7 @@ public class OverlayLabeledCell : OverlayCell
         label.text = a.labelText;
     }
 
-    public override void color_was_changed()
+    public virtual void color_was_changed()
     {
     }
 }

@@ -1,3 +1,4 @@
+using CompilerGenerated;
 using UnityEngine;
 
 using Boo.Lang;

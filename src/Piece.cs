@@ -1594,4 +1594,15 @@ public partial class Piece : BasicPiece
 		}
 		___self.set_moving(false);
 	}
+
+	/// <summary>
+	/// A skill waits for every piece to be ready (see PuzzleController.NotReadyPieces).
+	/// </summary>
+	public bool canUseSkill
+	{
+		get
+		{
+			return isReady;
+		}
+	}
 }

@@ -178,7 +178,7 @@ public class Puzzle : BaconMonoBehaviour
 			// Enumerates unit names for the debug buttons; a null entry here would fail on
 			// unit.name.
 			foreach (Unit unit in Player.units)
-				yield return unit.name;
+				yield return unit != null ? unit.name : "";
 		}
 	}
 

@@ -109,6 +109,7 @@ public class PuzzleCongratulationsOverlay : PuzzleOverlayBase {
 	}
 
 	show_close(animated, 0.85f).LabelText(I18NModule.Localize("continue")).ClickHandler(CompilerGenerated.CellClickHandlerAdapter.Adapt(new CompilerGenerated.VoidCallback(close_click_handler)));
+	share = show_button_at(1, animated, 0.9f).LabelText(I18NModule.Localize("Share")).ClickHandler(CompilerGenerated.CellClickHandlerAdapter.Adapt(new CompilerGenerated.VoidCallback(share_click_handler)));
 
 
 	// Fireworks reschedule themselves forever from make_fireworks. They stop only when this
@@ -131,6 +132,7 @@ public class PuzzleCongratulationsOverlay : PuzzleOverlayBase {
 	Animate(Delay(EaseOutSine(FromA(TweenA(unit_layer_g, 0.3f, 0), 1)), 0.05f), animated);
 
 	hide_close(animated, 0.05f);
+	hide_button(share, animated, 0.05f);
     }
 
     public void start_monster_motion() {

@@ -1,3 +1,5 @@
+using CompilerGenerated;
+using System.Collections.Generic;
 using UnityEngine;
 using Boo.Lang;
 using System;
@@ -154,5 +156,18 @@ public partial class PuzzleController : BaconActor {
 	// actions
 
 	public void act_game() {
+	}
+
+	/// <summary>
+	/// Yields every piece that is not yet ready, in FindAll order.
+	/// </summary>
+	internal sealed class NotReadyPieces : GenericGenerator<Piece>
+	{
+		public override IEnumerator<Piece> GetEnumerator()
+		{
+			foreach (Piece p in Piece.FindAll())
+				if (!p.isReady)
+					yield return p;
+		}
 	}
 }

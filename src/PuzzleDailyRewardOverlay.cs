@@ -1,3 +1,4 @@
+using CompilerGenerated;
 using System;
 using Boo.Lang;
 using UnityEngine;

@@ -1,3 +1,5 @@
+using Utils.UI;
+using CompilerGenerated;
 using System;
 using UnityEngine;
 using Boo.Lang;

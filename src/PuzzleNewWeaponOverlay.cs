@@ -1,3 +1,4 @@
+using Utils.UI;
 using System;
 using UnityEngine;
 

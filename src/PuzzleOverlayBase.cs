@@ -28,7 +28,7 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	public override void Initialize() {
 	}
 	
-	public override void Prepare() {
+	public virtual void Prepare() {
 	}
 
 	public void close_cell_click_handler() {
@@ -62,19 +62,19 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 		hide_children(animated);
 	}
 
-	public override float titleDelay {
+	public virtual float titleDelay {
 		get {
 			return 0.1f;
 		}
 	}
 	
-	public override float backgroundDelay {
+	public virtual float backgroundDelay {
 		get {
 			return 0.0f;
 		}
 	}
 
-	public override void show_builtins(bool animated) {
+	public virtual void show_builtins(bool animated) {
 		if (title != null) {
 			Animate(EaseOutSine(Delay(FromA(TweenA(title, 0.4f, 1), 0), titleDelay)), animated);
 		}
@@ -83,10 +83,10 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 		}
 	}
 	
-	public override void show_children(bool animated) {
+	public virtual void show_children(bool animated) {
 	}
 	
-	public override void hide_builtins(bool animated) {
+	public virtual void hide_builtins(bool animated) {
 		if (title != null) {
 			Animate(EaseOutSine(FromA(TweenA(title, 0.3f, 0), 1)), animated);
 		}
@@ -95,7 +95,7 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 		}
 	}
 	
-	public override void hide_children(bool animated) {
+	public virtual void hide_children(bool animated) {
 	}
 
 	/// <summary>
@@ -216,7 +216,7 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	/// <summary>
 	/// Only asks the owner to close. The actual dismissal and Closed come from the layer.
 	/// </summary>
-	public override void Close() {
+	public virtual void Close() {
 		if (closeRequestedHandler != null) {
 			closeRequestedHandler(this);
 		}

@@ -44,7 +44,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 		weapons = new List { GetChild("Weapon_0"), GetChild("Weapon_1"), GetChild("Weapon_2") };
 	}
 	
-    public override string comment
+    public virtual string comment
 	{
 		get
 		{
@@ -75,7 +75,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 		}
 	}
 	
-	public override float baseDelay
+	public virtual float baseDelay
 	{
 		get
 		{
@@ -145,7 +145,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 		}
 	}
 	
-	public override Vector3 random_force()
+	public virtual Vector3 random_force()
 	{
 		float rad = UnityEngine.Random.Range(0f, 2 * Mathf.PI);
 		// The kick has a random direction and a strength between 40 and 90 units.
@@ -181,7 +181,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 		}
 	}
 	
-	public override Vector3 destination()
+	public virtual Vector3 destination()
 	{
 		return new Vector3(-152f, 97f, 0f);
 	}

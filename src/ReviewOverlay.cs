@@ -8,6 +8,8 @@ public class ReviewOverlay : OverlayBase
     public override void Prepare()
     {
         @add(make_text(I18NModule.Localize("If you enjoy playing MUJO, would you please rate it?")));
+        @add(make_button().LabelText(I18NModule.Localize("Rate")).ClickHandler(CompilerGenerated.CellClickHandlerAdapter.Adapt(new CompilerGenerated.VoidCallback(rate_click_handler))));
+        @add(make_button().LabelText(I18NModule.Localize("Later")).ClickHandler(CompilerGenerated.CellClickHandlerAdapter.Adapt(new CompilerGenerated.VoidCallback(later_click_handler))));
         footer(make_close().LabelText(I18NModule.Localize("No thanks")).ClickHandler(CompilerGenerated.CellClickHandlerAdapter.Adapt(new CompilerGenerated.VoidCallback(cancel_click_handler))));
     }
 

@@ -49,11 +49,11 @@ public class StageSelectCell : OverlayLabeledButtonCell {
         return ((StageSelectCell)this);
     }
     
-    public override int active_color() {
+    public virtual int active_color() {
         return 14221240;
     }
     
-    public override int active_label_color() {
+    public virtual int active_label_color() {
         return 20595;
     }
     
@@ -61,7 +61,7 @@ public class StageSelectCell : OverlayLabeledButtonCell {
     /// Locking hides both the check and the line. Unlocking only restores the colours and leaves
     /// those widgets hidden until UnlockEffect re-enables them.
     /// </summary>
-    public override StageSelectCell Locked(bool b) {
+    public virtual StageSelectCell Locked(bool b) {
         StageSelectCell self_0 = (StageSelectCell)this;
         if (b) {
             MenuMonoBehaviour.SetWidgetActive(((GameObject)this.check), false);
@@ -81,7 +81,7 @@ public class StageSelectCell : OverlayLabeledButtonCell {
     /// Cleared(false) does nothing, so a cell that has shown the checked sprite keeps it until the
     /// cell is rebuilt.
     /// </summary>
-    public override StageSelectCell Cleared(bool b) {
+    public virtual StageSelectCell Cleared(bool b) {
         if ((b)) {
             UISprite component = this.check.GetComponent<UISprite>();
             component.spriteName = ((string)("mark_stage_checked"));
@@ -92,7 +92,7 @@ public class StageSelectCell : OverlayLabeledButtonCell {
     /// <summary>
     /// Current(false) also does nothing; the colour from the previous Locked call stays in place.
     /// </summary>
-    public override StageSelectCell Current(bool b) {
+    public virtual StageSelectCell Current(bool b) {
         StageSelectCell self_0 = (StageSelectCell)this;
         if (b) {
             self_0.color = ((uint)(13428883));
@@ -108,14 +108,14 @@ public class StageSelectCell : OverlayLabeledButtonCell {
         return 1.3f;
     }
     
-    public override void ClearEffect() {
+    public virtual void ClearEffect() {
         StageSelectCell self_ = (StageSelectCell)this;
         // The check scales to 2 over 0.1s after the delay, and only then is the checked sprite
         // applied by PlayClearedEffect, which bounces it back to 1.
         MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.1f, 2f), self_.base_effect_delay())), true, new CompilerGenerated.VoidCallback(this.PlayClearedEffect));
     }
     
-    public override void UnlockEffect() {
+    public virtual void UnlockEffect() {
         StageSelectCell self_ = (StageSelectCell)this;
         // The widgets are re-enabled before being scaled to zero, so they are visible yet
         // collapsed until their tweens grow them.

@@ -1,3 +1,4 @@
+using CompilerGenerated;
 using Boo.Lang;
 using System;
 using System.Collections;

@@ -79,33 +79,37 @@ public partial class UnitListOverlay : OverlayBase
 			// A cell without a unit counts as not deployed; otherwise ownership is checked again
 			// against the player.
 			bool isDeployed_ = !(unit_ == null) && Player.HasUnit(unit_.name);
-			PuzzleUnitDetailOverlay puzzle = PresentPuzzleOverlay<PuzzleUnitDetailOverlay>(delegate (PuzzleUnitDetailOverlay o)
+			PuzzleUnitDetailOverlay puzzle = PresentPuzzleOverlay<PuzzleUnitDetailOverlay>(CompilerGenerated.DetailOverlayAdapter.Adapt(delegate (PuzzleUnitDetailOverlay o)
 			{
 				return o.Unit(unit_).IsDeployed(isDeployed_).Master(master__).UseMoving(false);
-			});
-			puzzle.closeHandler = delegate ()
+			}));
+			puzzle.closeHandler = CompilerGenerated.PuzzleOverlayAdapter.Adapt(delegate ()
 			{
 				// The list comes back only when nothing was done in the detail view; after an
 				// action the detail view's own flow takes over.
 				if (!(puzzle.isPerformedAction))
 				{
-					PresentOverlay<UnitListOverlay>(delegate (UnitListOverlay o)
+					PresentOverlay<UnitListOverlay>(CompilerGenerated.UnitListOverlayAdapter.Adapt(delegate (UnitListOverlay o)
 					{
 						return o.scrollAmount = inertia;
-					});
+					}));
 				}
-			};
+			});
 		});
 		Close();
 	}
 	
-	internal sealed partial class UnitMasterEntries : GenericGenerator<UnitMaster>
-	{
-		public override IEnumerator<UnitMaster> GetEnumerator()
-		{
-			return new UnitListOverlay.UnitMasterEntries.Enumerator();
-		}
-		
-	}
+    internal sealed class UnitMasterEntries : GenericGenerator<UnitMaster>
+    {
+        public override IEnumerator<UnitMaster> GetEnumerator()
+        {
+            // One UnitMaster is built per master key, each time the sequence is enumerated.
+            foreach (object k in GameEnv.masterUnits.Keys)
+            {
+                string key = k as string ?? (string)RuntimeServices.Coerce(k, typeof(string));
+                yield return new UnitMaster(key);
+            }
+        }
+    }
 	
 }

@@ -1,3 +1,5 @@
+using CompilerGenerated;
+using System.Collections.Generic;
 using System;
 using Boo.Lang;
 using UnityEngine;
@@ -151,7 +153,7 @@ public class UnitSkill : BaconMonoBehaviour
 		{
 			// Collected before the speed-up so the event lists only the other units that were
 			// actually cooling down; the caster is still advanced below.
-			if (unit != u && unit.coolDownCount > 0) units.Add(unit);
+			if (unit != null && unit != u && unit.coolDownCount > 0) units.Add(unit);
 		}
 
 		int n = Convert.ToInt32(GameEnv.@const["skill_cool_down"]);
@@ -534,4 +536,17 @@ public class UnitSkill : BaconMonoBehaviour
 			return null;
 		}
 	}
+
+    /// <summary>
+    /// Yields only bomb pieces, like Piece.BombPieceGenerator.
+    /// </summary>
+    internal sealed class PieceGenerator2 : GenericGenerator<Piece>
+    {
+        public override IEnumerator<Piece> GetEnumerator()
+        {
+            foreach (Piece piece in Piece.FindAll())
+                if (piece.isBomb)
+                    yield return piece;
+        }
+    }
 }

@@ -17,7 +17,7 @@ namespace CompilerGenerated
 			protected TouchEventHandler target;
 			public void Invoke(global::BaconTouch arg0, global::BaconPlain arg1)
 			{
-			 	target(arg0, arg1);
+			 	target(arg0, (global::BaconTexture)arg1);
 			}
 
 			public static CompilerGenerated.TouchPlainHandler Adapt(TouchEventHandler @from)

@@ -154,6 +154,7 @@ namespace SimpleExpression {
 					if ((index = "+-".IndexOf(c)) >= 0 && char.IsNumber(_str[i + 1])) {
 						buf = c.ToString();
 						mode = Mode.NUMBER;
+						isFloat = false;
 						i += 1;
 					} else if ((index = "()+-*/".IndexOf(c)) >= 0) {
 						_tokens.Add(new Token(tokenType[index], c.ToString()));

@@ -1,0 +1,32 @@
+// The AutoLogin scene: the objects it holds, with the field values the editor gave them.
+// App comes first so its Awake sets the save keys before anything reads the saved data; the
+// overlay layer shows the connection errors of the loading chain.
+using UnityEngine;
+
+public static class AutoLoginScene
+{
+	public static void Build()
+	{
+		new GameObject("App").AddComponent<App>();
+		new GameObject("FiveRocks");
+		new GameObject("InAppPurchase").AddComponent<InAppPurchase>();
+		new GameObject("TapjoyUtil").AddComponent<TapjoyUtil>();
+		GameObject bgm = new GameObject("BgmEffector");
+		bgm.AddComponent<AudioSource>();
+		bgm.AddComponent<BgmEffector>();
+
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+
+		OverlayLayer overlays = new GameObject("OverlayLayer").AddComponent<OverlayLayer>();
+		overlays.overlayPrefab = (GameObject)Resources.Load("menu/prefab/Overlay");
+		overlays.backgroundPrefab = (GameObject)Resources.Load("menu/prefab/OverlayBackground");
+
+		GameObject autoLogin = new GameObject("AutoLogin");
+		GameObject label = new GameObject("Label");
+		label.transform.parent = autoLogin.transform;
+		label.AddComponent<UILabel>();
+		autoLogin.AddComponent<AutoLogin>();
+	}
+}

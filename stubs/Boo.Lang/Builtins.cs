@@ -1,0 +1,74 @@
+// Stands in for the Boo runtime's Builtins (array, reversed, enumerate, map, range, join).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+
+namespace Boo.Lang
+{
+	public class Builtins
+	{
+		public static Array array(Type elementType, ICollection collection)
+		{
+			Array result = Array.CreateInstance(elementType, collection.Count);
+			int i = 0;
+			foreach (object item in collection) result.SetValue(Runtime.RuntimeServices.Coerce(item, elementType), i++);
+			return result;
+		}
+
+		public static Array array(Type elementType, IEnumerable enumerable)
+		{
+			var items = new System.Collections.Generic.List<object>();
+			foreach (object item in enumerable) items.Add(item);
+			return array(elementType, (ICollection)items);
+		}
+
+		public static object[] array(IEnumerable enumerable)
+		{
+			var items = new System.Collections.Generic.List<object>();
+			foreach (object item in enumerable) items.Add(item);
+			return items.ToArray();
+		}
+
+		public static IEnumerable reversed(object enumerable)
+		{
+			var items = new System.Collections.Generic.List<object>();
+			foreach (object item in Runtime.RuntimeServices.GetEnumerable(enumerable)) items.Add(item);
+			items.Reverse();
+			return items;
+		}
+
+		public static IEnumerable<object[]> enumerate(object enumerable)
+		{
+			int i = 0;
+			foreach (object item in Runtime.RuntimeServices.GetEnumerable(enumerable))
+				yield return new object[] { i++, item };
+		}
+
+		public static IEnumerable map(object enumerable, ICallable function)
+		{
+			foreach (object item in Runtime.RuntimeServices.GetEnumerable(enumerable))
+				yield return function.Call(new object[] { item });
+		}
+
+		public static IEnumerable<int> range(int max) { return range(0, max); }
+
+		public static IEnumerable<int> range(int begin, int end)
+		{
+			for (int i = begin; i < end; i++) yield return i;
+		}
+
+		public static string join(IEnumerable enumerable, string separator)
+		{
+			var sb = new StringBuilder();
+			foreach (object item in enumerable)
+			{
+				if (sb.Length > 0) sb.Append(separator);
+				sb.Append(item);
+			}
+			return sb.ToString();
+		}
+
+		public static string join(IEnumerable enumerable) { return join(enumerable, " "); }
+	}
+}

@@ -1,0 +1,75 @@
+// Stands in for the Unity engine's Component and Behaviour: parts attached to a GameObject.
+using System;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject m_gameObject;
+
+
+		public GameObject gameObject
+		{
+			get { return m_gameObject; }
+			internal set { m_gameObject = value; }
+		}
+
+		public Transform transform { get { return m_gameObject == null ? null : m_gameObject.transform; } }
+
+		public override string name
+		{
+			get { return m_gameObject == null ? base.name : m_gameObject.name; }
+			set { if (m_gameObject == null) base.name = value; else m_gameObject.name = value; }
+		}
+
+		public string tag
+		{
+			get { return m_gameObject.tag; }
+			set { m_gameObject.tag = value; }
+		}
+
+		public bool CompareTag(string tag) { return m_gameObject.tag == tag; }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+
+		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
+		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
+		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
+		public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
+		public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
+		public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
+		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
+		public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+
+		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
+		public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName); }
+		public void BroadcastMessage(string methodName, object parameter) { m_gameObject.BroadcastMessage(methodName, parameter); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool m_enabled = true;
+
+		public bool enabled
+		{
+			get { return m_enabled; }
+			set
+			{
+				if (m_enabled == value) return;
+				m_enabled = value;
+				Lifecycle.EnabledChanged(this);
+			}
+		}
+	}
+}

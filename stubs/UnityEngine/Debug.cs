@@ -1,0 +1,24 @@
+// Stands in for the Unity engine's Debug: logs to standard output; isDebugBuild is set by the start.
+using System;
+
+namespace UnityEngine
+{
+	public sealed class Debug
+	{
+		public static bool isDebugBuild { get; set; }
+
+		public static void Log(object message) { Write("", message); }
+		public static void Log(object message, Object context) { Write("", message); }
+		public static void LogWarning(object message) { Write("Warning: ", message); }
+		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
+		public static void LogError(object message) { Write("Error: ", message); }
+		public static void LogError(object message, Object context) { Write("Error: ", message); }
+		public static void LogException(Exception exception) { Write("Exception: ", exception); }
+
+		static void Write(string prefix, object message)
+		{
+			Console.Out.WriteLine(prefix + (message == null ? "Null" : message.ToString()));
+			Console.Out.Flush();
+		}
+	}
+}

@@ -1,0 +1,238 @@
+// Stands in for the Unity engine's GameObject: name, tag, layer, active flag and an ordered list of components.
+using System;
+using System.Collections.Generic;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool keepOnLoad;
+		internal bool isAsset;
+		internal bool placeholder;
+		bool m_active = true;
+		int m_layer;
+		string m_tag = "Untagged";
+		readonly Transform m_transform;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name) : this(name, false) { }
+
+		public GameObject(string name, params Type[] components) : this(name, false)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+
+		internal GameObject(string name, bool asset)
+		{
+			this.name = name;
+			isAsset = asset;
+			m_transform = new Transform();
+			m_transform.gameObject = this;
+			components.Add(m_transform);
+			Engine.Register(this);
+		}
+
+		public Transform transform { get { return m_transform; } }
+		public GameObject gameObject { get { return this; } }
+
+		public string tag
+		{
+			get { return m_tag; }
+			set { m_tag = value; }
+		}
+
+		public int layer
+		{
+			get { return m_layer; }
+			set
+			{
+				if (value < 0 || value > 31) { Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]"); return; }
+				m_layer = value;
+			}
+		}
+
+		public bool CompareTag(string tag) { return m_tag == tag; }
+
+		public bool activeSelf { get { return m_active; } }
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (Transform t = m_transform; t != null; t = t.parent)
+					if (!t.gameObject.m_active) return false;
+				return true;
+			}
+		}
+
+		// Unity 3 name, still present in Unity 4
+		public bool active
+		{
+			get { return activeInHierarchy; }
+			set { SetActive(value); }
+		}
+
+		public void SetActive(bool value)
+		{
+			if (m_active == value) return;
+			bool before = activeInHierarchy;
+			m_active = value;
+			bool after = activeInHierarchy;
+			if (before != after) Lifecycle.ActiveChanged(this, after);
+		}
+
+		internal void SetActiveSilently(bool value) { m_active = value; }
+
+		internal bool lenient
+		{
+			get
+			{
+				for (Transform t = m_transform; t != null; t = t.parent)
+					if (t.gameObject.placeholder) return true;
+				return false;
+			}
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			if (lenient && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) && !type.ContainsGenericParameters)
+				return AddComponent(type);
+			return null;
+		}
+
+		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
+
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in components)
+				if (c.GetType().Name == type && !c.destroyed) return c;
+			return null;
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			var found = new List<Component>();
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
+			return found.ToArray();
+		}
+
+		public T[] GetComponents<T>() where T : Component
+		{
+			var found = new List<T>();
+			foreach (Component c in components)
+				if (c is T && !c.destroyed) found.Add((T)c);
+			return found.ToArray();
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			if (!activeInHierarchy) return null;
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			foreach (Transform child in m_transform.children)
+			{
+				Component c = child.gameObject.GetComponentInChildren(type);
+				if (c != null) return c;
+			}
+			return null;
+		}
+
+		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			var found = new List<Component>();
+			CollectInChildren(type, includeInactive, found);
+			return found.ToArray();
+		}
+
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+		{
+			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
+		}
+
+		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
+
+		void CollectInChildren(Type type, bool includeInactive, List<Component> found)
+		{
+			if (!includeInactive && !activeInHierarchy) return;
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
+			foreach (Transform child in m_transform.children)
+				child.gameObject.CollectInChildren(type, includeInactive, found);
+		}
+
+		public Component AddComponent(Type componentType)
+		{
+			Component c = (Component)Activator.CreateInstance(componentType, true);
+			c.gameObject = this;
+			components.Add(c);
+			Lifecycle.Added(c);
+			return c;
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+
+		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
+		public void BroadcastMessage(string methodName) { Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object parameter) { Messages.Broadcast(this, methodName, parameter, true, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Messages.Broadcast(this, methodName, parameter, true, options); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.Broadcast(this, methodName, null, false, options); }
+
+		public static GameObject Find(string name)
+		{
+			if (name == null) return null;
+			if (name.Contains("/"))
+			{
+				bool fromRoot = name.StartsWith("/");
+				string path = name.TrimStart('/');
+				int slash = path.IndexOf('/');
+				string first = slash < 0 ? path : path.Substring(0, slash);
+				foreach (GameObject go in Engine.SceneObjects())
+				{
+					if ((fromRoot && go.transform.parent != null) || go.name != first || !go.activeInHierarchy) continue;
+					if (slash < 0) return go;
+					Transform t = go.transform.FindStrict(path.Substring(slash + 1));
+					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				}
+				return null;
+			}
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+
+		public static GameObject FindWithTag(string tag)
+		{
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.m_tag == tag && go.activeInHierarchy) return go;
+			return null;
+		}
+
+		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			var found = new List<GameObject>();
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.m_tag == tag && go.activeInHierarchy) found.Add(go);
+			return found.ToArray();
+		}
+	}
+}

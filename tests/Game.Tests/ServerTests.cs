@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// The game against the stand-in server (stubs/GameServer, started here on a free port): the loading
+// chain of the AutoLogin scene with its fallback and retry, and the Lobby's debug menu.
+public class ServerTests : IDisposable
+{
+	static readonly string Data = Path.Combine(AppContext.BaseDirectory, "data");
+	readonly int port;
+	HttpListener server;
+
+	public ServerTests()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		ServerConnection.url_root = "http://127.0.0.1:" + port + "/";
+		GameEnv.master = null;
+		GameEnv.texts = null;
+		Player.debugCurrentLanguage = null;
+		Engine.Reset(Directory.CreateTempSubdirectory("server").FullName);
+		Scenes.Register();
+		// The chain ends where the Menu scene is loaded; what Menu does is another area's.
+		Engine.RegisterScene("Menu", () => new GameObject("Menu"));
+	}
+
+	public void Dispose()
+	{
+		if (server != null) server.Stop();
+		Player.debugCurrentLanguage = null;
+		Scenes.Register();
+	}
+
+	void StartServer(string data = null) { server = GameServerStandIn.Server.Start(port, data ?? Data); }
+
+	// Runs the AutoLogin scene until Menu is loaded (or frames run out); the loading label's texts in order.
+	static List<string> LoadingTexts(int frames = 20)
+	{
+		if (Application.loadedLevelName != "AutoLogin") Engine.LoadScene("AutoLogin");
+		UILabel label = GameObject.Find("AutoLogin").transform.Find("Label").GetComponent<UILabel>();
+		var shown = new List<string>();
+		Engine.FramesUntil(() => {
+			if (label.text != "" && (shown.Count == 0 || shown[shown.Count - 1] != label.text)) shown.Add(label.text);
+			return Application.loadedLevelName == "Menu";
+		}, frames);
+		return shown;
+	}
+
+	static Boo.Lang.Hash English()
+	{
+		return (Boo.Lang.Hash)Utils.UtilsModule.Deserialize(File.ReadAllText(Path.Combine(Data, "texts", "en.json")));
+	}
+
+	[Fact]
+	public void LoadingChainLoadsTextsMasterAndPlayerThenOpensMenu()
+	{
+		StartServer();
+		Assert.Equal(new[] { "Loading Texts...", "Loading Master Data...", "Welcome" }, LoadingTexts());
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal("open", GameEnv.server_status);
+		Assert.NotEmpty(GameEnv.masterStages);
+		Assert.Equal("soldier", Player.monster.name);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LanguageWithoutTextsFallsBackToEnglish()
+	{
+		StartServer();
+		Player.debugCurrentLanguage = "xxx";
+		LoadingTexts();
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal(English().Count, GameEnv.texts.Count);
+	}
+
+	[Fact]
+	public void TextsThatAreNotJsonAreAnErrorNotAFallback()
+	{
+		string data = Directory.CreateTempSubdirectory("serverdata").FullName;
+		Directory.CreateDirectory(Path.Combine(data, "texts"));
+		File.Copy(Path.Combine(Data, "master.json"), Path.Combine(data, "master.json"));
+		File.WriteAllText(Path.Combine(data, "texts", "ja.json"), "<html>");
+		StartServer(data);
+		Player.debugCurrentLanguage = "ja";
+		LoadingTexts(5);
+		var message = (MessageOverlay)UnityEngine.Object.FindObjectOfType(typeof(MessageOverlay));
+		Assert.Equal("Connection failed. (JsonError)", message.message);
+		Assert.Null(GameEnv.texts);
+	}
+
+	[Fact]
+	public void WithoutServerTheErrorIsShownAndTheStepRetriedWhenClosed()
+	{
+		Assert.Equal(new[] { "Loading Texts..." }, LoadingTexts(5));
+		var message = (MessageOverlay)UnityEngine.Object.FindObjectOfType(typeof(MessageOverlay));
+		Assert.Equal("Connection failed. (WwwError)", message.message);
+
+		StartServer();
+		Engine.Frames(5);
+		Assert.Equal("AutoLogin", Application.loadedLevelName);
+		Assert.Null(GameEnv.texts);
+
+		Assert.True(message.GetComponentInChildren<OverlayButtonCell>() != null, Engine.Dump());
+		UICamera.Click(message.GetComponentInChildren<OverlayButtonCell>().gameObject);
+		Assert.Equal(new[] { "Loading Texts...", "Loading Master Data...", "Welcome" }, LoadingTexts(40));
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal(English().Count, GameEnv.texts.Count);
+	}
+
+	[Fact]
+	public void LobbyResetAllDataWipesTheSaveButKeepsTheServerIndex()
+	{
+		StartServer();
+		Engine.LoadScene("Lobby");
+		UnityEngine.Debug.isDebugBuild = true;
+		bool ok = Engine.FramesUntil(() => Engine.GuiButtons.Contains("RESET ALL DATA"), 20);
+		Assert.True(ok, Engine.Dump() + string.Join("\n", Engine.Errors));
+		Assert.True(Player.isTester, Engine.Dump() + string.Join("\n", Engine.Errors));
+		Engine.ClickGui("Add Lightning");
+		Engine.Frame();
+		Assert.Equal(10, Player.lightning);
+		SaveData.server_name_index = 2;
+
+		Engine.ClickGui("RESET ALL DATA");
+		Engine.Frame();
+		Assert.Equal(0, Player.lightning);
+		Assert.Equal(2, SaveData.server_name_index);
+		Assert.Empty(Engine.Errors);
+	}
+}
