@@ -55,12 +55,14 @@ public class BaconPlain : BaconMonoBehaviour {
 		}
 	}
 
-	// Parents come before their children, so a scroller has moved its content before the
-	// content is tested.
+	// A touch that began, moved or ended goes to the nodes; parents come before their children,
+	// so a scroller has moved its content before the content is tested.
 	public static void UpdateTouchEvent() {
 		foreach (BaconTouch touch in BaconTouch.touches) {
-			foreach (BaconPlain node in root().GetComponentsInChildren<BaconPlain>()) {
-				node.touched(touch);
+			if (touch.isBegan || touch.isMoved || touch.isEnded) {
+				foreach (BaconPlain node in root().GetComponentsInChildren<BaconPlain>()) {
+					node.touched(touch);
+				}
 			}
 		}
 	}

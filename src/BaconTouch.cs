@@ -1,18 +1,14 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The fingers on the screen, polled from the engine's Input once a frame by InputDevice, in
-/// Bacon space. Without touches the mouse's left button stands in for a finger.
+/// The fingers on the screen in Bacon space, polled from the engine's Input once a frame by
+/// InputDevice. touches[0] is always there: the first finger, or the mouse's left button when no
+/// finger is down; a slot with no finger has none of its flags set.
 /// </summary>
 [System.Serializable]
 public class BaconTouch {
-	[System.NonSerialized]
-	protected static int MOUSE_ID = -1;
+	public static BaconTouch[] touches = new BaconTouch[] { new BaconTouch() };
 
-	public static BaconTouch[] touches = new BaconTouch[0];
-
-	public int fingerId;
 	public bool isBegan;
 	public bool isMoved;
 	public bool isEnded;
@@ -20,46 +16,38 @@ public class BaconTouch {
 	public Vector2 beganPosition;
 
 	public static void InputDevice() {
-		List<BaconTouch> polled = new List<BaconTouch>();
-		if (Input.touchCount > 0) {
-			for (int i = 0; i < Input.touchCount; i++) {
+		if (Input.touchCount > touches.Length) {
+			BaconTouch[] more = new BaconTouch[Input.touchCount];
+			touches.CopyTo(more, 0);
+			for (int i = touches.Length; i < more.Length; i++) {
+				more[i] = new BaconTouch();
+			}
+			touches = more;
+		}
+		for (int i = 0; i < touches.Length; i++) {
+			if (i < Input.touchCount) {
 				Touch t = Input.GetTouch(i);
-				polled.Add(track(t.fingerId, t.phase, t.position));
-			}
-		} else if (Input.GetMouseButtonDown(0)) {
-			polled.Add(track(MOUSE_ID, TouchPhase.Began, Input.mousePosition));
-		} else if (Input.GetMouseButtonUp(0)) {
-			polled.Add(track(MOUSE_ID, TouchPhase.Ended, Input.mousePosition));
-		} else if (Input.GetMouseButton(0)) {
-			BaconTouch last = find(MOUSE_ID);
-			bool moved = last == null || last.baconPosition != Bacon.ScreenToBacon(Input.mousePosition);
-			polled.Add(track(MOUSE_ID, moved ? TouchPhase.Moved : TouchPhase.Stationary, Input.mousePosition));
-		}
-		touches = polled.ToArray();
-	}
-
-	protected static BaconTouch find(int id) {
-		foreach (BaconTouch t in touches) {
-			if (t.fingerId == id && !t.isEnded) {
-				return t;
+				touches[i].set_phase(t.phase, t.position);
+			} else if (i == 0 && Input.GetMouseButtonDown(0)) {
+				touches[i].set_phase(TouchPhase.Began, Input.mousePosition);
+			} else if (i == 0 && Input.GetMouseButtonUp(0)) {
+				touches[i].set_phase(TouchPhase.Ended, Input.mousePosition);
+			} else if (i == 0 && Input.GetMouseButton(0)) {
+				bool moved = touches[i].baconPosition != Bacon.ScreenToBacon(Input.mousePosition);
+				touches[i].set_phase(moved ? TouchPhase.Moved : TouchPhase.Stationary, Input.mousePosition);
+			} else {
+				touches[i].isBegan = touches[i].isMoved = touches[i].isEnded = false;
 			}
 		}
-		return null;
 	}
 
-	protected static BaconTouch track(int id, TouchPhase phase, Vector2 screen_position) {
-		BaconTouch touch = find(id);
-		if (touch == null) {
-			touch = new BaconTouch();
-			touch.fingerId = id;
+	protected void set_phase(TouchPhase phase, Vector2 screen_position) {
+		baconPosition = Bacon.ScreenToBacon(screen_position);
+		isBegan = phase == TouchPhase.Began;
+		isMoved = phase == TouchPhase.Moved;
+		isEnded = phase == TouchPhase.Ended || phase == TouchPhase.Canceled;
+		if (isBegan) {
+			beganPosition = baconPosition;
 		}
-		touch.baconPosition = Bacon.ScreenToBacon(screen_position);
-		touch.isBegan = phase == TouchPhase.Began;
-		touch.isMoved = phase == TouchPhase.Moved;
-		touch.isEnded = phase == TouchPhase.Ended || phase == TouchPhase.Canceled;
-		if (touch.isBegan) {
-			touch.beganPosition = touch.baconPosition;
-		}
-		return touch;
 	}
 }

@@ -19,6 +19,9 @@ public static class AutoLoginScene
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 
+		// The message's close row is a button that brightens when pressed; the rest is a placeholder.
+		GameObject button_cell = (GameObject)Resources.Load("menu/prefab/OverlayButtonCell");
+		if (button_cell.GetComponents<ColorButton>().Length == 0) button_cell.AddComponent<ColorButton>();
 		OverlayLayer overlays = new GameObject("OverlayLayer").AddComponent<OverlayLayer>();
 		overlays.overlayPrefab = (GameObject)Resources.Load("menu/prefab/Overlay");
 		overlays.backgroundPrefab = (GameObject)Resources.Load("menu/prefab/OverlayBackground");

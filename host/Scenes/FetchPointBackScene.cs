@@ -1,4 +1,6 @@
 // The FetchPointBack scene: the objects it holds, with the field values the editor gave them.
+// It only collects the offer wall's points and goes back to Menu; the TapjoyUtil it asks is the
+// one that came from AutoLogin and lives on.
 using UnityEngine;
 
 public static class FetchPointBackScene
@@ -8,5 +10,7 @@ public static class FetchPointBackScene
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
+
+		new GameObject("FetchPointBack").AddComponent<FetchPointBackMonoBehaviour>();
 	}
 }

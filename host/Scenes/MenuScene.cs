@@ -11,9 +11,16 @@ public static class MenuScene
 		// The rows of the overlays and the gods' portraits are buttons that brighten when pressed;
 		// the rest of each prefab is a placeholder.
 		foreach (string cell in new[] { "OverlayButtonCell", "OverlaySwitchCell", "OverlayLightningCell", "UnitListCell", "LightningStoreCell", "StageSelectBossCell", "StageSelectNormalCell" })
-			ColorButtonOn((GameObject)Resources.Load("menu/prefab/" + cell));
-		GameObject unit_cell = (GameObject)Resources.Load("menu/prefab/UnitCell");
-		ColorButtonOn(unit_cell.transform.Find("UnitImage").gameObject);
+			On<ColorButton>(Prefab(cell));
+		foreach (string side in new[] { "ON", "OFF" })
+			On<UILabel>(Prefab("OverlaySwitchCell").transform.Find(side).gameObject).text = side;
+		GameObject unit_cell = Prefab("UnitCell");
+		On<ColorButton>(unit_cell.transform.Find("UnitImage").gameObject);
+		// The stage clear's panel: the row of gods and the high score counting up.
+		Transform panel = Prefab("PuzzleCongratulationsOverlay").transform.Find("Panel");
+		On<SimpleUnitLayer>(panel.Find("SimpleUnitLayer").gameObject).cellPrefab = Prefab("SimpleUnitCell");
+		On<ValueInterpolator>(panel.Find("HighScore").gameObject);
+		On<HighScore>(panel.Find("HighScore").gameObject);
 
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
@@ -89,9 +96,16 @@ public static class MenuScene
 		Child(root, "ShareAgent", 0, 0).AddComponent<ShareAgent>();
 	}
 
-	static void ColorButtonOn(GameObject prefab)
+	static GameObject Prefab(string name)
 	{
-		if (prefab.GetComponents<ColorButton>().Length == 0) prefab.AddComponent<ColorButton>();
+		return (GameObject)Resources.Load("menu/prefab/" + name);
+	}
+
+	// The component on a prefab, added the first time the scene is built.
+	static T On<T>(GameObject prefab) where T : Component
+	{
+		T[] found = prefab.GetComponents<T>();
+		return found.Length > 0 ? found[0] : prefab.AddComponent<T>();
 	}
 
 	static GameObject Child(GameObject parent, string name, float x, float y)

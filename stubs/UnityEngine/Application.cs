@@ -6,29 +6,14 @@ namespace UnityEngine
 {
 	public sealed class Application
 	{
-		static int m_targetFrameRate = 60;
-
 		public static string persistentDataPath { get; set; } = "save";
-		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get { return Engine.SceneIndex(loadedLevelName); } }
-		public static bool isLoadingLevel { get { return Engine.pendingScene != null; } }
-		public static string systemLanguage { get { return "Japanese"; } }
-		public static bool runInBackground { get; set; }
 
-		public static int targetFrameRate
-		{
-			get { return m_targetFrameRate; }
-			set { m_targetFrameRate = value; }
-		}
+		public static int targetFrameRate { get; set; } = 60;
 
 		public static void LoadLevel(string name) { Engine.RequestScene(name, null); }
-
-		public static void LoadLevel(int index) { LoadLevel(Engine.SceneName(index)); }
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{

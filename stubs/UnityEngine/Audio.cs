@@ -1,10 +1,7 @@
 // Stands in for the Unity engine's AudioClip and AudioSource: play state only, no sound.
 namespace UnityEngine
 {
-	public sealed class AudioClip : Object
-	{
-		public float length { get; set; } = 1f;
-	}
+	public sealed class AudioClip : Object { }
 
 	public sealed class AudioSource : Behaviour
 	{
@@ -13,15 +10,10 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get { return playing && clip != null; } }
 
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 }

@@ -8,19 +8,16 @@ namespace UnityEngine
 	{
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public float orthographicSize { get; set; } = 5f;
-		public bool orthographic { get; set; } = true;
 		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 1f);
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 
-		public Rect pixelRect
+		Rect pixelRect
 		{
 			get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); }
 		}
 
-		public float aspect { get { Rect p = pixelRect; return p.height == 0f ? 1f : p.width / p.height; } }
+		float aspect { get { Rect p = pixelRect; return p.height == 0f ? 1f : p.width / p.height; } }
 
 		public static Camera main
 		{
@@ -35,8 +32,6 @@ namespace UnityEngine
 				return first;
 			}
 		}
-
-		public static Camera[] allCameras { get { return all().ToArray(); } }
 
 		static List<Camera> all()
 		{
@@ -65,12 +60,6 @@ namespace UnityEngine
 			float nx = orthographicSize == 0f ? 0f : local.x / (orthographicSize * aspect);
 			float ny = orthographicSize == 0f ? 0f : local.y / orthographicSize;
 			return new Vector3(p.x + (nx + 1f) / 2f * p.width, p.y + (ny + 1f) / 2f * p.height, local.z);
-		}
-
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			Rect p = pixelRect;
-			return new Vector3((position.x - p.x) / p.width, (position.y - p.y) / p.height, position.z);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's yield instructions: Coroutine, WaitForSeconds, WaitForEndOfFrame, AsyncOperation.
+// Stands in for the Unity engine's yield instructions: Coroutine, WaitForSeconds, AsyncOperation.
 using System.Collections;
 
 namespace UnityEngine
@@ -23,15 +23,8 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 }

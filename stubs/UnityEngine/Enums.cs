@@ -5,8 +5,6 @@ namespace UnityEngine
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
-	public enum TextAlignment { Left, Center, Right }
-
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public enum RuntimePlatform
@@ -16,6 +14,4 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323 }
 }

@@ -16,14 +16,7 @@ namespace UnityEngine
 		string m_tag = "Untagged";
 		readonly Transform m_transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, false) { }
-
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool asset)
 		{
@@ -54,8 +47,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string tag) { return m_tag == tag; }
-
 		public bool activeSelf { get { return m_active; } }
 
 		public bool activeInHierarchy
@@ -66,13 +57,6 @@ namespace UnityEngine
 					if (!t.gameObject.m_active) return false;
 				return true;
 			}
-		}
-
-		// Unity 3 name, still present in Unity 4
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
 		}
 
 		public void SetActive(bool value)
@@ -107,13 +91,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && !c.destroyed) return c;
-			return null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			var found = new List<Component>();
@@ -130,7 +107,7 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public Component GetComponentInChildren(Type type)
+		Component GetComponentInChildren(Type type)
 		{
 			if (!activeInHierarchy) return null;
 			foreach (Component c in components)
@@ -145,21 +122,14 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			var found = new List<Component>();
-			CollectInChildren(type, includeInactive, found);
-			return found.ToArray();
-		}
-
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
-			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
+			var found = new List<Component>();
+			CollectInChildren(typeof(T), includeInactive, found);
+			return found.ConvertAll(c => (T)c).ToArray();
 		}
-
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 
 		void CollectInChildren(Type type, bool includeInactive, List<Component> found)
 		{
@@ -183,8 +153,6 @@ namespace UnityEngine
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
@@ -217,15 +185,6 @@ namespace UnityEngine
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.m_tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

@@ -6,8 +6,6 @@ namespace UnityEngine
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get; internal set; }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -17,7 +15,6 @@ namespace UnityEngine
 		internal static Vector3 m_mousePosition;
 		internal static bool mouseDown, mouseHeld, mouseUp;
 
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static int touchCount { get { return current.Length; } }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static Touch GetTouch(int index) { return current[index]; }
@@ -25,9 +22,5 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return StandIn.Engine.KeyDownThisFrame(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool anyKeyDown { get { return mouseDown; } }
 	}
 }

@@ -21,21 +21,16 @@ namespace UnityEngine
 				return Convert.ToHexString(hash).ToLowerInvariant();
 			}
 		}
-		public static string deviceModel { get { return "StandIn Phone"; } }
-		public static string operatingSystem { get { return "Android OS 4.4"; } }
 	}
 
 	public sealed class AndroidJNI
 	{
 		public static int AttachCurrentThread() { return 0; }
-		public static int DetachCurrentThread() { return 0; }
 	}
 
 	public struct LayerMask
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Piece", "BaconIgnore" };
-
-		public int value;
 
 		public static int NameToLayer(string layerName)
 		{
@@ -43,13 +38,5 @@ namespace UnityEngine
 				if (names[i] != null && names[i] == layerName) return i;
 			return -1;
 		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < names.Length && names[layer] != null ? names[layer] : "";
-		}
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { LayerMask m; m.value = intVal; return m; }
 	}
 }

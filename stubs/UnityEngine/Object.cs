@@ -23,12 +23,6 @@ namespace UnityEngine
 			Engine.QueueDestroy(obj);
 		}
 
-		public static void Destroy(Object obj, float t)
-		{
-			if (t <= 0f) { Destroy(obj); return; }
-			Engine.Later(t, () => Destroy(obj));
-		}
-
 		public static void DestroyImmediate(Object obj)
 		{
 			if (obj == null) return;
@@ -37,12 +31,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Instantiate(original, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, new Pose(position, rotation));
+			return Cloner.Instantiate(original);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -82,8 +71,6 @@ namespace UnityEngine
 			copy.destroyed = copy.destroyPending = copy.dying = false;
 			return copy;
 		}
-
-		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 

@@ -22,15 +22,5 @@ namespace UnityEngine
 			if (max <= min) return min;
 			return min + rng.Next(max - min);
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float a = Range(0f, 2f * Mathf.PI);
-				float r = Mathf.Sqrt(value);
-				return new Vector2(r * Mathf.Cos(a), r * Mathf.Sin(a));
-			}
-		}
 	}
 }

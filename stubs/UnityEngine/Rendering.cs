@@ -4,14 +4,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get; set; }
-		public int sortingOrder { get; set; }
-
-		public Material material
-		{
-			get { if (sharedMaterial == null) sharedMaterial = new Material((Shader)null); return sharedMaterial; }
-			set { sharedMaterial = value; }
-		}
+		public Material material { get; set; }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -27,23 +20,15 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; } = Vector2.zero;
-		public Vector2 mainTextureScale { get; set; } = Vector2.one;
-		public int renderQueue { get; set; }
+		public Vector2 mainTextureScale { get; set; } = new Vector2(1f, 1f);
 
 		public Material(Shader shader) { this.shader = shader; }
-
-		public Material(Material source)
-		{
-			shader = source.shader; color = source.color; mainTexture = source.mainTexture;
-			mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
-			name = source.name;
-		}
 	}
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; } = 1;
-		public virtual int height { get; set; } = 1;
+		public int width { get; protected set; } = 1;
+		public int height { get; protected set; } = 1;
 	}
 
 	public class Texture2D : Texture

@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object found;
@@ -71,9 +69,5 @@ namespace UnityEngine
 					found.Add(e.Value);
 			return found.ToArray();
 		}
-
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-		public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.isDone = true; return op; }
 	}
 }

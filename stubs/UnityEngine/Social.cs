@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static void ReportScore(long score, string board, Action<bool> callback) { Engine.Post(() => { if (callback != null) callback(false); }); }
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Engine.Post(() => { if (callback != null) callback(false); }); }
 		public static void ShowLeaderboardUI() { Debug.Log("Social: not signed in"); }
-		public static void ShowAchievementsUI() { Debug.Log("Social: not signed in"); }
 
 		sealed class LocalUser : ILocalUser
 		{
@@ -57,11 +56,5 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 	public class GameCenterPlatform
 	{
 		public static void ResetAllAchievements(Action<bool> callback) { Engine.Post(() => { if (callback != null) callback(false); }); }
-		public static void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope) { Debug.Log("GameCenter: not signed in"); }
 	}
-}
-
-namespace UnityEngine.SocialPlatforms
-{
-	public enum TimeScope { Today, Week, AllTime }
 }

@@ -8,10 +8,8 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 		public int fontSize { get; set; }
 		public TextAnchor anchor { get; set; }
-		public TextAlignment alignment { get; set; }
 		public FontStyle fontStyle { get; set; }
 		public Color color { get; set; } = Color.white;
-		public float characterSize { get; set; } = 1f;
 
 		public string Describe() { return "text \"" + text + "\" " + color; }
 	}

@@ -8,12 +8,9 @@ namespace UnityEngine
 		internal static float m_levelLoadTime;
 		internal static int m_frameCount;
 
-		public static float deltaTime { get { return m_deltaTime * timeScale; } }
-		public static float unscaledDeltaTime { get { return m_deltaTime; } }
+		public static float deltaTime { get { return m_deltaTime; } }
 		public static float time { get { return m_time; } }
 		public static float timeSinceLevelLoad { get { return m_time - m_levelLoadTime; } }
-		public static float realtimeSinceStartup { get { return m_time; } }
 		public static int frameCount { get { return m_frameCount; } }
-		public static float timeScale { get; set; } = 1f;
 	}
 }

@@ -19,12 +19,6 @@ namespace UnityEngine
 		public Quaternion localRotation { get { return m_rot; } set { m_rot = value; } }
 		public Vector3 localScale { get { return m_scale; } set { m_scale = value; } }
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_rot.eulerAngles; }
-			set { m_rot = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position
 		{
 			get { return m_parent == null ? m_pos : m_parent.TransformPoint(m_pos); }
@@ -37,13 +31,7 @@ namespace UnityEngine
 			set { m_rot = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale); }
 		}
@@ -54,9 +42,7 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform parent) { SetParent(parent, true); }
-
-		public void SetParent(Transform parent, bool worldPositionStays)
+		internal void SetParent(Transform parent, bool worldPositionStays)
 		{
 			for (Transform t = parent; t != null; t = t.m_parent)
 				if (t == this) { Debug.LogError("Cannot make a transform a child of itself"); return; }
@@ -93,13 +79,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-				if (t == parent) return true;
-			return false;
-		}
-
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		public Transform Find(string name)
@@ -120,8 +99,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public Transform FindChild(string name) { return Find(name); }
 
 		internal Transform FindStrict(string name)
 		{
@@ -150,11 +127,5 @@ namespace UnityEngine
 			return new Vector3(Div(p.x, m_scale.x), Div(p.y, m_scale.y), Div(p.z, m_scale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
-		public void Translate(Vector3 translation) { m_pos += m_rot * translation; }
-		public void Rotate(Vector3 eulerAngles) { m_rot = m_rot * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 	}
 }

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		internal static readonly List<WWW> pending = new List<WWW>();
@@ -16,7 +16,6 @@ namespace UnityEngine
 		readonly Task task;
 		byte[] m_bytes;
 		string m_error;
-		Dictionary<string, string> m_headers = new Dictionary<string, string>();
 
 		public string url { get; private set; }
 
@@ -61,10 +60,6 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
 				{
 					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					var headers = new Dictionary<string, string>();
-					foreach (var h in response.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					foreach (var h in response.Content.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					m_headers = headers;
 					m_bytes = body;
 					int code = (int)response.StatusCode;
 					if (code < 200 || code >= 300) m_error = code + " " + response.ReasonPhrase;
@@ -90,7 +85,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 
 		public string error
 		{
@@ -107,20 +101,12 @@ namespace UnityEngine
 			get { Ready(); return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); }
 		}
 
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return isDone ? m_headers : new Dictionary<string, string>(); }
-		}
-
 		void Ready()
 		{
 			if (!isDone) throw new UnityException("WWW is not ready downloading yet");
 		}
 
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace("+", " ")); }
-
-		public void Dispose() { }
+		internal static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 	}
 
 	public sealed class WWWForm
@@ -132,8 +118,6 @@ namespace UnityEngine
 			if (body.Length > 0) body.Append('&');
 			body.Append(WWW.EscapeURL(fieldName)).Append('=').Append(WWW.EscapeURL(value ?? ""));
 		}
-
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public byte[] data { get { return Encoding.UTF8.GetBytes(body.ToString()); } }
 

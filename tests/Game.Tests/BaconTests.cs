@@ -20,7 +20,7 @@ public class BaconTests
 	static BaconTouch Poll()
 	{
 		BaconTouch.InputDevice();
-		return BaconTouch.touches.Length > 0 ? BaconTouch.touches[0] : null;
+		return BaconTouch.touches[0];
 	}
 
 	// The user list the server would send; the test fills it where OnMasterReady leaves it empty.
@@ -41,6 +41,7 @@ public class BaconTests
 		Reset();
 		Application.targetFrameRate = 30;
 		EncryptedPlayerPrefs.keys = null;
+		Player.debugCurrentLanguage = null;
 		new GameObject("App").AddComponent<App>();
 		Assert.Equal(60, Application.targetFrameRate);
 		Assert.Equal("defalut", App.isFrameRateMode);
@@ -74,7 +75,8 @@ public class BaconTests
 		Poll();
 		Assert.True(t.isEnded);
 		Engine.Frame();
-		Assert.Null(Poll());
+		Assert.Same(t, Poll());
+		Assert.False(t.isBegan || t.isMoved || t.isEnded);
 	}
 
 	[Fact]

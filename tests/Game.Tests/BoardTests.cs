@@ -58,10 +58,12 @@ public class BoardTests : IDisposable
 		for (int i = 0; i < xy.Length; i += 2) At(xy[i], xy[i + 1]).ChangeColor(color);
 	}
 
+	static Vector3 ScreenOf(int x, int y) { return GameObject.Find("PieceCamera").camera.WorldToScreenPoint(At(x, y).transform.position); }
+
 	// A finger on the piece at (x, y) for the given frames, then released.
 	static void Hold(int x, int y, int frames)
 	{
-		Vector3 p = GameObject.Find("PieceCamera").camera.WorldToScreenPoint(At(x, y).transform.position);
+		Vector3 p = ScreenOf(x, y);
 		Engine.Touch(p.x, p.y);
 		Engine.Frames(frames);
 		Engine.Release(p.x, p.y);
@@ -85,18 +87,19 @@ public class BoardTests : IDisposable
 	public void TapBreaksTheConnectedGroupAttacksAndTheBoardRefills()
 	{
 		Start(1);
-		// An L of five swords; the sixth touches it only at a corner.
+		// An L of five swords with an almighty piece in its bend; a sixth sword touches it only at a corner.
 		Paint(SWORD, 0, 0, 1, 0, 2, 0, 2, 1, 2, 2, 3, 3);
+		Paint(BasicPiece.ALMIGHTY_COLOR_INDEX, 1, 1);
 		Piece above = At(0, 1), corner = At(3, 3);
 		Hold(0, 0, 2);
-		Assert.Equal(5, Events("BrokePiece").Count(h => (string)h["mode"] == "collected"));
-		Assert.Equal(300 - GameParam.AttackDamage(5, Player.atk), Player.monster.hp);
+		Assert.Equal(6, Events("BrokePiece").Count(h => (string)h["mode"] == "collected"));
+		Assert.Equal(300 - GameParam.AttackDamage(6, Player.atk), Player.monster.hp);
 		Assert.Single(Events("MonsterDamage"));
 		Settle();
 		AssertFull();
 		Assert.Same(above, At(0, 0));
 		Assert.Same(corner, At(3, 3));
-		Assert.Equal(5, Player.pieceCount);
+		Assert.Equal(6, Player.pieceCount);
 		Assert.Equal(1, Player.monster.totalTurn);
 		Assert.Empty(Engine.Errors);
 	}
@@ -131,7 +134,7 @@ public class BoardTests : IDisposable
 		Paint(SWORD, 0, 0, 1, 0, 2, 0);
 		Piece left = At(0, 0);
 		// 0.3 s: the others preview, and the release only links the group.
-		Vector3 p = GameObject.Find("PieceCamera").camera.WorldToScreenPoint(At(1, 0).transform.position);
+		Vector3 p = ScreenOf(1, 0);
 		Engine.Touch(p.x, p.y);
 		Engine.Frames(14);
 		Assert.True(left.isPreZipping);
@@ -203,12 +206,35 @@ public class BoardTests : IDisposable
 	}
 
 	[Fact]
+	public void TurnsHealTheMonsterAndRunningOutOfTurnsClearsTheBoard()
+	{
+		Start(5);
+		Paint(SWORD, 0, 0, 1, 0, 2, 0);
+		Hold(0, 0, 2);
+		Assert.Single(Events("MonsterHeal"));
+		Assert.Equal(7000, Player.monster.hp);
+		Assert.Equal(39, Player.monster.turn);
+		Settle();
+		Checker();
+		Player.monster.turn = 1;
+		Paint(EXP, 0, 0, 1, 0, 2, 0);
+		Piece other = At(5, 5);
+		Hold(0, 0, 2);
+		Assert.Single(Events("TurnOver"));
+		Settle();
+		Assert.False(other);
+		AssertFull();
+		Assert.Equal(40, Player.monster.turn);
+	}
+
+	[Fact]
 	public void BottomUpByPushOrTimerWarnsOfTheTopStackThenLosesIt()
 	{
 		Start(1);
 		Piece stack = At(3, 5);
 		stack.zipCount = GameParam.warningStackSize;
 		((PuzzleController)GameObject.Find("PuzzleController").GetComponent(typeof(PuzzleController))).BottomUp();
+		Engine.Frame();
 		Settle();
 		Assert.Same(stack, At(3, 6));
 		Assert.Same(stack, ((List)Events("LostWarning").Single()["pieces"])[0]);
@@ -254,6 +280,7 @@ public class BoardTests : IDisposable
 		Start(1, true);
 		Piece bottom = At(0, 0);
 		Engine.ClickGui("BOTTOM UP");
+		Engine.Frames(2);
 		Settle();
 		Assert.Same(bottom, At(0, 1));
 		Checker();
@@ -272,12 +299,34 @@ public class BoardTests : IDisposable
 		Settle();
 		Assert.Equal(56, Piece.count);
 		Engine.ClickGui("RELOAD");
-		Engine.Frame();
+		Engine.Frames(2);
 		Settle();
 		AssertFull();
 		Engine.ClickGui("FPS:30");
 		Engine.Frame();
 		Assert.Equal(15, Application.targetFrameRate);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FirstStageTeachesStackThenUpThenAttackOnARowOfSwords()
+	{
+		Player.ResetStage(0);
+		Engine.LoadScene("Puzzle");
+		Engine.Frame();
+		Settle();
+		Assert.All(Enumerable.Range(0, 8), x => Assert.True(At(x, 0).isSword));
+		Hold(3, 0, 2);
+		Assert.Equal(8, Piece.FindAll().Count(p => p.isSword));
+		Hold(3, 0, 31);
+		Assert.Equal(8, At(3, 0).zipCount);
+		Settle();
+		Board.BottomUp();
+		Settle();
+		Hold(3, 0, 2);
+		Settle();
+		Assert.Equal(1, Player.stage);
+		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Events("Tutorial").Select(h => (int)h["level"]));
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -25,6 +25,7 @@ public class ServerTests : IDisposable
 		GameEnv.master = null;
 		GameEnv.texts = null;
 		Player.debugCurrentLanguage = null;
+		PuzzleEvent.Clear();
 		Engine.Reset(Directory.CreateTempSubdirectory("server").FullName);
 		Scenes.Register();
 		// The chain ends where the Menu scene is loaded; what Menu does is another area's.
@@ -66,7 +67,8 @@ public class ServerTests : IDisposable
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Equal("open", GameEnv.server_status);
 		Assert.NotEmpty(GameEnv.masterStages);
-		Assert.Equal("soldier", Player.monster.name);
+		// The player was loaded afresh: it meets the first monster.
+		Assert.Equal("MonsterNew", PuzzleEvent.Shift()["name"]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -107,7 +109,6 @@ public class ServerTests : IDisposable
 		Assert.Equal("AutoLogin", Application.loadedLevelName);
 		Assert.Null(GameEnv.texts);
 
-		Assert.True(message.GetComponentInChildren<OverlayButtonCell>() != null, Engine.Dump());
 		UICamera.Click(message.GetComponentInChildren<OverlayButtonCell>().gameObject);
 		Assert.Equal(new[] { "Loading Texts...", "Loading Master Data...", "Welcome" }, LoadingTexts(40));
 		Assert.Equal("Menu", Application.loadedLevelName);
@@ -120,9 +121,10 @@ public class ServerTests : IDisposable
 		StartServer();
 		Engine.LoadScene("Lobby");
 		UnityEngine.Debug.isDebugBuild = true;
-		bool ok = Engine.FramesUntil(() => Engine.GuiButtons.Contains("RESET ALL DATA"), 20);
-		Assert.True(ok, Engine.Dump() + string.Join("\n", Engine.Errors));
-		Assert.True(Player.isTester, Engine.Dump() + string.Join("\n", Engine.Errors));
+		Assert.True(Engine.FramesUntil(() => GameEnv.texts != null, 20));
+		Engine.Frame();
+		Assert.Contains("RESET ALL DATA", Engine.GuiButtons);
+		Assert.True(Player.isTester);
 		Engine.ClickGui("Add Lightning");
 		Engine.Frame();
 		Assert.Equal(10, Player.lightning);

@@ -6,18 +6,11 @@ using System.Reflection;
 
 namespace UnityEngine.StandIn
 {
-	internal struct Pose
-	{
-		public Vector3 position;
-		public Quaternion rotation;
-		public Pose(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
-	}
-
 	internal static class Cloner
 	{
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static Object Instantiate(Object original, Pose? pose)
+		internal static Object Instantiate(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject;
@@ -37,8 +30,8 @@ namespace UnityEngine.StandIn
 				GameObject clone = CloneObject(go, null, map, pairs);
 				foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map);
 				clone.name = go.name + "(Clone)";
-				clone.transform.localPosition = pose.HasValue ? pose.Value.position : go.transform.position;
-				clone.transform.localRotation = pose.HasValue ? pose.Value.rotation : go.transform.rotation;
+				clone.transform.localPosition = go.transform.position;
+				clone.transform.localRotation = go.transform.rotation;
 				foreach (KeyValuePair<Component, Component> p in pairs) Lifecycle.Added(p.Value);
 				return comp == null ? clone : (Object)map[comp];
 			}

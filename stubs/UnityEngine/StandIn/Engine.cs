@@ -20,7 +20,6 @@ namespace UnityEngine.StandIn
 		static readonly List<string> screenshots = new List<string>();
 		static AsyncOperation pendingOperation;
 		static bool inGui;
-		static KeyCode keyDown;
 		static double clock;
 
 		internal static string pendingScene;
@@ -52,7 +51,6 @@ namespace UnityEngine.StandIn
 			Input.current = new Touch[0];
 			Input.m_mousePosition = Vector3.zero;
 			Input.mouseDown = Input.mouseHeld = Input.mouseUp = false;
-			keyDown = KeyCode.None;
 			pendingScene = null;
 			pendingOperation = null;
 			Errors.Clear();
@@ -60,7 +58,6 @@ namespace UnityEngine.StandIn
 			Time.m_time = Time.m_levelLoadTime = Time.m_deltaTime = 0f;
 			clock = 0;
 			Time.m_frameCount = 0;
-			Time.timeScale = 1f;
 			Random.seed = 0;
 			Application.targetFrameRate = 60;
 			Application.loadedLevelName = "";
@@ -155,8 +152,6 @@ namespace UnityEngine.StandIn
 
 		// ---------------------------------------------------------------- timing helpers
 
-		internal static void Later(float delay, Action action) { Scheduler.Later(delay, action); }
-
 		/// Runs the action with the next frame's timers (after Update): how an answer from an outside service arrives.
 		public static void Post(Action action) { Scheduler.Later(0f, action); }
 
@@ -192,7 +187,7 @@ namespace UnityEngine.StandIn
 			if (WaitForRequests) WWW.WaitAll(TimeSpan.FromSeconds(30));
 			int fps = Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
 			Time.m_deltaTime = 1f / fps;
-			clock += (double)Time.m_deltaTime * Time.timeScale;
+			clock += Time.m_deltaTime;
 			Time.m_time = (float)clock;
 			Time.m_frameCount++;
 			NextInput();
@@ -205,7 +200,7 @@ namespace UnityEngine.StandIn
 			}
 			Phase("Update");
 			Scheduler.RunTimers();
-			Scheduler.RunCoroutines(false);
+			Scheduler.RunCoroutines();
 			Phase("LateUpdate");
 			FlushDestroys();
 
@@ -216,7 +211,6 @@ namespace UnityEngine.StandIn
 			guiShown.Clear();
 			guiShown.AddRange(guiDrawn);
 
-			Scheduler.RunCoroutines(true);
 			FlushDestroys();
 			WriteScreenshots();
 			if (pendingScene != null)
@@ -270,14 +264,8 @@ namespace UnityEngine.StandIn
 
 		public static void Release(float x, float y) { inputEvents.Enqueue(() => SetTouch(TouchPhase.Ended, x, y)); }
 
-		/// The Android back key (Escape) is down for one frame.
-		public static void Key(KeyCode key) { inputEvents.Enqueue(() => keyDown = key); }
-
-		internal static bool KeyDownThisFrame(KeyCode key) { return keyDown == key; }
-
 		static void NextInput()
 		{
-			keyDown = KeyCode.None;
 			Input.mouseDown = Input.mouseUp = false;
 			if (Input.current.Length > 0)
 			{
@@ -298,12 +286,11 @@ namespace UnityEngine.StandIn
 		{
 			Vector2 p = new Vector2(x, y);
 			Touch t = Input.current.Length > 0 ? Input.current[0] : new Touch();
-			if (phase == TouchPhase.Began) t = new Touch { fingerId = 0, tapCount = 1, position = p };
+			if (phase == TouchPhase.Began) t = new Touch { fingerId = 0, position = p };
 			else if (Input.current.Length == 0) return;
 			t.deltaPosition = p - t.position;
 			t.position = p;
 			t.phase = phase;
-			t.deltaTime = Time.deltaTime;
 			Input.current = new Touch[] { t };
 			Input.m_mousePosition = p;
 			if (phase == TouchPhase.Began) Input.mouseDown = true;
@@ -381,7 +368,7 @@ namespace UnityEngine.StandIn
 			sb.Append(')');
 			Vector3 s = t.localScale;
 			if (s != Vector3.one) sb.Append(" scale(").Append(F(s.x)).Append(", ").Append(F(s.y)).Append(')');
-			float rz = t.localEulerAngles.z;
+			float rz = t.localRotation.eulerAngles.z;
 			if (Mathf.Abs(rz) > 0.01f && Mathf.Abs(rz - 360f) > 0.01f) sb.Append(" rot ").Append(F(rz));
 			var names = new List<string>();
 			var shown = new List<string>();

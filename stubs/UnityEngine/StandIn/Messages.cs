@@ -43,8 +43,6 @@ namespace UnityEngine.StandIn
 			return bare;
 		}
 
-		internal static bool Has(MonoBehaviour b, string name) { return Find(b.GetType(), name, null, false) != null; }
-
 		// Calls the message on one behaviour; an exception is logged as Unity does and the loop goes on.
 		internal static object Call(Component target, string name, object arg, bool hasArg)
 		{

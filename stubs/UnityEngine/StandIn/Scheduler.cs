@@ -14,7 +14,6 @@ namespace UnityEngine.StandIn
 			public string method;
 			public Action action;
 			public float due;
-			public float repeat;
 			public long seq;
 			public bool cancelled;
 		}
@@ -25,19 +24,19 @@ namespace UnityEngine.StandIn
 
 		internal static void Reset() { timers.Clear(); routines.Clear(); seq = 0; }
 
-		internal static void Invoke(MonoBehaviour b, string methodName, float time, float repeat)
+		internal static void Invoke(MonoBehaviour b, string methodName, float time)
 		{
 			if (Messages.Find(b.GetType(), methodName, null, false) == null)
 			{
 				Debug.LogError("Trying to Invoke method: " + b.GetType().Name + "." + methodName + " couldn't be called.");
 				return;
 			}
-			timers.Add(new Timer { owner = b, method = methodName, due = Time.time + time, repeat = repeat, seq = seq++ });
+			timers.Add(new Timer { owner = b, method = methodName, due = Time.time + time, seq = seq++ });
 		}
 
 		internal static void Later(float delay, Action action)
 		{
-			timers.Add(new Timer { action = action, due = Time.time + delay, repeat = -1f, seq = seq++ });
+			timers.Add(new Timer { action = action, due = Time.time + delay, seq = seq++ });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour b, string methodName)
@@ -68,8 +67,8 @@ namespace UnityEngine.StandIn
 			foreach (Timer t in due)
 			{
 				if (t.cancelled) continue;
-				if (t.repeat > 0f) t.due += t.repeat;
-				else { t.cancelled = true; timers.Remove(t); }
+				t.cancelled = true;
+				timers.Remove(t);
 				if (t.action != null)
 				{
 					try { t.action(); }
@@ -96,13 +95,6 @@ namespace UnityEngine.StandIn
 			routines.Add(co);
 			Step(co);
 			return co;
-		}
-
-		internal static void Stop(MonoBehaviour b, object routine)
-		{
-			foreach (Coroutine co in routines)
-				if (co.owner == (object)b && (co == routine || co.routine == routine)) co.done = true;
-			routines.RemoveAll(c => c.done);
 		}
 
 		internal static void StopAll(MonoBehaviour b)
@@ -133,11 +125,9 @@ namespace UnityEngine.StandIn
 			co.yieldTime = Time.time;
 		}
 
-		static bool Ready(Coroutine co, bool endOfFrame)
+		static bool Ready(Coroutine co)
 		{
 			object w = co.waitingOn;
-			if (w is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame) return false;
 			if (w is Coroutine) return ((Coroutine)w).done;
 			if (Time.frameCount <= co.yieldFrame) return false;
 			if (w is WaitForSeconds) return Time.time >= co.yieldTime + ((WaitForSeconds)w).seconds;
@@ -146,14 +136,14 @@ namespace UnityEngine.StandIn
 			return true;
 		}
 
-		// Resumes every coroutine whose wait is over (after Update, or at the end of the frame for WaitForEndOfFrame).
-		internal static void RunCoroutines(bool endOfFrame)
+		// Resumes every coroutine whose wait is over (after Update).
+		internal static void RunCoroutines()
 		{
 			foreach (Coroutine co in routines.ToArray())
 			{
 				if (co.done) continue;
 				if (co.owner.destroyed) { co.done = true; continue; }
-				if (Ready(co, endOfFrame)) Step(co);
+				if (Ready(co)) Step(co);
 			}
 			routines.RemoveAll(c => c.done);
 		}
