@@ -7,7 +7,7 @@ using UnityEngine.StandIn;
 
 public static class Program
 {
-	const string Usage = "commands: frames N | touch X Y | move X Y | release X Y | click NAME | press NAME | unpress NAME | gui LABEL | screen | load SCENE | quit";
+	const string Usage = "commands: frames N | touch X Y | move X Y | release X Y | click NAME | press NAME | unpress NAME | drag DX DY NAME | gui LABEL | screen | load SCENE | quit";
 
 	public static int Main(string[] args)
 	{
@@ -46,6 +46,19 @@ public static class Program
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	// The active object of that name or path; else the button that carries a label with that text,
+	// as rows and buttons made from one prefab share their names.
+	static GameObject Target(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go != null) return go;
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+			if (label.text == name)
+				for (Transform t = label.transform; t != null; t = t.parent)
+					if (t.gameObject.GetComponents<Button>().Length > 0) return t.gameObject;
+		return null;
+	}
+
 	// One command; false to stop.
 	static bool Run(string line)
 	{
@@ -70,10 +83,16 @@ public static class Program
 			case "click":
 			case "press":
 			case "unpress":
-				GameObject go = GameObject.Find(rest);
+				GameObject go = Target(rest);
 				if (go == null) { Console.Out.WriteLine("no active object " + rest); return true; }
 				if (verb == "click") UICamera.Click(go);
 				else UICamera.Press(go, verb == "press");
+				return true;
+			case "drag":
+				string name = xy.Length > 2 ? rest.Substring(rest.IndexOf(xy[2], rest.IndexOf(xy[1]) + xy[1].Length)) : "";
+				GameObject dragged = Target(name);
+				if (dragged == null) { Console.Out.WriteLine("no active object " + name); return true; }
+				UICamera.Drag(dragged, new Vector2(Number(xy[0]), Number(xy[1])));
 				return true;
 			case "gui":
 				Engine.ClickGui(rest);

@@ -40,7 +40,7 @@ public class PieceController : BaconActor
 		}
 	}
 
-	public bool is_playing {
+	protected bool is_playing {
 		get { return current_action == new CompilerGenerated.VoidCallback(act_play); }
 	}
 
@@ -146,7 +146,7 @@ public class PieceController : BaconActor
 		}
 	}
 
-	public void connect(Piece a, Piece b)
+	protected void connect(Piece a, Piece b)
 	{
 		if (!b || !b.canMatch || !a.Match(b.colorIndex))
 			return;
@@ -358,7 +358,7 @@ public class PieceController : BaconActor
 	/// <summary>
 	/// A full board from the bag. On stage 0, whose bag holds no swords, the bottom row is swords.
 	/// </summary>
-	public void build()
+	protected void build()
 	{
 		board_stage = Player.stage;
 		GameParam.bottomUpTime = GameParam.bottomUpTimeMax;
@@ -374,7 +374,7 @@ public class PieceController : BaconActor
 	/// Pieces fall column by column; the holes left at the top get new pieces, one of which may
 	/// pop as a bomb and another as a box.
 	/// </summary>
-	public void pack_pieces()
+	protected void pack_pieces()
 	{
 		List news = new List();
 		for (int x = 0; x < BasicPiece.MAXX; x++) {
@@ -406,7 +406,7 @@ public class PieceController : BaconActor
 		}
 	}
 
-	public int color_below(int x, int y)
+	protected int color_below(int x, int y)
 	{
 		Piece piece = Piece.Find(x, y - 1);
 		return piece ? piece.colorIndex : -1;
@@ -415,7 +415,7 @@ public class PieceController : BaconActor
 	/// <summary>
 	/// PuzzleStatus.boxs holds the boxes on the board by grade, which raise the bomb chance.
 	/// </summary>
-	public void count_boxes()
+	protected void count_boxes()
 	{
 		int[] counts = new int[3];
 		foreach (Piece piece in Piece.FindAll()) {
@@ -431,7 +431,7 @@ public class PieceController : BaconActor
 	/// Stacks in the top row are lost by the next bottom-up; their warning is renewed whenever
 	/// the set changes.
 	/// </summary>
-	public void update_warning()
+	protected void update_warning()
 	{
 		List pieces = new List();
 		for (int x = 0; x < BasicPiece.MAXX; x++) {
@@ -455,7 +455,7 @@ public class PieceController : BaconActor
 		warning_pieces = pieces;
 	}
 
-	public void push_event(string name, string key, object value)
+	protected void push_event(string name, string key, object value)
 	{
 		Hash h = new Hash();
 		h.Add("name", name);

@@ -131,7 +131,10 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 		}
 		overlay.closeRequestedHandler = new CompilerGenerated.OverlayCloseHandler2(overlay_close_requested_handler);
 		overlay.backgroundHandler = new CompilerGenerated.OverlayCloseHandler2(delegate {
-			Animate(EaseOutSine(TweenA(background, 0.4f, 1)), animated);
+			// A request after the overlay was dismissed would replace the fade-out and its callback.
+			if (overlaies.Contains(overlay)) {
+				Animate(EaseOutSine(TweenA(background, 0.4f, 1)), animated);
+			}
 		});
 		backgrounds.Add(background);
 		overlaies.Add(overlay);

@@ -9,8 +9,10 @@ public static class AutoLoginScene
 	{
 		new GameObject("App").AddComponent<App>();
 		new GameObject("FiveRocks");
-		new GameObject("InAppPurchase").AddComponent<InAppPurchase>();
-		new GameObject("TapjoyUtil").AddComponent<TapjoyUtil>();
+		// InAppPurchase keeps its object across scene loads, and the offer wall's TapjoyUtil with it.
+		GameObject purchase = new GameObject("InAppPurchase");
+		purchase.AddComponent<InAppPurchase>();
+		purchase.AddComponent<TapjoyUtil>();
 		GameObject bgm = new GameObject("BgmEffector");
 		bgm.AddComponent<AudioSource>();
 		bgm.AddComponent<BgmEffector>();

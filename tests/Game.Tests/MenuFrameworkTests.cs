@@ -65,6 +65,16 @@ public class MenuFrameworkTests
 	}
 
 	[Fact]
+	public void RankingWithoutASignedInPlayerSaysSo()
+	{
+		Scene();
+		UICamera.Click(new GameObject("Ranking").AddComponent<Ranking>().gameObject);
+		Engine.Frames(2);
+		var message = (MessageOverlay)UnityEngine.Object.FindObjectOfType(typeof(MessageOverlay));
+		Assert.Equal("Game Center is not available.", message.message);
+	}
+
+	[Fact]
 	public void ConfirmAnswersTrueForOkAndFalseForCancel()
 	{
 		Scene();

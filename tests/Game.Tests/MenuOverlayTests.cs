@@ -67,6 +67,7 @@ public class MenuOverlayTests
 		Click("Gods");
 		Engine.Frames(60);
 		ClickRow(Layer<UnitListOverlay>(), god);
+		Engine.Frames(60);
 	}
 
 	[Fact]
@@ -93,6 +94,7 @@ public class MenuOverlayTests
 		float scroll = Layer<UnitListOverlay>().scrollAmount;
 		Assert.True(scroll >= 300);
 		ClickRow(Layer<UnitListOverlay>(), "Apollo");
+		Engine.Frames(60);
 		var detail = Puzzle<PuzzleUnitDetailOverlay>();
 		Assert.Equal("Apollo", Text(detail, "UnitName"));
 		Assert.Null(Layer<UnitListOverlay>());
@@ -113,7 +115,6 @@ public class MenuOverlayTests
 		Assert.Null(Layer<UnitListOverlay>());
 
 		Open("Zeus");
-		Console.Error.WriteLine("DBG " + string.Join("|", GameObject.Find("PuzzleOverlayLayer").GetComponentsInChildren<OverlayLabeledCell>().Select(c => c.labelText)) + " units " + string.Join(",", Player.units.Select(u => u == null ? "-" : u.name)) + " errs " + string.Join("\n", Engine.Errors));
 		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "remove from the unit");
 		Assert.Null(Player.units[0]);
 		Assert.Null(Layer<UnitListOverlay>());

@@ -8,14 +8,17 @@ using Xunit;
 
 // The Menu scene as the start builds it, on the shipped master data: the header, the row of gods,
 // their detail and skill menu, the stage clear, the rewards and the high score.
-public class MenuSceneTests
+public class MenuSceneTests : IDisposable
 {
-	static string Data(string file)
+	static string Data(string file) { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", file)); }
+
+	// The scene goes with its messages, so the pieces leave the board's counts.
+	public void Dispose()
 	{
-		string dir = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(dir, "stubs/GameServer/data/master.json")))
-			dir = Path.GetDirectoryName(dir);
-		return File.ReadAllText(Path.Combine(dir, "stubs/GameServer/data", file));
+		Engine.RegisterScene("Empty", () => { });
+		Engine.LoadScene("Empty");
+		Engine.Frame();
+		Player.isPausing = false;
 	}
 
 	// A player at the stage with the gods in their slots, in the Menu scene after its first frames.
@@ -31,6 +34,8 @@ public class MenuSceneTests
 		Player.ResetStage(stage);
 		for (int i = 0; i < gods.Length; i++) Player.PlaceUnit(i, gods[i]);
 		PuzzleEvent.Clear();
+		// What the loading screen leaves alive for the Menu.
+		new GameObject("InAppPurchase").AddComponent<InAppPurchase>();
 		Engine.RegisterScene("Menu", MenuScene.Build);
 		Engine.LoadScene("Menu");
 		Engine.Frames(30);
@@ -112,6 +117,31 @@ public class MenuSceneTests
 		Assert.Null(Player.units[1]);
 		Assert.Null(Cell(1).unit);
 		Assert.Null(Overlay<PuzzleUnitDetailOverlay>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void GodListDetailDeploysAnOwnedGodAndPricesAnUnlockInLightning()
+	{
+		Menu(5, "zeus", "hera");
+		Player.InitUnit("poseidon");
+		Click("Gods");
+		Engine.Frames(30);
+		ClickRow(GameObject.Find("OverlayLayer").GetComponentInChildren<UnitListOverlay>(), "Poseidon");
+		Engine.Frames(120);
+		ClickRow(Overlay<PuzzleUnitDetailOverlay>(), "deploy");
+		Engine.Frames(60);
+		Assert.Equal("poseidon", Cell(2).unit.name);
+		// After an action the list does not come back.
+		Assert.Null(GameObject.Find("OverlayLayer").GetComponentInChildren<UnitListOverlay>());
+		Click("Gods");
+		Engine.Frames(30);
+		ClickRow(GameObject.Find("OverlayLayer").GetComponentInChildren<UnitListOverlay>(), "Geryon");
+		Engine.Frames(120);
+		ClickRow(Overlay<PuzzleUnitDetailOverlay>(), "unlock");
+		Engine.Frames(10);
+		Assert.NotNull(GameObject.Find("OverlayLayer").GetComponentInChildren<LightningRequiredOverlay>());
+		Assert.False(Player.allUnits.ContainsKey("geryon"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -220,6 +250,9 @@ public class MenuSceneTests
 		Engine.Frames(20);
 		Assert.NotEqual(Vector3.one, GameObject.Find("Lightning/L_0").transform.localScale);
 		Assert.Equal("x 3", Text("Count"));
+		Click("Lightning");
+		Engine.Frames(10);
+		Assert.NotNull(GameObject.Find("OverlayLayer").GetComponentInChildren<LightningStoreOverlay>());
 		Assert.Empty(Engine.Errors);
 	}
 
