@@ -257,6 +257,19 @@ public class MenuSceneTests : IDisposable
 	}
 
 	[Fact]
+	public void UpButtonPushesTheBoardUpAndBlinksWhenAsked()
+	{
+		Menu(1, "zeus");
+		Piece bottom = Piece.Find(0, 0);
+		Click("BottomUp");
+		Assert.True(Engine.FramesUntil(() => Piece.Find(0, 1) == bottom, 300));
+		PuzzleEvent.Push(new Hash { { "name", "FlashUpButton" } });
+		Engine.Frames(3);
+		Assert.True(GameObject.Find("BottomUp").GetComponent<UIWidget>().alpha < 1);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void NewHighScoreCountsUpInTheLabel()
 	{
 		Menu(1, "zeus");

@@ -38,6 +38,10 @@ namespace UnityEngine.StandIn
 		/// Destroys everything without messages, forgets assets, resets time, input and Random, and reloads PlayerPrefs from the folder.
 		public static void Reset(string persistentDataPath)
 		{
+			// The player quits: every object gets its OnDisable and OnDestroy, then whatever is left is forgotten.
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parent == null) Lifecycle.Destroy(go);
+			FlushDestroys();
 			foreach (GameObject go in objects.ToArray()) Forget(go);
 			objects.Clear();
 			destroyQueue.Clear();
