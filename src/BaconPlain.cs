@@ -78,11 +78,6 @@ public class BaconPlain : BaconMonoBehaviour {
 		set { node_color = value; }
 	}
 
-	public float x {
-		get { return node_position.x; }
-		set { node_position.x = value; apply_position(); }
-	}
-
 	public float y {
 		get { return node_position.y; }
 		set { node_position.y = value; apply_position(); }
@@ -100,6 +95,11 @@ public class BaconPlain : BaconMonoBehaviour {
 
 	public void SetPosition(int x, int y, object z) {
 		SetPosition(new Vector3(x, y, Convert.ToSingle(z)));
+	}
+
+	public void SetSize(int w, int h) {
+		width = w;
+		height = h;
 	}
 
 	// Only pieces sit on lines of the board.

@@ -16,11 +16,6 @@ public class BaconScroller : BaconPlain {
 		return (BaconScroller)create_node(null, "BaconScroller", typeof(BaconScroller));
 	}
 
-	public void SetSize(int w, int h) {
-		width = w;
-		height = h;
-	}
-
 	protected override void touched(BaconTouch touch) {
 		Vector2 top_left = layout_position() - new Vector2(0, scroll);
 		if (touch.isBegan) {

@@ -45,11 +45,6 @@ public class BaconTexture : BaconPlain {
 		SetSize(texture.width, texture.height);
 	}
 
-	public void SetSize(int w, int h) {
-		width = w;
-		height = h;
-	}
-
 	public void SetSizeAndTextureUV(int u, int v, int w, int h) {
 		texture_x = u;
 		texture_y = v;

@@ -50,6 +50,34 @@ public class MenuMonoBehaviour : MonoBehaviour {
 		g.SetActive(active);
 	}
 
+	/// <summary>
+	/// Clears what the scene left under the object.
+	/// </summary>
+	public void RemoveAllChildren() {
+		foreach (Transform child in transform) {
+			Destroy(child.gameObject);
+		}
+	}
+
+	public GameObject add_child(GameObject prefab, Transform parent) {
+		var o = (GameObject)Instantiate(prefab);
+		o.transform.parent = parent;
+		o.transform.localPosition = Vector3.zero;
+		o.transform.localScale = Vector3.one;
+		return o;
+	}
+
+	/// <summary>
+	/// T on o, added when o has none: a prefab found under a base type's name may lack it.
+	/// </summary>
+	public static T component_of<T>(GameObject o) where T : Component {
+		var c = o.GetComponent<T>();
+		if (c == null) {
+			c = o.AddComponent<T>();
+		}
+		return c;
+	}
+
 	public static Button AsButton(GameObject g) {
 		return g.GetComponent<Button>();
 	}
@@ -70,6 +98,21 @@ public class MenuMonoBehaviour : MonoBehaviour {
 	*/
 	public static UnityEngine.Object LoadResource(string path) {
 		return Resources.Load(path);
+	}
+
+	/// <summary>
+	/// The prefab named after the type, or else after the nearest base type that has one, so a
+	/// subclass can reuse its parent's prefab.
+	/// </summary>
+	public static GameObject prefab_for(System.Type type, string kind) {
+		GameObject proto = null;
+		for (var t = type; proto == null; t = t.BaseType) {
+			if (t == null) {
+				throw new System.Exception("Prefab for " + kind + " '" + type.Name + "' not found");
+			}
+			proto = Resources.Load("menu/prefab/" + t.Name) as GameObject;
+		}
+		return proto;
 	}
 
 	public static Texture LoadCharacterTexture(string name) {
@@ -147,23 +190,19 @@ public class MenuMonoBehaviour : MonoBehaviour {
 	}
 
 	public static UITweener TweenSX(GameObject g, float duration, float s) {
-		var scale = g.transform.localScale;
-		return TweenS(g, duration, s, scale.y);
+		return TweenS(g, duration, s, g.transform.localScale.y);
 	}
 
 	public static UITweener TweenSY(GameObject g, float duration, float s) {
-		var scale = g.transform.localScale;
-		return TweenS(g, duration, scale.x, s);
+		return TweenS(g, duration, g.transform.localScale.x, s);
 	}
 
 	public static UITweener TweenX(GameObject g, float duration, float x) {
-		var p = g.transform.localPosition;
-		return TweenP(g, duration, x, p.y);
+		return TweenP(g, duration, x, g.transform.localPosition.y);
 	}
 
 	public static UITweener TweenY(GameObject g, float duration, float y) {
-		var p = g.transform.localPosition;
-		return TweenP(g, duration, p.x, y);
+		return TweenP(g, duration, g.transform.localPosition.x, y);
 	}
 
 	/// <summary>
@@ -376,6 +415,20 @@ public class MenuMonoBehaviour : MonoBehaviour {
 	overlays
 
 	*/
+	/// <summary>
+	/// A layer's first overlay pauses the player and takes the touch from the puzzle, noting both so
+	/// that the layer can give them back when its last overlay leaves.
+	/// </summary>
+	protected static void pause_for_overlays(ref bool player_pausing, ref bool puzzle_controller_touch_enabled) {
+		player_pausing = Player.isPausing;
+		Player.isPausing = true;
+		PuzzleController p;
+		if ((p = GetPuzzleController()) != null && p.isTouchEnable) {
+			p.isTouchEnable = false;
+			puzzle_controller_touch_enabled = true;
+		}
+	}
+
 	public static T PresentOverlay<T>() where T : OverlayBase {
 		return PresentOverlay<T>(null);
 	}

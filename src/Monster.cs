@@ -1,6 +1,7 @@
 using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
+using Util;
 
 /// <summary>
 /// The monster of a stage, read from GameEnv.masterStages[stage].
@@ -8,36 +9,37 @@ using Boo.Lang.Runtime;
 [System.Serializable]
 public class Monster
 {
+	public int hp;
+	/// <summary>
+	/// Turns taken on this stage.
+	/// </summary>
+	public int totalTurn;
+	/// <summary>
+	/// Turns left, starting at maxTurn.
+	/// </summary>
+	public int turn;
+
 	protected Hash data;
-	protected int _hp;
-	protected int total_turn;
-	protected int _turn;
 
 	public Monster(int stage)
 	{
 		object obj = GameEnv.masterStages[stage];
 		if (!(obj is Hash)) obj = RuntimeServices.Coerce(obj, typeof(Hash));
 		data = (Hash)obj;
-		_hp = int_of("hp");
-		_turn = maxTurn;
+		hp = UtilModule.int_of(data, "hp");
+		turn = maxTurn;
 	}
 
 	public string name { get { return data["monster"] as string; } }
 
 	public string localizedName { get { return I18NModule.Localize(name); } }
 
-	public int hp
-	{
-		get { return _hp; }
-		set { _hp = value; }
-	}
-
 	/// <summary>
 	/// Hit points healed at a time; above 0 the monster can heal.
 	/// </summary>
-	public int heal { get { return int_of("heal"); } }
+	public int heal { get { return UtilModule.int_of(data, "heal"); } }
 
-	public bool isDead { get { return _hp <= 0; } }
+	public bool isDead { get { return hp <= 0; } }
 
 	/// <summary>
 	/// The final monster is never attacked.
@@ -49,45 +51,22 @@ public class Monster
 	public string leaderBoardId { get { return data["leader_board_id"] as string; } }
 
 	/// <summary>
-	/// Turns taken on this stage.
-	/// </summary>
-	public int totalTurn
-	{
-		get { return total_turn; }
-		set { total_turn = value; }
-	}
-
-	/// <summary>
 	/// The turn limit; 0 or less is none.
 	/// </summary>
-	public int maxTurn { get { return int_of("max_turn"); } }
-
-	/// <summary>
-	/// Turns left, starting at maxTurn.
-	/// </summary>
-	public int turn
-	{
-		get { return _turn; }
-		set { _turn = value; }
-	}
+	public int maxTurn { get { return UtilModule.int_of(data, "max_turn"); } }
 
 	/// <summary>
 	/// Box chance per 1000.
 	/// </summary>
-	public int popBox { get { return int_of("pop_box"); } }
+	public int popBox { get { return UtilModule.int_of(data, "pop_box"); } }
 
 	public void Damage(int damage)
 	{
-		_hp = Math.Max(0, _hp - damage);
+		hp = Math.Max(0, hp - damage);
 	}
 
 	public void AddTotalTurn(int n)
 	{
-		total_turn += n;
-	}
-
-	protected int int_of(string key)
-	{
-		return data.ContainsKey(key) ? RuntimeServices.UnboxInt32(data[key]) : 0;
+		totalTurn += n;
 	}
 }

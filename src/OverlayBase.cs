@@ -158,27 +158,10 @@ public class OverlayBase : MenuMonoBehaviour {
 	}
 
 	/// <summary>
-	/// Loads the prefab named after T, falling back to each base type's name in turn. The first
-	/// match wins, so a subclass can reuse a parent's prefab.
+	/// A new cell from the prefab named after T or, failing that, after its nearest base type.
 	/// </summary>
 	public T make<T>() where T : OverlayCell {
-		var type = typeof(T) as System.Type;
-		GameObject proto = null;
-		while (proto == null) {
-			if (type == null) {
-				throw new System.Exception("Prefab for cell '" + (typeof(T) as System.Type).Name + "' not found");
-			}
-			proto = Resources.Load("menu/prefab/" + type.Name) as GameObject;
-			type = type.BaseType;
-		}
-
-		var o = (GameObject)Instantiate(proto);
-		var cell = o.GetComponent<T>();
-		// A prefab found under a base type may lack T's component, so it is added.
-		if (cell == null) {
-			cell = o.AddComponent<T>();
-		}
-		return cell;
+		return component_of<T>((GameObject)Instantiate(prefab_for(typeof(T), "cell")));
 	}
 
 	/// <summary>

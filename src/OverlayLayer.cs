@@ -111,15 +111,6 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clears what the scene left under the layer, so the stack starts empty.
-	/// </summary>
-	public void RemoveAllChildren() {
-		foreach (Transform child in transform) {
-			Destroy(child.gameObject);
-		}
-	}
-
-	/// <summary>
 	/// Pushes a T on the stack above a fading-in background. The first overlay pauses the player
 	/// and takes the touch from the puzzle; dismiss_at gives both back when the last one leaves.
 	/// setup runs after Initialize and before Prepare.
@@ -129,13 +120,7 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 
 		int count = ((ICollection)overlaies).Count;
 		if (count == 0) {
-			player_pausing = Player.isPausing;
-			Player.isPausing = true;
-			PuzzleController p;
-			if ((p = GetPuzzleController()) != null && p.isTouchEnable) {
-				p.isTouchEnable = false;
-				puzzle_controller_touch_enabled = true;
-			}
+			pause_for_overlays(ref player_pausing, ref puzzle_controller_touch_enabled);
 		}
 
 		// The background goes under the overlay, so destroying the overlay takes it along. Each
@@ -145,10 +130,7 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 		AdjustDepth(o, count * 100);
 		Animate(EaseOutSine(FromA(TweenA(background, 0.4f, 1), 0)), animated);
 
-		var overlay = o.GetComponent<T>();
-		if (overlay == null) {
-			overlay = o.AddComponent<T>();
-		}
+		var overlay = component_of<T>(o);
 		overlay.closeRequestedHandler = new CompilerGenerated.OverlayCloseHandler(overlay_close_requested_handler);
 		backgrounds.Add(background);
 		overlaies.Add(overlay);
@@ -160,13 +142,5 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 		overlay.Prepare();
 		overlay.Show(animated);
 		return overlay;
-	}
-
-	public GameObject add_child(GameObject prefab, Transform parent) {
-		var o = (GameObject)Instantiate(prefab);
-		o.transform.parent = parent;
-		o.transform.localPosition = Vector3.zero;
-		o.transform.localScale = Vector3.one;
-		return o;
 	}
 }

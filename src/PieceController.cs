@@ -10,13 +10,14 @@ using Boo.Lang;
 [System.Serializable]
 public class PieceController : BaconActor
 {
+	public bool isTouchEnableForce = true;
+
 	protected string tactics_name;
 	protected Piece touched_piece;
 	protected int tutorial_level;
 	protected bool is_beginning;
 	protected float flash_timer;
 	protected BaconPlain piece_root;
-	protected bool is_touch_enable_force = true;
 	protected float pack_wait;
 	protected int board_stage;
 	protected List connections = new List();
@@ -50,11 +51,6 @@ public class PieceController : BaconActor
 
 	public bool canUseSkill {
 		get { return isPlayable; }
-	}
-
-	public bool isTouchEnableForce {
-		get { return is_touch_enable_force; }
-		set { is_touch_enable_force = value; }
 	}
 
 	public IEnumerable puzzles {
@@ -339,7 +335,7 @@ public class PieceController : BaconActor
 	{
 		if (Player.isPausing)
 			return;
-		if (!is_touch_enable_force) {
+		if (!isTouchEnableForce) {
 			cancel_touch();
 			return;
 		}

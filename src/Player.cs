@@ -2,6 +2,7 @@ using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityEngine;
+using Util;
 using Utils;
 
 /// <summary>
@@ -19,10 +20,6 @@ public class Player
 	[System.NonSerialized]
 	protected static bool is_loaded;
 	[System.NonSerialized]
-	protected static int _stage;
-	[System.NonSerialized]
-	protected static int max_stage;
-	[System.NonSerialized]
 	protected static Monster _monster;
 	[System.NonSerialized]
 	protected static Unit[] _units = new Unit[UNIT_SLOT_SIZE];
@@ -39,12 +36,6 @@ public class Player
 	[System.NonSerialized]
 	protected static string reward_date;
 	[System.NonSerialized]
-	protected static ulong high_score;
-	[System.NonSerialized]
-	protected static int high_number;
-	[System.NonSerialized]
-	protected static int high_sword_stack;
-	[System.NonSerialized]
 	protected static int piece_count;
 	[System.NonSerialized]
 	protected static int high_piece_count;
@@ -53,12 +44,22 @@ public class Player
 	[System.NonSerialized]
 	protected static bool is_review_completed;
 	[System.NonSerialized]
-	protected static bool is_tester;
-	[System.NonSerialized]
 	protected static string platform_language;
 	[System.NonSerialized]
 	protected static string country_code;
 
+	[System.NonSerialized]
+	public static int stage;
+	[System.NonSerialized]
+	public static int maxStage;
+	[System.NonSerialized]
+	public static bool isTester;
+	[System.NonSerialized]
+	public static ulong highScore;
+	[System.NonSerialized]
+	public static int highNumber;
+	[System.NonSerialized]
+	public static int highSwordStack;
 	[System.NonSerialized]
 	public static bool isPausing;
 	[System.NonSerialized]
@@ -81,8 +82,8 @@ public class Player
 	{
 		Hash data = SaveData.version == VERSION ? SaveData.playerData : new Hash();
 		bool is_fresh = !data.ContainsKey("stage");
-		_stage = int_of(data, "stage");
-		max_stage = int_of(data, "max_stage");
+		stage = UtilModule.int_of(data, "stage");
+		maxStage = UtilModule.int_of(data, "max_stage");
 		all_units = data["units"] as Hash ?? new Hash();
 		_weapons = data["weapons"] as Hash ?? new Hash();
 		_helms = data["helms"] as Hash ?? new Hash();
@@ -93,21 +94,21 @@ public class Player
 			if (name != null)
 				_units[i] = new Unit(all_units[name] as Hash);
 		}
-		_lightning = int_of(data, "lightning");
-		free_lightning = int_of(data, "free_lightning");
+		_lightning = UtilModule.int_of(data, "lightning");
+		free_lightning = UtilModule.int_of(data, "free_lightning");
 		reward_date = data["reward_date"] as string;
-		high_score = data.ContainsKey("high_score") ? ulong.Parse(Convert.ToString(data["high_score"])) : 0;
-		high_number = int_of(data, "high_number");
-		high_sword_stack = int_of(data, "high_sword_stack");
-		high_piece_count = int_of(data, "high_piece_count");
+		highScore = data.ContainsKey("high_score") ? ulong.Parse(Convert.ToString(data["high_score"])) : 0;
+		highNumber = UtilModule.int_of(data, "high_number");
+		highSwordStack = UtilModule.int_of(data, "high_sword_stack");
+		high_piece_count = UtilModule.int_of(data, "high_piece_count");
 		achievements = data["achievements"] as List ?? new List();
 		is_review_completed = RuntimeServices.ToBool(data["is_review_completed"]);
-		is_tester = RuntimeServices.ToBool(data["is_tester"]);
+		isTester = RuntimeServices.ToBool(data["is_tester"]);
 		is_loaded = true;
 		if (is_fresh)
 			EncounterMonster();
 		else
-			_monster = new Monster(_stage);
+			_monster = new Monster(stage);
 	}
 
 	public static void Save()
@@ -116,8 +117,8 @@ public class Player
 		for (int i = 0; i < _units.Length; i++)
 			slots.Add(_units[i] == null ? null : _units[i].name);
 		Hash data = new Hash();
-		data["stage"] = _stage;
-		data["max_stage"] = max_stage;
+		data["stage"] = stage;
+		data["max_stage"] = maxStage;
 		data["units"] = all_units;
 		data["unit_slots"] = slots;
 		data["weapons"] = _weapons;
@@ -125,13 +126,13 @@ public class Player
 		data["lightning"] = _lightning;
 		data["free_lightning"] = free_lightning;
 		data["reward_date"] = reward_date;
-		data["high_score"] = high_score.ToString();
-		data["high_number"] = high_number;
-		data["high_sword_stack"] = high_sword_stack;
+		data["high_score"] = highScore.ToString();
+		data["high_number"] = highNumber;
+		data["high_sword_stack"] = highSwordStack;
 		data["high_piece_count"] = high_piece_count;
 		data["achievements"] = achievements;
 		data["is_review_completed"] = is_review_completed;
-		data["is_tester"] = is_tester;
+		data["is_tester"] = isTester;
 		SaveData.playerData = data;
 		SaveData.version = VERSION;
 	}
@@ -143,11 +144,6 @@ public class Player
 	{
 		PlayerPrefs.DeleteAll();
 		Load();
-	}
-
-	protected static int int_of(Hash data, string key)
-	{
-		return data.ContainsKey(key) ? RuntimeServices.UnboxInt32(data[key]) : 0;
 	}
 
 	/*****************************
@@ -171,12 +167,6 @@ public class Player
 		get { return string.IsNullOrEmpty(debugCurrentLanguage) ? platform_language : debugCurrentLanguage; }
 	}
 
-	public static bool isTester
-	{
-		get { return is_tester; }
-		set { is_tester = value; }
-	}
-
 	/// <summary>
 	/// No device is reached here; the call is only logged.
 	/// </summary>
@@ -188,18 +178,6 @@ public class Player
 	/*****************************
 	 *		progress
 	 *****************************/
-	public static int stage
-	{
-		get { return _stage; }
-		set { _stage = value; }
-	}
-
-	public static int maxStage
-	{
-		get { return max_stage; }
-		set { max_stage = value; }
-	}
-
 	public static Monster monster { get { return _monster; } }
 
 	/// <summary>
@@ -207,9 +185,9 @@ public class Player
 	/// </summary>
 	public static void EncounterMonster()
 	{
-		_monster = new Monster(_stage);
-		PuzzleEvent.Push(new Hash { { "name", "MonsterNew" }, { "monster", _monster }, { "stage", _stage } });
-		Hash story = GameEnv.masterPictureStories[_stage.ToString()] as Hash;
+		_monster = new Monster(stage);
+		PuzzleEvent.Push(new Hash { { "name", "MonsterNew" }, { "monster", _monster }, { "stage", stage } });
+		Hash story = GameEnv.masterPictureStories[stage.ToString()] as Hash;
 		if (story != null) {
 			isStoryMode = true;
 			string name = RuntimeServices.EqualityOperator(story["type"], "cutin") ? "PictureCutin" : "PictureStory";
@@ -219,9 +197,9 @@ public class Player
 
 	public static void ResetStage(int s)
 	{
-		_stage = s;
-		if (s > max_stage)
-			max_stage = s;
+		stage = s;
+		if (s > maxStage)
+			maxStage = s;
 		EncounterMonster();
 		ResetCoolDown();
 		Save();
@@ -243,7 +221,7 @@ public class Player
 
 	public static void RequestReview()
 	{
-		if (!is_review_completed && _stage >= REVIEW_STAGE)
+		if (!is_review_completed && stage >= REVIEW_STAGE)
 			PuzzleEvent.Push(new Hash { { "name", "RequestReview" } });
 	}
 
@@ -387,7 +365,7 @@ public class Player
 
 	public static int totalLightning { get { return _lightning + free_lightning; } }
 
-	public static bool isLightningUnlocked { get { return max_stage >= LIGHTNING_UNLOCK_STAGE; } }
+	public static bool isLightningUnlocked { get { return maxStage >= LIGHTNING_UNLOCK_STAGE; } }
 
 	public static void AddLightning(int n)
 	{
@@ -419,24 +397,6 @@ public class Player
 	/*****************************
 	 *		records
 	 *****************************/
-	public static ulong highScore
-	{
-		get { return high_score; }
-		set { high_score = value; }
-	}
-
-	public static int highNumber
-	{
-		get { return high_number; }
-		set { high_number = value; }
-	}
-
-	public static int highSwordStack
-	{
-		get { return high_sword_stack; }
-		set { high_sword_stack = value; }
-	}
-
 	public static int pieceCount
 	{
 		get { return piece_count; }

@@ -92,15 +92,6 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clears what the scene left under the layer, so the stack starts empty.
-	/// </summary>
-	public void RemoveAllChildren() {
-		foreach (Transform child in transform) {
-			Destroy(child.gameObject);
-		}
-	}
-
-	/// <summary>
 	/// Pushes a T, loaded from the prefab named after its type. Its background stays clear until
 	/// the overlay asks for it through backgroundHandler. The first overlay pauses the player and
 	/// takes the touch from the puzzle. setup runs after Initialize and before Prepare.
@@ -110,25 +101,16 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 
 		int count = ((ICollection)overlaies).Count;
 		if (count == 0) {
-			player_pausing = Player.isPausing;
-			Player.isPausing = true;
-			PuzzleController p;
-			if ((p = GetPuzzleController()) != null && p.isTouchEnable) {
-				p.isTouchEnable = false;
-				puzzle_controller_touch_enabled = true;
-			}
+			pause_for_overlays(ref player_pausing, ref puzzle_controller_touch_enabled);
 		}
 
 		// As in OverlayLayer, the background goes under the overlay and each level draws 100 higher.
-		var o = self.add_child(self.prefab_for(typeof(T)), transform);
+		var o = self.add_child(prefab_for(typeof(T), "overlay"), transform);
 		var background = self.add_child(backgroundPrefab, o.transform);
 		AdjustDepth(o, count * 100);
 		Animate(TweenA(background, 0.4f, 0), false);
 
-		var overlay = o.GetComponent<T>();
-		if (overlay == null) {
-			overlay = o.AddComponent<T>();
-		}
+		var overlay = component_of<T>(o);
 		overlay.closeRequestedHandler = new CompilerGenerated.OverlayCloseHandler2(overlay_close_requested_handler);
 		overlay.backgroundHandler = new CompilerGenerated.OverlayCloseHandler2(delegate {
 			// A request after the overlay was dismissed would replace the fade-out and its callback.
@@ -146,27 +128,5 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 		overlay.Prepare();
 		overlay.Show(animated);
 		return overlay;
-	}
-
-	/// <summary>
-	/// The prefab named after the type, or after the nearest base type that has one.
-	/// </summary>
-	public GameObject prefab_for(System.Type type) {
-		GameObject proto = null;
-		for (var t = type; proto == null; t = t.BaseType) {
-			if (t == null) {
-				throw new System.Exception("Prefab for overlay '" + type.Name + "' not found");
-			}
-			proto = Resources.Load("menu/prefab/" + t.Name) as GameObject;
-		}
-		return proto;
-	}
-
-	public GameObject add_child(GameObject prefab, Transform parent) {
-		var o = (GameObject)Instantiate(prefab);
-		o.transform.parent = parent;
-		o.transform.localPosition = Vector3.zero;
-		o.transform.localScale = Vector3.one;
-		return o;
 	}
 }

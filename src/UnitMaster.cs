@@ -1,6 +1,7 @@
 using System;
 using Boo.Lang;
 using Boo.Lang.Runtime;
+using Util;
 
 /// <summary>
 /// The master record of a unit, read from GameEnv.masterUnits[name]. Absent numbers are 0.
@@ -25,7 +26,7 @@ public class UnitMaster
 
 	public string localizedComment { get { return I18NModule.Localize(_name + "_comment"); } }
 
-	public int id { get { return int_of("id"); } }
+	public int id { get { return UtilModule.int_of(data, "id"); } }
 
 	/// <summary>
 	/// A key of UnitSkill's skill table, or the passive "love_bomb".
@@ -35,16 +36,16 @@ public class UnitMaster
 	/// <summary>
 	/// Lightning a use of the skill costs.
 	/// </summary>
-	public int skillCost { get { return int_of("skill_cost"); } }
+	public int skillCost { get { return UtilModule.int_of(data, "skill_cost"); } }
 
 	/// <summary>
 	/// Turns the skill cools down at level 1.
 	/// </summary>
-	public int coolDown { get { return int_of("cool_down"); } }
+	public int coolDown { get { return UtilModule.int_of(data, "cool_down"); } }
 
-	public int cost { get { return int_of("cost"); } }
+	public int cost { get { return UtilModule.int_of(data, "cost"); } }
 
-	public int unlockCost { get { return int_of("unlock_cost"); } }
+	public int unlockCost { get { return UtilModule.int_of(data, "unlock_cost"); } }
 
 	public bool canUnlockforce { get { return RuntimeServices.ToBool(data["can_unlock_force"]); } }
 
@@ -59,9 +60,4 @@ public class UnitMaster
 	/// Attack at level 1.
 	/// </summary>
 	public float atk { get { return data.ContainsKey("atk") ? RuntimeServices.UnboxSingle(data["atk"]) : 0f; } }
-
-	protected int int_of(string key)
-	{
-		return data.ContainsKey(key) ? RuntimeServices.UnboxInt32(data[key]) : 0;
-	}
 }

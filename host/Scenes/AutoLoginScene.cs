@@ -7,6 +7,7 @@ public static class AutoLoginScene
 {
 	public static void Build()
 	{
+		SceneParts.Prefabs();
 		new GameObject("App").AddComponent<App>();
 		new GameObject("FiveRocks");
 		// InAppPurchase keeps its object across scene loads, and the offer wall's TapjoyUtil with it.
@@ -17,16 +18,8 @@ public static class AutoLoginScene
 		bgm.AddComponent<AudioSource>();
 		bgm.AddComponent<BgmEffector>();
 
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-
-		// The message's close row is a button that brightens when pressed; the rest is a placeholder.
-		GameObject button_cell = (GameObject)Resources.Load("menu/prefab/OverlayButtonCell");
-		if (button_cell.GetComponents<ColorButton>().Length == 0) button_cell.AddComponent<ColorButton>();
-		OverlayLayer overlays = new GameObject("OverlayLayer").AddComponent<OverlayLayer>();
-		overlays.overlayPrefab = (GameObject)Resources.Load("menu/prefab/Overlay");
-		overlays.backgroundPrefab = (GameObject)Resources.Load("menu/prefab/OverlayBackground");
+		SceneParts.MainCamera();
+		SceneParts.OverlayLayer(new GameObject("OverlayLayer"));
 
 		GameObject autoLogin = new GameObject("AutoLogin");
 		GameObject label = new GameObject("Label");

@@ -7,9 +7,7 @@ public static class FetchPointBackScene
 {
 	public static void Build()
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		SceneParts.MainCamera();
 
 		new GameObject("FetchPointBack").AddComponent<FetchPointBackMonoBehaviour>();
 	}

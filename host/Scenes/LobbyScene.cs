@@ -8,9 +8,7 @@ public static class LobbyScene
 	{
 		new GameObject("App").AddComponent<App>();
 
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		SceneParts.MainCamera();
 
 		new GameObject("Lobby").AddComponent<Lobby>();
 	}

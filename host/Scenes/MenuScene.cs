@@ -8,36 +8,8 @@ public static class MenuScene
 {
 	public static void Build()
 	{
-		// The rows of the overlays and the gods' portraits are buttons that brighten when pressed;
-		// the rest of each prefab is a placeholder.
-		foreach (string cell in new[] { "OverlayButtonCell", "OverlaySwitchCell", "OverlayLightningCell", "UnitListCell", "LightningStoreCell", "StageSelectBossCell", "StageSelectNormalCell" })
-			On<ColorButton>(Prefab(cell));
-		foreach (string side in new[] { "ON", "OFF" })
-			On<UILabel>(Prefab("OverlaySwitchCell").transform.Find(side).gameObject).text = side;
-		GameObject unit_cell = Prefab("UnitCell");
-		On<ColorButton>(unit_cell.transform.Find("UnitImage").gameObject);
-		// The stage clear's panel: the row of gods and the high score counting up.
-		Transform panel = Prefab("PuzzleCongratulationsOverlay").transform.Find("Panel");
-		On<SimpleUnitLayer>(panel.Find("SimpleUnitLayer").gameObject).cellPrefab = Prefab("SimpleUnitCell");
-		On<ValueInterpolator>(panel.Find("HighScore").gameObject);
-		On<HighScore>(panel.Find("HighScore").gameObject);
-
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 0, -10);
-		Camera main = camera.AddComponent<Camera>();
-		main.orthographicSize = 7.1f;
-		main.cullingMask = ~(1 << LayerMask.NameToLayer("Piece"));
-		camera.AddComponent<SetCameraRect>();
-
-		// PuzzleController fits this camera's rect and size to the board.
-		GameObject piece_camera = new GameObject("PieceCamera");
-		piece_camera.transform.position = new Vector3(0, 0, -10);
-		Camera pieces = piece_camera.AddComponent<Camera>();
-		pieces.orthographicSize = 7.092f;
-		pieces.depth = 1;
-		pieces.cullingMask = 1 << LayerMask.NameToLayer("Piece");
-		piece_camera.AddComponent<SetCameraRect>();
+		SceneParts.Prefabs();
+		SceneParts.BoardCameras();
 
 		GameObject root = new GameObject("UI Root");
 		root.AddComponent<UIRoot>();
@@ -77,7 +49,7 @@ public static class MenuScene
 		Child(lightning, "Count", 150, 0).AddComponent<UILabel>();
 		lightning.AddComponent<Lightning>();
 		GameObject unit_layer = Child(menu, "UnitLayer", 0, -400);
-		unit_layer.AddComponent<UnitLayer>().cellPrefab = unit_cell;
+		unit_layer.AddComponent<UnitLayer>().cellPrefab = SceneParts.Prefab("UnitCell");
 		menu.AddComponent<Menu>();
 
 		Button(root, "Pause", -270, 530, "button_pause").AddComponent<Pause>();
@@ -89,23 +61,9 @@ public static class MenuScene
 		Child(root, "PuzzleEffectLayer", 0, 0).AddComponent<PuzzleEffectLayer>();
 		Child(root, "HintLayer", 0, 0).AddComponent<HintLayer>();
 		PuzzleOverlayLayer puzzle_overlays = Child(root, "PuzzleOverlayLayer", 0, 0).AddComponent<PuzzleOverlayLayer>();
-		puzzle_overlays.backgroundPrefab = (GameObject)Resources.Load("menu/prefab/PuzzleOverlayBackground");
-		OverlayLayer overlays = Child(root, "OverlayLayer", 0, 0).AddComponent<OverlayLayer>();
-		overlays.overlayPrefab = (GameObject)Resources.Load("menu/prefab/Overlay");
-		overlays.backgroundPrefab = (GameObject)Resources.Load("menu/prefab/OverlayBackground");
+		puzzle_overlays.backgroundPrefab = SceneParts.Prefab("PuzzleOverlayBackground");
+		SceneParts.OverlayLayer(Child(root, "OverlayLayer", 0, 0));
 		Child(root, "ShareAgent", 0, 0).AddComponent<ShareAgent>();
-	}
-
-	static GameObject Prefab(string name)
-	{
-		return (GameObject)Resources.Load("menu/prefab/" + name);
-	}
-
-	// The component on a prefab, added the first time the scene is built.
-	static T On<T>(GameObject prefab) where T : Component
-	{
-		T[] found = prefab.GetComponents<T>();
-		return found.Length > 0 ? found[0] : prefab.AddComponent<T>();
 	}
 
 	static GameObject Child(GameObject parent, string name, float x, float y)

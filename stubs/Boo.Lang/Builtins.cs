@@ -1,8 +1,7 @@
-// Stands in for the Boo runtime's Builtins (array, reversed, enumerate, map, range, join).
+// Stands in for the Boo runtime's Builtins (array, reversed, enumerate, map).
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 
 namespace Boo.Lang
 {
@@ -21,13 +20,6 @@ namespace Boo.Lang
 			var items = new System.Collections.Generic.List<object>();
 			foreach (object item in enumerable) items.Add(item);
 			return array(elementType, (ICollection)items);
-		}
-
-		public static object[] array(IEnumerable enumerable)
-		{
-			var items = new System.Collections.Generic.List<object>();
-			foreach (object item in enumerable) items.Add(item);
-			return items.ToArray();
 		}
 
 		public static IEnumerable reversed(object enumerable)
@@ -50,25 +42,5 @@ namespace Boo.Lang
 			foreach (object item in Runtime.RuntimeServices.GetEnumerable(enumerable))
 				yield return function.Call(new object[] { item });
 		}
-
-		public static IEnumerable<int> range(int max) { return range(0, max); }
-
-		public static IEnumerable<int> range(int begin, int end)
-		{
-			for (int i = begin; i < end; i++) yield return i;
-		}
-
-		public static string join(IEnumerable enumerable, string separator)
-		{
-			var sb = new StringBuilder();
-			foreach (object item in enumerable)
-			{
-				if (sb.Length > 0) sb.Append(separator);
-				sb.Append(item);
-			}
-			return sb.ToString();
-		}
-
-		public static string join(IEnumerable enumerable) { return join(enumerable, " "); }
 	}
 }

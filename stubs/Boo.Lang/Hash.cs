@@ -12,8 +12,6 @@ namespace Boo.Lang
 
 		public Hash(IDictionary other) : base(other) { }
 
-		public Hash(bool caseInsensitive) : base(caseInsensitive ? StringComparer.OrdinalIgnoreCase : null) { }
-
 		public override object Clone() { return new Hash(this); }
 	}
 }

@@ -15,8 +15,6 @@ namespace Boo.Lang
 
 		public List() { _items = new T[16]; }
 
-		public List(int initialCapacity) { _items = new T[Math.Max(initialCapacity, 1)]; }
-
 		public List(IEnumerable enumerable) : this()
 		{
 			if (enumerable == null) throw new ArgumentNullException("enumerable");
@@ -75,14 +73,6 @@ namespace Boo.Lang
 		void ICollection<T>.Add(T item) { Add(item); }
 		int IList.Add(object value) { Add((T)value); return _count - 1; }
 
-		public List<T> Push(T item) { return Add(item); }
-
-		public List<T> Extend(IEnumerable items)
-		{
-			foreach (object o in items) Add((T)o);
-			return this;
-		}
-
 		public List<T> Insert(int index, T item)
 		{
 			int i = index < 0 ? index + _count : index;
@@ -108,8 +98,6 @@ namespace Boo.Lang
 
 		public bool Contains(T item) { return IndexOf(item) >= 0; }
 		bool IList.Contains(object value) { return value is T || value == null ? Contains((T)value) : false; }
-
-		public T Pop() { return Pop(-1); }
 
 		public T Pop(int index)
 		{
@@ -166,33 +154,10 @@ namespace Boo.Lang
 			return found;
 		}
 
-		public T Find(Predicate<T> condition)
-		{
-			for (int i = 0; i < _count; i++)
-				if (condition(_items[i])) return _items[i];
-			return default(T);
-		}
-
 		public List<T> Sort(Comparison<T> comparison)
 		{
 			Array.Sort(_items, 0, _count, Comparer<T>.Create(comparison));
 			return this;
-		}
-
-		public List<T> Sort()
-		{
-			Array.Sort(_items, 0, _count);
-			return this;
-		}
-
-		public List<T> Reversed
-		{
-			get
-			{
-				T[] items = new T[_count];
-				for (int i = 0; i < _count; i++) items[i] = _items[_count - 1 - i];
-				return NewConcreteList(items, true);
-			}
 		}
 
 		public T[] ToArray()
@@ -254,7 +219,6 @@ namespace Boo.Lang
 	public class List : List<object>, IList
 	{
 		public List() { }
-		public List(int initialCapacity) : base(initialCapacity) { }
 		public List(IEnumerable enumerable) : base(enumerable) { }
 		public List(object[] items, bool takeOwnership) : base(items, takeOwnership) { }
 
@@ -263,7 +227,6 @@ namespace Boo.Lang
 		public new List Add(object item) { base.Add(item); return this; }
 		public new List Remove(object item) { base.Remove(item); return this; }
 		public new List RemoveAt(int index) { base.RemoveAt(index); return this; }
-		public new List Collect(Predicate<object> condition) { return (List)base.Collect(condition); }
 		public new List Sort(Comparison<object> comparison) { base.Sort(comparison); return this; }
 	}
 }

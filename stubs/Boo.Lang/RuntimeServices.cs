@@ -44,14 +44,9 @@ namespace Boo.Lang.Runtime
 		public static int UnboxInt32(object value) { return Number(value).ToInt32(null); }
 		public static long UnboxInt64(object value) { return Number(value).ToInt64(null); }
 		public static uint UnboxUInt32(object value) { return value is int ? unchecked((uint)(int)value) : Number(value).ToUInt32(null); }
-		public static ulong UnboxUInt64(object value) { return value is long ? unchecked((ulong)(long)value) : Number(value).ToUInt64(null); }
-		public static short UnboxInt16(object value) { return Number(value).ToInt16(null); }
-		public static byte UnboxByte(object value) { return Number(value).ToByte(null); }
 		public static float UnboxSingle(object value) { return Number(value).ToSingle(null); }
-		public static double UnboxDouble(object value) { return Number(value).ToDouble(null); }
 		public static decimal UnboxDecimal(object value) { return Number(value).ToDecimal(null); }
 		public static bool UnboxBoolean(object value) { return Number(value).ToBoolean(null); }
-		public static char UnboxChar(object value) { return Number(value).ToChar(null); }
 
 		// null, false and zero are false; an engine object goes through its own bool (false once destroyed); anything else is true.
 		public static bool ToBool(object value)
@@ -113,13 +108,7 @@ namespace Boo.Lang.Runtime
 			return string.Format(format, items.ToArray());
 		}
 
-		public static string op_Modulus(string format, object[] args) { return string.Format(format, args); }
-
 		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
-
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-
-		public static string op_Addition(object lhs, string rhs) { return lhs + rhs; }
 
 		public static bool op_Member(object lhs, IList rhs) { return rhs != null && op_Member(lhs, (IEnumerable)rhs); }
 
@@ -131,6 +120,5 @@ namespace Boo.Lang.Runtime
 			return false;
 		}
 
-		public static bool op_NotMember(object lhs, IEnumerable rhs) { return !op_Member(lhs, rhs); }
 	}
 }

@@ -19,12 +19,6 @@ public static class GoogleIABManager
 			billingSupportedEvent();
 	}
 
-	internal static void raiseBillingNotSupported(string error)
-	{
-		if (billingNotSupportedEvent != null)
-			billingNotSupportedEvent(error);
-	}
-
 	internal static void raiseQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 	{
 		if (queryInventorySucceededEvent != null)

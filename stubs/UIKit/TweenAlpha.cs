@@ -2,14 +2,11 @@
 // when the object has no widget).
 using UnityEngine;
 
-public class TweenAlpha : UITweener
+public class TweenAlpha : TweenValue<TweenAlpha, float>
 {
-	public float from = 1f;
-	public float to = 1f;
-
 	protected float m_alpha = 1f;
 
-	public float value {
+	public override float value {
 		get {
 			UIWidget w = GetComponent<UIWidget>();
 			return w != null ? w.alpha : m_alpha;
@@ -22,16 +19,8 @@ public class TweenAlpha : UITweener
 		}
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override float Lerp(float factor)
 	{
-		value = from + (to - from) * factor;
-	}
-
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-	{
-		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
-		comp.to = alpha;
-		return comp;
+		return from + (to - from) * factor;
 	}
 }

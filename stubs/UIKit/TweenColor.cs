@@ -2,14 +2,11 @@
 // when the object has no widget).
 using UnityEngine;
 
-public class TweenColor : UITweener
+public class TweenColor : TweenValue<TweenColor, Color>
 {
-	public Color from = Color.white;
-	public Color to = Color.white;
-
 	protected Color m_color = Color.white;
 
-	public Color value {
+	public override Color value {
 		get {
 			UIWidget w = GetComponent<UIWidget>();
 			return w != null ? w.color : m_color;
@@ -22,16 +19,8 @@ public class TweenColor : UITweener
 		}
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override Color Lerp(float factor)
 	{
-		value = from + (to - from) * factor;
-	}
-
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
-		comp.from = comp.value;
-		comp.to = color;
-		return comp;
+		return from + (to - from) * factor;
 	}
 }

@@ -1,26 +1,15 @@
 // Stand-in for NGUI's TweenPosition: tweens the local position of its object.
 using UnityEngine;
 
-public class TweenPosition : UITweener
+public class TweenPosition : TweenValue<TweenPosition, Vector3>
 {
-	public Vector3 from;
-	public Vector3 to;
-
-	public Vector3 value {
+	public override Vector3 value {
 		get { return transform.localPosition; }
 		set { transform.localPosition = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override Vector3 Lerp(float factor)
 	{
-		value = from + (to - from) * factor;
-	}
-
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-		comp.from = comp.value;
-		comp.to = pos;
-		return comp;
+		return from + (to - from) * factor;
 	}
 }

@@ -2,26 +2,15 @@
 // (so a turn of more than half a circle goes the way it is asked to).
 using UnityEngine;
 
-public class TweenRotation : UITweener
+public class TweenRotation : TweenValue<TweenRotation, Vector3>
 {
-	public Vector3 from;
-	public Vector3 to;
-
-	public Quaternion value {
-		get { return transform.localRotation; }
-		set { transform.localRotation = value; }
+	public override Vector3 value {
+		get { return transform.localRotation.eulerAngles; }
+		set { transform.localRotation = Quaternion.Euler(value); }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override Vector3 Lerp(float factor)
 	{
-		value = Quaternion.Euler(from + (to - from) * factor);
-	}
-
-	public static TweenRotation Begin(GameObject go, float duration, Vector3 eulerAngles)
-	{
-		TweenRotation comp = UITweener.Begin<TweenRotation>(go, duration);
-		comp.from = comp.value.eulerAngles;
-		comp.to = eulerAngles;
-		return comp;
+		return from + (to - from) * factor;
 	}
 }

@@ -1,26 +1,15 @@
 // Stand-in for NGUI's TweenScale: tweens the local scale of its object.
 using UnityEngine;
 
-public class TweenScale : UITweener
+public class TweenScale : TweenValue<TweenScale, Vector3>
 {
-	public Vector3 from = Vector3.one;
-	public Vector3 to = Vector3.one;
-
-	public Vector3 value {
+	public override Vector3 value {
 		get { return transform.localScale; }
 		set { transform.localScale = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override Vector3 Lerp(float factor)
 	{
-		value = from + (to - from) * factor;
-	}
-
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
-		comp.to = scale;
-		return comp;
+		return from + (to - from) * factor;
 	}
 }

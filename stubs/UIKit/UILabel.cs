@@ -14,11 +14,6 @@ public class UILabel : UIWidget
 		set { mText = value ?? ""; }
 	}
 
-	public int fontSize {
-		get { return mFontSize; }
-		set { mFontSize = value; }
-	}
-
 	public int spacingY {
 		get { return mSpacingY; }
 		set { mSpacingY = value; }

@@ -18,10 +18,6 @@ public abstract class UITweener : MonoBehaviour
 	protected float m_factor;
 	protected float m_waited;
 
-	public float tweenFactor {
-		get { return m_factor; }
-	}
-
 	public void Update()
 	{
 		float dt = Time.deltaTime;

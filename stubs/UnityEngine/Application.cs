@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public static string persistentDataPath { get; set; } = "save";
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get; internal set; } = "";
 
 		public static int targetFrameRate { get; set; } = 60;

@@ -9,7 +9,6 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool isPlaying { get { return playing && clip != null; } }
 
 		public void Play() { playing = true; }

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's yield instructions: Coroutine, WaitForSeconds, AsyncOperation.
+// Stands in for the Unity engine's yield instructions: Coroutine, AsyncOperation.
 using System.Collections;
 
 namespace UnityEngine
@@ -11,16 +11,9 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal object waitingOn;
 		internal int yieldFrame;
-		internal float yieldTime;
 		internal bool done;
 
 		internal Coroutine() { }
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	public class AsyncOperation : YieldInstruction

@@ -6,6 +6,5 @@ namespace UnityEngine
 	public class GUI
 	{
 		public static bool Button(Rect position, string text) { return Engine.GuiButton(text); }
-		public static void Label(Rect position, string text) { Engine.GuiLabel(text); }
 	}
 }

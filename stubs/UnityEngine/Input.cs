@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal static bool mouseDown, mouseHeld, mouseUp;
 
 		public static int touchCount { get { return current.Length; } }
-		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static Touch GetTouch(int index) { return current[index]; }
 		public static Vector3 mousePosition { get { return m_mousePosition; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }

@@ -14,10 +14,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Scheduler.Invoke(this, methodName, time); }
 		public void CancelInvoke() { Scheduler.CancelInvoke(this, null); }
-		public bool IsInvoking() { return Scheduler.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Scheduler.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scheduler.Start(this, routine); }
-		public void StopAllCoroutines() { Scheduler.StopAll(this); }
 	}
 }

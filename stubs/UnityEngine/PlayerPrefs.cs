@@ -22,7 +22,6 @@ namespace UnityEngine
 					JsonElement pair = p.Value;
 					string kind = pair[0].GetString();
 					if (kind == "int") values[p.Name] = pair[1].GetInt32();
-					else if (kind == "float") values[p.Name] = pair[1].GetSingle();
 					else values[p.Name] = pair[1].GetString();
 				}
 			}
@@ -33,7 +32,7 @@ namespace UnityEngine
 			if (file == null) return;
 			var data = new Dictionary<string, object[]>();
 			foreach (KeyValuePair<string, object> e in values)
-				data[e.Key] = new object[] { e.Value is int ? "int" : e.Value is float ? "float" : "string", e.Value };
+				data[e.Key] = new object[] { e.Value is int ? "int" : "string", e.Value };
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
 			File.WriteAllText(file, JsonSerializer.Serialize(data));
 		}
@@ -41,18 +40,14 @@ namespace UnityEngine
 		static void Set(string key, object value) { values[key] = value; Save(); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 			public void Authenticate(Action<bool> callback) { Engine.Post(() => { if (callback != null) callback(false); }); }
 			public bool authenticated { get { return false; } }
 			public string userName { get { return ""; } }
-			public string id { get { return ""; } }
 		}
 	}
 }
@@ -30,7 +29,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface IUserProfile
 	{
 		string userName { get; }
-		string id { get; }
 	}
 
 	public interface ILocalUser : IUserProfile

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine's WWW: a real HTTP request on HttpClient, polled through isDone.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
@@ -19,13 +18,9 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 
-		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url) : this(url, null) { }
 
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-
-		public WWW(string url, byte[] postData, Hashtable headers)
+		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
 			HttpRequestMessage request;
@@ -37,18 +32,11 @@ namespace UnityEngine
 				task = Task.CompletedTask;
 				return;
 			}
-			string contentType = "application/x-www-form-urlencoded";
-			if (postData != null) request.Content = new ByteArrayContent(postData);
-			if (headers != null)
+			if (postData != null)
 			{
-				foreach (DictionaryEntry h in headers)
-				{
-					string k = h.Key.ToString(), v = h.Value == null ? "" : h.Value.ToString();
-					if (k.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) contentType = v;
-					else request.Headers.TryAddWithoutValidation(k, v);
-				}
+				request.Content = new ByteArrayContent(postData);
+				request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
 			}
-			if (request.Content != null) request.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
 			lock (pending) pending.Add(this);
 			task = Run(request);
 		}
@@ -91,11 +79,6 @@ namespace UnityEngine
 			get { return isDone ? m_error : null; }
 		}
 
-		public byte[] bytes
-		{
-			get { Ready(); return m_bytes; }
-		}
-
 		public string text
 		{
 			get { Ready(); return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); }
@@ -104,26 +87,6 @@ namespace UnityEngine
 		void Ready()
 		{
 			if (!isDone) throw new UnityException("WWW is not ready downloading yet");
-		}
-
-		internal static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
-	}
-
-	public sealed class WWWForm
-	{
-		readonly StringBuilder body = new StringBuilder();
-
-		public void AddField(string fieldName, string value)
-		{
-			if (body.Length > 0) body.Append('&');
-			body.Append(WWW.EscapeURL(fieldName)).Append('=').Append(WWW.EscapeURL(value ?? ""));
-		}
-
-		public byte[] data { get { return Encoding.UTF8.GetBytes(body.ToString()); } }
-
-		public Hashtable headers
-		{
-			get { Hashtable h = new Hashtable(); h["Content-Type"] = "application/x-www-form-urlencoded"; return h; }
 		}
 	}
 

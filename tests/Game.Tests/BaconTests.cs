@@ -1,21 +1,7 @@
-using System.IO;
-using Boo.Lang;
-using UnityEngine;
-using UnityEngine.StandIn;
-using Xunit;
-
 // The game's 2-D framework: the layout space, touches, nodes, and what stands on them.
 public class BaconTests
 {
-	static void Reset()
-	{
-		Engine.Reset(Path.Combine(Path.GetTempPath(), "bacon-" + Path.GetRandomFileName()));
-	}
-
-	static string Here([System.Runtime.CompilerServices.CallerFilePath] string file = "")
-	{
-		return Path.GetDirectoryName(file);
-	}
+	static void Reset() { Engine.Reset(Directory.CreateTempSubdirectory("bacon").FullName); }
 
 	static BaconTouch Poll()
 	{
@@ -148,34 +134,21 @@ public class BaconTests
 	[Fact]
 	public void APieceShowsOnItsLineAndColumnOfTheBoardWhereATouchFindsIt()
 	{
-		Reset();
-		EncryptedPlayerPrefs.keys = new[] { "k1", "k2", "k3" };
-		GameEnv.master = (Hash)Utils.UtilsModule.Deserialize(File.ReadAllText(Path.Combine(Here(), "../../stubs/GameServer/data/master.json")));
-		Player.Load();
-		Scenes.Register();
-		Engine.RegisterScene("Empty", () => { });
-		try
-		{
-			Engine.LoadScene("Puzzle");
-			Engine.Frame();
-			PieceController board = UnitSkill.puzzleController.pieceController;
-			Assert.True(Engine.FramesUntil(() => board.isPlayable, 900));
-			Piece piece = Piece.Find(2, 3);
-			Assert.Equal(new Vector3(200, 1136 - 3 * 80 - 40, 0.3f), piece.piecePosition);
+		Run();
+		Engine.LoadScene("Puzzle");
+		Engine.Frame();
+		PieceController board = UnitSkill.puzzleController.pieceController;
+		Assert.True(Engine.FramesUntil(() => board.isPlayable, 900));
+		Piece piece = Piece.Find(2, 3);
+		Assert.Equal(new Vector3(200, 1136 - 3 * 80 - 40, 0.3f), piece.piecePosition);
 
-			// Puzzle's board is 560 high with its bottom at layout y 808: column 2, row 3 shows
-			// at x 160..240, y 488..568.
-			Engine.Touch(238, 1136 - 490);
-			Engine.Frame();
-			Assert.Same(piece, board.touching_piece(BaconTouch.touches[0]));
-			Engine.Move(162, 1136 - 486);
-			Engine.Frame();
-			Assert.Same(Piece.Find(2, 4), board.touching_piece(BaconTouch.touches[0]));
-		}
-		finally
-		{
-			Engine.LoadScene("Empty");
-			Engine.Frame();
-		}
+		// Puzzle's board is 560 high with its bottom at layout y 808: column 2, row 3 shows
+		// at x 160..240, y 488..568.
+		Engine.Touch(238, 1136 - 490);
+		Engine.Frame();
+		Assert.Same(piece, board.touching_piece(BaconTouch.touches[0]));
+		Engine.Move(162, 1136 - 486);
+		Engine.Frame();
+		Assert.Same(Piece.Find(2, 4), board.touching_piece(BaconTouch.touches[0]));
 	}
 }

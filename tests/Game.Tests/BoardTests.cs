@@ -1,33 +1,14 @@
-using System;
-using System.IO;
-using System.Linq;
-using Boo.Lang;
-using UnityEngine;
-using UnityEngine.StandIn;
-using Xunit;
-
 // The board (PieceController under the collect tactics) in the Puzzle debug scene, played by
 // touches through the piece camera, on the shipped master data and a seeded Random.
-public class BoardTests : IDisposable
+public class BoardTests
 {
 	const int SWORD = 4, EXP = 1;
 
-	public BoardTests()
-	{
-		Engine.Reset(Directory.CreateTempSubdirectory("board").FullName);
-		Engine.Seed(5);
-		EncryptedPlayerPrefs.keys = new[] { "k1", "k2", "k3" };
-		GameEnv.master = (Hash)Utils.UtilsModule.Deserialize(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "master.json")));
-		Player.isPausing = false;
-		Player.Load();
-		Scenes.Register();
-		Engine.RegisterScene("Empty", () => { });
-	}
+	public BoardTests() { Run(); }
 
-	// The scene goes with its messages, so the pieces leave the board's buffer.
-	public void Dispose() { Engine.LoadScene("Empty"); Engine.Frame(); Player.isPausing = false; }
+	static PuzzleController Puzzle { get { return GameObject.Find("PuzzleController").GetComponent<PuzzleController>(); } }
 
-	static PieceController Board { get { return ((PuzzleController)GameObject.Find("PuzzleController").GetComponent(typeof(PuzzleController))).pieceController; } }
+	static PieceController Board { get { return Puzzle.pieceController; } }
 
 	// The Puzzle scene on a stage, run until the board takes touches; then a board with no group.
 	static void Start(int stage, bool development = false)
@@ -68,11 +49,6 @@ public class BoardTests : IDisposable
 		Engine.Frames(frames);
 		Engine.Release(p.x, p.y);
 		Engine.Frame();
-	}
-
-	static System.Collections.Generic.List<Hash> Events(string name)
-	{
-		return PuzzleEvent.queue.Cast<Hash>().Where(h => (string)h["name"] == name).ToList();
 	}
 
 	static void AssertFull()
@@ -167,8 +143,9 @@ public class BoardTests : IDisposable
 		Board.BottomUp();
 		Engine.Frames(30);
 		Assert.Single(Events("VLineBom"));
-		Assert.Equal(6, Events("BrokePiece").Count(h => (string)h["mode"] == "explosion"));
-		Assert.Equal(8, Events("BrokePiece").Count(h => (string)h["mode"] == "burst"));
+		var broke = Events("BrokePiece");
+		Assert.Equal(6, broke.Count(h => (string)h["mode"] == "explosion"));
+		Assert.Equal(8, broke.Count(h => (string)h["mode"] == "burst"));
 		Settle();
 		AssertFull();
 		Assert.Same(bottom, At(0, 1));
@@ -233,7 +210,7 @@ public class BoardTests : IDisposable
 		Start(1);
 		Piece stack = At(3, 5);
 		stack.zipCount = GameParam.warningStackSize;
-		((PuzzleController)GameObject.Find("PuzzleController").GetComponent(typeof(PuzzleController))).BottomUp();
+		Puzzle.BottomUp();
 		Engine.Frame();
 		Settle();
 		Assert.Same(stack, At(3, 6));

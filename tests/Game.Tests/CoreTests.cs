@@ -1,6 +1,3 @@
-using System;
-using Xunit;
-
 public class CoreTests
 {
 	public static decimal Twice(decimal v) { return v * 2; }
@@ -30,7 +27,7 @@ public class CoreTests
 	{
 		GameEnv.texts = null;
 		Assert.Equal("stage_name", I18NModule.Localize("stage_name"));
-		var texts = new Boo.Lang.Hash();
+		var texts = new Hash();
 		texts["stage_name"] = "Stage %0 of %1";
 		GameEnv.texts = texts;
 		Assert.Equal("Stage 3 of 10", I18NModule.Localize("stage_name", "3", "10"));

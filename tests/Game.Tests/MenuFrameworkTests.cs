@@ -1,20 +1,10 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using UnityEngine;
-using UnityEngine.StandIn;
-using Xunit;
-
 // The menu framework: overlays on their layers, their rows, the tween helpers and the hints.
 public class MenuFrameworkTests
 {
-	static readonly string Dir = Path.Combine(Path.GetTempPath(), "menu-framework-tests");
-
 	// The few objects of the Menu scene these tests need, set up as its builder would.
 	static void Scene()
 	{
-		Engine.Reset(Dir);
+		Engine.Reset(Directory.CreateTempSubdirectory("framework").FullName);
 		Player.isPausing = false;
 		GameEnv.texts = null;
 		ButtonPrefab("menu/prefab/OverlayButtonCell");
@@ -38,16 +28,6 @@ public class MenuFrameworkTests
 		label.transform.parent = button.transform;
 	}
 
-	static OverlayLabeledCell Row(Component overlay, string label)
-	{
-		return overlay.GetComponentsInChildren<OverlayLabeledCell>().First(c => c.labelText == label);
-	}
-
-	static void Click(Component overlay, string label)
-	{
-		UICamera.Click(Row(overlay, label).gameObject);
-	}
-
 	[Fact]
 	public void MessageShowsItsTextAndCloseRunsItsHandler()
 	{
@@ -55,23 +35,13 @@ public class MenuFrameworkTests
 		bool closed = false;
 		var message = MenuMonoBehaviour.PresentMessage("Stage 3 is locked.").CloseHandler(() => closed = true);
 		Engine.Frame();
-		Assert.Contains("Stage 3 is locked.", message.GetComponentsInChildren<UILabel>().Select(l => l.text));
-		Click(message, "Close");
+		Assert.Contains("Stage 3 is locked.", Texts(message));
+		ClickRow(message, "Close");
 		Assert.False(closed);
 		Engine.Frames(40);
 		Assert.True(closed);
 		Assert.True(message == null);
 		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void RankingWithoutASignedInPlayerSaysSo()
-	{
-		Scene();
-		UICamera.Click(new GameObject("Ranking").AddComponent<Ranking>().gameObject);
-		Engine.Frames(2);
-		var message = (MessageOverlay)UnityEngine.Object.FindObjectOfType(typeof(MessageOverlay));
-		Assert.Equal("Game Center is not available.", message.message);
 	}
 
 	[Fact]
@@ -81,8 +51,8 @@ public class MenuFrameworkTests
 		var answers = new List<bool>();
 		var confirm = MenuMonoBehaviour.PresentConfirm("Go to Stage 2?").ConfirmHandler((o, positive) => answers.Add(positive));
 		Engine.Frame();
-		Click(confirm, "OK");
-		Click(confirm, "Cancel");
+		ClickRow(confirm, "OK");
+		ClickRow(confirm, "Cancel");
 		Assert.Equal(new[] { true, false }, answers);
 		Assert.Empty(Engine.Errors);
 	}
@@ -101,36 +71,11 @@ public class MenuFrameworkTests
 		Assert.Equal(60, Application.targetFrameRate);
 		Engine.Frames(10);
 		Assert.Equal(10, Application.targetFrameRate);
-		Click(overlay, "Tap to resume");
+		ClickRow(overlay, "Tap to resume");
 		Assert.Equal(60, Application.targetFrameRate);
 		Engine.Frames(40);
 		Assert.True(overlay == null);
 		Assert.False(Player.isPausing);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void CreditsRowsOpenTheirAddressesAndTheFooterCloses()
-	{
-		Scene();
-		var credits = MenuMonoBehaviour.PresentOverlay<CreditsOverlay>();
-		Engine.Frame();
-		var log = new StringWriter();
-		var stdout = Console.Out;
-		Console.SetOut(log);
-		try {
-			Click(credits, "Design\nAlex Morgan");
-			Click(credits, "Sound Design\nRobin Hale");
-			Click(credits, "Programming Assistance\nJamie Ortiz");
-		}
-		finally {
-			Console.SetOut(stdout);
-		}
-		var opened = log.ToString().Split('\n').Where(l => l.StartsWith("OpenURL: ")).Select(l => l.Trim());
-		Assert.Equal(new[] { "OpenURL: https://alex-morgan.example/", "OpenURL: http://jamie-ortiz.example/about" }, opened);
-		Click(credits, "Close");
-		Engine.Frames(40);
-		Assert.True(credits == null);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -1,11 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
-using Boo.Lang;
-using UnityEngine;
-using UnityEngine.StandIn;
-using Xunit;
-
 // What the Menu scene's buttons open: the god list and a god's detail, the journey, the credits,
 // the ranking, the share buttons and the review prompt.
 public class MenuOverlayTests
@@ -13,67 +5,18 @@ public class MenuOverlayTests
 	// ShareAgent keeps the first capture folder it sees, so every test here uses one folder.
 	static readonly string folder = Path.Combine(Path.GetTempPath(), "menu-overlay-tests");
 
-	// A player who reached max, now at stage, with the gods in their slots, in the Menu scene.
-	static void Menu(int max, int stage, params string[] gods)
+	public MenuOverlayTests()
 	{
 		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-		Engine.Reset(folder);
-		Engine.Seed(3);
-		EncryptedPlayerPrefs.keys = new[] { "k1", "k2", "k3" };
-		GameEnv.master = (Hash)Utils.UtilsModule.Deserialize(Data("master.json"));
-		GameEnv.texts = (Hash)Utils.UtilsModule.Deserialize(Data("texts/en.json"));
-		Player.isPausing = false;
-		Player.Load();
-		Player.ResetStage(max);
-		Player.ResetStage(stage);
-		for (int i = 0; i < gods.Length; i++) Player.PlaceUnit(i, gods[i]);
-		PuzzleEvent.Clear();
-		Engine.RegisterScene("Menu", MenuScene.Build);
-		Engine.RegisterScene("AutoLogin", AutoLoginScene.Build);
-		Engine.LoadScene("Menu");
-		Engine.Frames(30);
+		Run(folder);
 	}
-
-	static string Data(string file) { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", file)); }
-
-	static T Layer<T>() where T : Component { return GameObject.Find("OverlayLayer").GetComponentsInChildren<T>().LastOrDefault(); }
-
-	static T Puzzle<T>() where T : Component { return GameObject.Find("PuzzleOverlayLayer").GetComponentInChildren<T>(); }
-
-	static void Click(string name) { UICamera.Click(GameObject.Find(name)); }
-
-	static void ClickRow(Component overlay, string label)
-	{
-		UICamera.Click(overlay.GetComponentsInChildren<OverlayLabeledCell>().First(c => c.labelText == label).gameObject);
-		Engine.Frames(60);
-	}
-
-	static string Text(Component c, string child) { return c.transform.Find(child).GetComponent<UILabel>().text; }
 
 	static string Message() { return Text(Layer<OverlayTextCell>(), "Label"); }
-
-	static string Logged(Action action)
-	{
-		var log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
-	}
-
-	static void Open(string god)
-	{
-		Click("Gods");
-		Engine.Frames(60);
-		ClickRow(Layer<UnitListOverlay>(), god);
-		Engine.Frames(60);
-	}
 
 	[Fact]
 	public void GodListShowsTheShownGodsByIdWithCostAndWeaponsAndComesBackAtItsScroll()
 	{
-		Menu(5, 5, "zeus");
+		Menu(5, "zeus");
 		((Hash)GameEnv.masterUnits["hera"])["is_hidden"] = true;
 		Player.AddWeapon("zeus", 2);
 		Click("Gods");
@@ -93,12 +36,11 @@ public class MenuOverlayTests
 		Engine.Frames(120);
 		float scroll = Layer<UnitListOverlay>().scrollAmount;
 		Assert.True(scroll >= 300);
-		ClickRow(Layer<UnitListOverlay>(), "Apollo");
-		Engine.Frames(60);
+		ClickRow(Layer<UnitListOverlay>(), "Apollo", 120);
 		var detail = Puzzle<PuzzleUnitDetailOverlay>();
 		Assert.Equal("Apollo", Text(detail, "UnitName"));
 		Assert.Null(Layer<UnitListOverlay>());
-		ClickRow(detail, "Close");
+		ClickRow(detail, "Close", 60);
 		Assert.Equal(scroll, Layer<UnitListOverlay>().scrollAmount);
 		Assert.Empty(Engine.Errors);
 	}
@@ -106,22 +48,22 @@ public class MenuOverlayTests
 	[Fact]
 	public void GodDetailDeploysAnOwnedGodRemovesADeployedOneAndUnlocksForLightning()
 	{
-		Menu(5, 5, "zeus");
+		Menu(5, "zeus");
 		Player.InitUnit("apollo");
-		Open("Apollo");
-		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "deploy");
+		OpenGod("Apollo");
+		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "deploy", 60);
 		Assert.Equal("apollo", Player.units[1].name);
-		Assert.Equal("apollo", GameObject.Find("UnitLayer").GetComponent<UnitLayer>().cellAt(1).unit.name);
+		Assert.Equal("apollo", Cell(1).unit.name);
 		Assert.Null(Layer<UnitListOverlay>());
 
-		Open("Zeus");
-		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "remove from the unit");
+		OpenGod("Zeus");
+		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "remove from the unit", 60);
 		Assert.Null(Player.units[0]);
 		Assert.Null(Layer<UnitListOverlay>());
 
 		Player.AddLightning(30);
-		Open("Geryon");
-		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "unlock");
+		OpenGod("Geryon");
+		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "unlock", 60);
 		Assert.Equal("geryon", Player.units[0].name);
 		Assert.Equal(0, Player.totalLightning);
 		Assert.Empty(Engine.Errors);
@@ -130,16 +72,14 @@ public class MenuOverlayTests
 	[Fact]
 	public void NewGodOpensTheDetailOfAGodInTheRowAndItsShareIsCapturedAndRecorded()
 	{
-		Menu(5, 5, "zeus", "hera", "poseidon");
-		PuzzleEvent.Push(new Hash { { "name", "BoxOpened" }, { "position", Vector3.zero }, { "result", new Hash { { "item", "unit" }, { "name", "apollo" } } } });
-		Engine.Frames(60);
-		UICamera.Click(GameObject.Find("UnitLayer").GetComponent<UnitLayer>().cellAt(1).transform.Find("UnitImage").gameObject);
-		Engine.Frames(30);
+		Menu(5, "zeus", "hera", "poseidon");
+		GotGod("apollo");
+		ClickGod(1);
 		Click("OpenDetail(Clone)");
 		Engine.Frames(60);
 		var detail = Puzzle<PuzzleUnitDetailOverlay>();
 		Assert.Equal("Hera", Text(detail, "UnitName"));
-		ClickRow(detail, "Close");
+		ClickRow(detail, "Close", 60);
 
 		string log = Logged(() => { Click("Share"); Engine.Frames(2); });
 		Assert.Contains("SocialConnector: Share(I got Apollo in @playMUJO! #mujo, http://appstore.com/mujo, " + folder + "/share_ss.png)", log);
@@ -150,18 +90,16 @@ public class MenuOverlayTests
 	[Fact]
 	public void StageClearSharesAndThenAsksForAReviewThatLaterLeavesOpenAndRateCompletes()
 	{
-		Menu(6, 4, "zeus");
-		GameObject.Find("PuzzleController").GetComponent<CollectPieceController>().attack_monster(new List(), 0, Player.monster.hp, new Vector3(320, 900, 0));
-		Assert.True(Engine.FramesUntil(() => Puzzle<PuzzleCongratulationsOverlay>() != null, 300));
-		Engine.Frames(90);
-		var congratulations = Puzzle<PuzzleCongratulationsOverlay>();
-		string log = Logged(() => { ClickRow(congratulations, "Share"); });
+		Player.ResetStage(6);
+		Menu(4, "zeus");
+		var congratulations = ClearStage();
+		string log = Logged(() => ClickRow(congratulations, "Share", 60));
 		Assert.Contains("SocialConnector: Share(I destroyed Stage 4 : Knight Pair in @playMUJO! #mujo", log);
 		Assert.True(Player.HasAchievement("first_share_when_cleared_a_stage"));
 
-		ClickRow(congratulations, "continue");
+		ClickRow(congratulations, "continue", 60);
 		Assert.True(Engine.FramesUntil(() => Layer<ReviewOverlay>() != null, 300));
-		ClickRow(Layer<ReviewOverlay>(), "Later");
+		ClickRow(Layer<ReviewOverlay>(), "Later", 60);
 		Assert.Null(Layer<ReviewOverlay>());
 		PuzzleEvent.Clear();
 		Player.RequestReview();
@@ -169,7 +107,7 @@ public class MenuOverlayTests
 
 		((PuzzleEffectLayer)UnityEngine.Object.FindObjectOfType(typeof(PuzzleEffectLayer))).present_review();
 		Engine.Frames(30);
-		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.mujo", Logged(() => ClickRow(Layer<ReviewOverlay>(), "Rate")));
+		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.mujo", Logged(() => ClickRow(Layer<ReviewOverlay>(), "Rate", 60)));
 		Assert.Null(Layer<ReviewOverlay>());
 		Player.RequestReview();
 		Assert.Null(PuzzleEvent.Shift());
@@ -179,31 +117,39 @@ public class MenuOverlayTests
 	[Fact]
 	public void RankingNeedsASignInAndExtraOpensTheCreditsAndTheJourneyWhoseStagesAnswerByState()
 	{
-		Menu(6, 5);
+		Player.ResetStage(6);
+		Menu(5);
 		Click("Ranking");
 		Engine.Frames(30);
 		Assert.Equal("Game Center is not available.", Message());
-		ClickRow(Layer<MessageOverlay>(), "Close");
+		ClickRow(Layer<MessageOverlay>(), "Close", 60);
 
 		Click("Extra");
 		Engine.Frames(30);
-		ClickRow(Layer<ExtraOverlay>(), "Credits");
-		Assert.Contains("OpenURL: https://alex-morgan.example/", Logged(() => ClickRow(Layer<CreditsOverlay>(), "Design\nAlex Morgan")));
-		ClickRow(Layer<CreditsOverlay>(), "Close");
+		ClickRow(Layer<ExtraOverlay>(), "Credits", 60);
+		// A row with an address opens it, one without does nothing.
+		var credits = Layer<CreditsOverlay>();
+		string log = Logged(() => {
+			ClickRow(credits, "Design\nAlex Morgan");
+			ClickRow(credits, "Sound Design\nRobin Hale");
+			ClickRow(credits, "Programming Assistance\nJamie Ortiz");
+		});
+		var opened = log.Split('\n').Where(l => l.StartsWith("OpenURL: ")).Select(l => l.Trim());
+		Assert.Equal(new[] { "OpenURL: https://alex-morgan.example/", "OpenURL: http://jamie-ortiz.example/about" }, opened);
+		ClickRow(credits, "Close", 60);
 		Assert.Null(Layer<CreditsOverlay>());
 
-		ClickRow(Layer<ExtraOverlay>(), "JOURNEY");
+		ClickRow(Layer<ExtraOverlay>(), "JOURNEY", 60);
 		var journey = Layer<StageSelectOverlay>();
-		ClickRow(journey, "Stage 5");
+		ClickRow(journey, "Stage 5", 60);
 		Assert.Equal("You are here.", Message());
-		ClickRow(Layer<MessageOverlay>(), "Close");
-		ClickRow(journey, "Stage 8");
+		ClickRow(Layer<MessageOverlay>(), "Close", 60);
+		ClickRow(journey, "Stage 8", 60);
 		Assert.Equal("Stage 8 is locked.", Message());
-		ClickRow(Layer<MessageOverlay>(), "Close");
-		ClickRow(journey, "Stage 3");
+		ClickRow(Layer<MessageOverlay>(), "Close", 60);
+		ClickRow(journey, "Stage 3", 60);
 		Assert.StartsWith("Are you sure to want to go to Stage 3?", Message());
-		UICamera.Click(Layer<ConfirmOverlay>().GetComponentsInChildren<OverlayLabeledCell>().First(c => c.labelText == "OK").gameObject);
-		Engine.Frame();
+		ClickRow(Layer<ConfirmOverlay>(), "OK", 1);
 		Assert.Equal("AutoLogin", Application.loadedLevelName);
 		Assert.Equal(3, Player.stage);
 		Assert.Equal(6, Player.maxStage);

@@ -1,44 +1,11 @@
-using System;
-using System.IO;
-using System.Linq;
-using Boo.Lang;
-using UnityEngine.StandIn;
-using Xunit;
-
 // The player's state on the shipped master data (stubs/GameServer/data/master.json).
 public class ModelTests
 {
-	static string folder;
-
-	// One run of the game: the engine over the saved folder, the master data as the server hands it.
-	static void Run(bool fresh_folder)
-	{
-		if (fresh_folder || folder == null)
-			folder = Directory.CreateTempSubdirectory("model").FullName;
-		Engine.Reset(folder);
-		Engine.Seed(7);
-		EncryptedPlayerPrefs.keys = new[] { "k1", "k2", "k3" };
-		string dir = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(dir, "stubs/GameServer/data/master.json")))
-			dir = Path.GetDirectoryName(dir);
-		GameEnv.master = (Hash)Utils.UtilsModule.Deserialize(File.ReadAllText(Path.Combine(dir, "stubs/GameServer/data/master.json")));
-		PuzzleEvent.Clear();
-		Player.Load();
-	}
-
-	static System.Collections.Generic.List<Hash> Events(string name)
-	{
-		var found = new System.Collections.Generic.List<Hash>();
-		Hash h;
-		while ((h = PuzzleEvent.Shift()) != null)
-			if ((string)h["name"] == name) found.Add(h);
-		return found;
-	}
+	public ModelTests() { Run(); }
 
 	[Fact]
 	public void SaveAndLoadKeepsTheGameAcrossRunsUntilResetAllData()
 	{
-		Run(true);
 		Assert.Equal("soldier", Player.monster.name);
 		Assert.Single(Events("PictureStory"));
 		Player.ResetStage(5);
@@ -56,7 +23,7 @@ public class ModelTests
 		SaveData.server_name_index = 1;
 		Player.Save();
 
-		Run(false);
+		Run(Application.persistentDataPath);
 		Assert.Equal(4, Player.stage);
 		Assert.Equal(5, Player.maxStage);
 		Assert.Equal("knightdouble", Player.monster.name);
@@ -82,7 +49,6 @@ public class ModelTests
 	[Fact]
 	public void StageProgressMeetsTheStagesMonsterWhichDiesOfDamage()
 	{
-		Run(true);
 		PuzzleEvent.Clear();
 		Player.ResetStage(3);
 		Hash met = Events("MonsterNew").Single();
@@ -108,7 +74,6 @@ public class ModelTests
 	[Fact]
 	public void UnitsArePlacedGainLevelsAndCoolDownWithTurns()
 	{
-		Run(true);
 		Player.InitUnit("zeus");
 		Assert.Equal(1, RuntimeLv("zeus"));
 		Assert.False(Player.HasUnit("zeus"));
@@ -157,7 +122,6 @@ public class ModelTests
 	[Fact]
 	public void LightningDailyRewardRefillsTheFreeStockAndUnlocksAtStage4()
 	{
-		Run(true);
 		Assert.False(Player.isLightningUnlocked);
 		Player.PushReward();
 		Hash reward = Events("Reward").Single();
@@ -188,7 +152,6 @@ public class ModelTests
 	[Fact]
 	public void UseLightningWithTooLittleStockSpendsNothingAndAsksForMore()
 	{
-		Run(true);
 		Player.AddLightning(1);
 		PuzzleEvent.Clear();
 		Player.UseLightning(2);
@@ -199,7 +162,6 @@ public class ModelTests
 	[Fact]
 	public void LevelsStopAtTheCapWhereCooldownIsShortest()
 	{
-		Run(true);
 		Player.PlaceUnit(0, "zeus");
 		Unit zeus = Player.units[0];
 		Assert.Equal(5, zeus.maxCoolDownCount);
@@ -222,7 +184,6 @@ public class ModelTests
 	[Fact]
 	public void AttackGrowsWithLevelAndWeapons()
 	{
-		Run(true);
 		Assert.Equal(1f, Player.atk);
 		Player.PlaceUnit(0, "zeus");
 		Assert.Equal(1.2f, Player.atk, 3);
@@ -239,7 +200,6 @@ public class ModelTests
 	[Fact]
 	public void AnAchievementPaysOnlyOnce()
 	{
-		Run(true);
 		Achievement.ChaindBombs(6);
 		Achievement.ChaindBombs(6);
 		Assert.Equal(4, Player.lightning);
@@ -252,7 +212,6 @@ public class ModelTests
 	[Fact]
 	public void DropTableSamplesByGradeWeightAndGrantsOnlyWhatThePlayerCanTake()
 	{
-		Run(true);
 		List table = GameEnv.masterDropItems;
 		var seen = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < 2000; i++) {
@@ -279,7 +238,6 @@ public class ModelTests
 	[Fact]
 	public void BombsBoxesAndSaboteursFollowStageAndLevel()
 	{
-		Run(true);
 		var no_box = new List(new object[] { 0, 0, 0 });
 		int bombs = 0, early = 0, full = 0, first_row = 0;
 		for (int i = 0; i < 1000; i++) {

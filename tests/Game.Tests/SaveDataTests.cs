@@ -1,9 +1,4 @@
-using System;
-using System.IO;
 using System.Text.Json.Nodes;
-using UnityEngine;
-using UnityEngine.StandIn;
-using Xunit;
 
 public class SaveDataTests : IDisposable
 {
@@ -26,9 +21,9 @@ public class SaveDataTests : IDisposable
 	public void SavesWrittenInOneRunAreReadInTheNext()
 	{
 		start_run();
-		var player = new Boo.Lang.Hash();
+		var player = new Hash();
 		player["stage"] = 3;
-		player["units"] = new Boo.Lang.List(new object[] { "zeus", 1.5f }, true);
+		player["units"] = new List(new object[] { "zeus", 1.5f }, true);
 		SaveData.playerData = player;
 		SaveData.version = 2;
 		string login = SaveData.userLogin;
@@ -37,9 +32,9 @@ public class SaveDataTests : IDisposable
 		SaveData.server_name_index = 1;
 
 		start_run();
-		Boo.Lang.Hash loaded = SaveData.playerData;
+		Hash loaded = SaveData.playerData;
 		Assert.Equal(3L, loaded["stage"]);
-		Assert.Equal(new object[] { "zeus", 1.5 }, ((Boo.Lang.List)loaded["units"]).ToArray());
+		Assert.Equal(new object[] { "zeus", 1.5 }, ((List)loaded["units"]).ToArray());
 		Assert.Equal(2, SaveData.version);
 		Assert.StartsWith("login-", login);
 		Assert.Equal(login, SaveData.userLogin);
@@ -77,11 +72,11 @@ public class SaveDataTests : IDisposable
 	public void DeserializeGivesBooHashesAndListsAllTheWayDown()
 	{
 		object o = Utils.UtilsModule.Deserialize("{\"a\":[{\"b\":[1,2.5,\"x\",true,null]},[[]]],\"n\":7}");
-		var top = Assert.IsType<Boo.Lang.Hash>(o);
-		var a = Assert.IsType<Boo.Lang.List>(top["a"]);
-		var b = Assert.IsType<Boo.Lang.List>(Assert.IsType<Boo.Lang.Hash>(a[0])["b"]);
+		var top = Assert.IsType<Hash>(o);
+		var a = Assert.IsType<List>(top["a"]);
+		var b = Assert.IsType<List>(Assert.IsType<Hash>(a[0])["b"]);
 		Assert.Equal(new object[] { 1L, 2.5, "x", true, null }, b.ToArray());
-		Assert.IsType<Boo.Lang.List>(Assert.IsType<Boo.Lang.List>(a[1])[0]);
+		Assert.IsType<List>(Assert.IsType<List>(a[1])[0]);
 		Assert.Equal(7L, top["n"]);
 	}
 }

@@ -1,17 +1,10 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using UnityEngine;
-using UnityEngine.StandIn;
-using Xunit;
 
 // The game against the stand-in server (stubs/GameServer, started here on a free port): the loading
 // chain of the AutoLogin scene with its fallback and retry, and the Lobby's debug menu.
 public class ServerTests : IDisposable
 {
-	static readonly string Data = Path.Combine(AppContext.BaseDirectory, "data");
 	readonly int port;
 	HttpListener server;
 
@@ -36,10 +29,9 @@ public class ServerTests : IDisposable
 	{
 		if (server != null) server.Stop();
 		Player.debugCurrentLanguage = null;
-		Scenes.Register();
 	}
 
-	void StartServer(string data = null) { server = GameServerStandIn.Server.Start(port, data ?? Data); }
+	void StartServer(string data = null) { server = GameServerStandIn.Server.Start(port, data ?? DataFolder); }
 
 	// Runs the AutoLogin scene until Menu is loaded (or frames run out); the loading label's texts in order.
 	static List<string> LoadingTexts(int frames = 20)
@@ -52,11 +44,6 @@ public class ServerTests : IDisposable
 			return Application.loadedLevelName == "Menu";
 		}, frames);
 		return shown;
-	}
-
-	static Boo.Lang.Hash English()
-	{
-		return (Boo.Lang.Hash)Utils.UtilsModule.Deserialize(File.ReadAllText(Path.Combine(Data, "texts", "en.json")));
 	}
 
 	[Fact]
@@ -79,7 +66,7 @@ public class ServerTests : IDisposable
 		Player.debugCurrentLanguage = "xxx";
 		LoadingTexts();
 		Assert.Equal("Menu", Application.loadedLevelName);
-		Assert.Equal(English().Count, GameEnv.texts.Count);
+		Assert.Equal(Json("texts/en.json").Count, GameEnv.texts.Count);
 	}
 
 	[Fact]
@@ -87,7 +74,7 @@ public class ServerTests : IDisposable
 	{
 		string data = Directory.CreateTempSubdirectory("serverdata").FullName;
 		Directory.CreateDirectory(Path.Combine(data, "texts"));
-		File.Copy(Path.Combine(Data, "master.json"), Path.Combine(data, "master.json"));
+		File.Copy(Path.Combine(DataFolder, "master.json"), Path.Combine(data, "master.json"));
 		File.WriteAllText(Path.Combine(data, "texts", "ja.json"), "<html>");
 		StartServer(data);
 		Player.debugCurrentLanguage = "ja";
@@ -112,7 +99,7 @@ public class ServerTests : IDisposable
 		UICamera.Click(message.GetComponentInChildren<OverlayButtonCell>().gameObject);
 		Assert.Equal(new[] { "Loading Texts...", "Loading Master Data...", "Welcome" }, LoadingTexts(40));
 		Assert.Equal("Menu", Application.loadedLevelName);
-		Assert.Equal(English().Count, GameEnv.texts.Count);
+		Assert.Equal(Json("texts/en.json").Count, GameEnv.texts.Count);
 	}
 
 	[Fact]

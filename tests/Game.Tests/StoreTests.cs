@@ -1,45 +1,24 @@
-using System;
-using System.IO;
-using System.Linq;
 using System.Reflection;
-using Boo.Lang;
-using UnityEngine;
-using UnityEngine.StandIn;
-using Xunit;
 
 // Lightning bought in the store (billing stand-in, unpaid unless a test pays), earned on the offer
 // wall through the FetchPointBack scene, and asked for by "Lightning Required".
 public class StoreTests
 {
-	static string Data(string file)
+	public StoreTests()
 	{
-		string dir = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(dir, "stubs/GameServer/data/master.json")))
-			dir = Path.GetDirectoryName(dir);
-		return File.ReadAllText(Path.Combine(dir, "stubs/GameServer/data", file));
+		Run();
+		GoogleIAB.testReset();
+		TapjoyPlugin.testReset();
+		Engine.RegisterScene("Boot", Services);
 	}
 
 	// A player at stage 4 in the Menu scene, with the object AutoLogin leaves alive across scenes
-	// (InAppPurchase, TapjoyUtil) and fresh billing and offer-wall services.
+	// (InAppPurchase, TapjoyUtil).
 	static void Menu(bool development = false)
 	{
-		Engine.Reset(Directory.CreateTempSubdirectory("store").FullName);
 		Debug.isDebugBuild = development;
-		EncryptedPlayerPrefs.keys = new[] { "k1", "k2", "k3" };
-		GoogleIAB.testReset();
-		TapjoyPlugin.testReset();
-		GameEnv.master = (Hash)Utils.UtilsModule.Deserialize(Data("master.json"));
-		GameEnv.texts = (Hash)Utils.UtilsModule.Deserialize(Data("texts/en.json"));
-		Player.isPausing = false;
-		Player.Load();
-		Player.ResetStage(4);
-		PuzzleEvent.Clear();
-		Engine.RegisterScene("Boot", Services);
-		Engine.RegisterScene("Menu", MenuScene.Build);
-		Engine.RegisterScene("FetchPointBack", FetchPointBackScene.Build);
 		Engine.LoadScene("Boot");
-		Engine.LoadScene("Menu");
-		Engine.Frames(30);
+		TestGame.Menu(4);
 	}
 
 	static void Services()
@@ -49,32 +28,27 @@ public class StoreTests
 		kept.AddComponent<TapjoyUtil>();
 	}
 
-	static T Overlay<T>() where T : Component { return GameObject.Find("OverlayLayer").GetComponentsInChildren<T>().LastOrDefault(); }
-
-	static string[] Texts(Component overlay) { return overlay.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray(); }
-
-	static void Click(Component overlay, string label)
-	{
-		UICamera.Click(overlay.GetComponentsInChildren<OverlayLabeledCell>().First(c => c.labelText == label).gameObject);
-	}
-
 	static LightningStoreOverlay Store()
 	{
-		UICamera.Click(GameObject.Find("Lightning"));
-		var store = Overlay<LightningStoreOverlay>();
+		Click("Lightning");
+		var store = Layer<LightningStoreOverlay>();
 		Assert.Contains("Loading Products...", Texts(store));
 		Engine.Frames(30);
 		return store;
 	}
 
-	static string Logged(Action action)
+	// The product bought in the store, paid.
+	static void Buy(string product)
 	{
-		var log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
+		GoogleIAB.testPayNextPurchase();
+		ClickRow(Store(), product, 30);
+	}
+
+	// The store's way to the offer wall.
+	static FetchPointBackOverlay OfferWall()
+	{
+		ClickRow(Store(), "Get some Lightnings for free", 30);
+		return Layer<FetchPointBackOverlay>();
 	}
 
 	[Fact]
@@ -87,11 +61,10 @@ public class StoreTests
 		// lightning_5 is limited to clients up to 1.2.0.
 		var cells = store.GetComponentsInChildren<LightningStoreCell>();
 		Assert.Equal(new[] { "lightning_10", "lightning_60" }, cells.Select(c => c.labelText));
-		Assert.Equal(new[] { "$0.99", "$4.99" }, cells.Select(c => c.transform.Find("LabelPrice").GetComponent<UILabel>().text));
+		Assert.Equal(new[] { "$0.99", "$4.99" }, cells.Select(c => Text(c, "LabelPrice")));
 		Assert.Contains("Get some Lightnings for free", Texts(store));
-		Click(store, "lightning_10");
-		Engine.Frames(30);
-		Assert.Contains("User canceled. (response: 1:User Canceled)", Texts(Overlay<MessageOverlay>()));
+		ClickRow(store, "lightning_10", 30);
+		Assert.Contains("User canceled. (response: 1:User Canceled)", Texts(Layer<MessageOverlay>()));
 		Assert.Equal(0, Player.lightning);
 		Assert.True(store != null);
 		Assert.Empty(Engine.Errors);
@@ -103,19 +76,15 @@ public class StoreTests
 		Menu();
 		GooglePurchase paid = null;
 		GoogleIABManager.purchaseSucceededEvent += p => paid = p;
-		GoogleIAB.testPayNextPurchase();
-		Click(Store(), "lightning_60");
-		Engine.Frames(30);
+		Buy("lightning_60");
 		Assert.Equal(60, Player.lightning);
-		Assert.Null(Overlay<LightningStoreOverlay>());
+		Assert.Null(Layer<LightningStoreOverlay>());
 		// The service reports the same order again: nothing more is credited.
 		var iap = (IAPAndroid)typeof(InAppPurchase).GetField("iap", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MenuMonoBehaviour.GetInAppPurchase());
 		iap.purchase_succeeded_handler(paid);
 		Assert.Equal(60, Player.lightning);
 		// Consumed, so it can be bought again.
-		GoogleIAB.testPayNextPurchase();
-		Click(Store(), "lightning_60");
-		Engine.Frames(30);
+		Buy("lightning_60");
 		Assert.Equal(120, Player.lightning);
 		Assert.Empty(Engine.Errors);
 	}
@@ -125,14 +94,10 @@ public class StoreTests
 	{
 		Menu();
 		var first = MenuMonoBehaviour.GetInAppPurchase();
-		Engine.LoadScene("Boot");
-		Engine.LoadScene("Menu");
-		Engine.Frames(30);
+		Menu();
 		Assert.Same(first, Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(InAppPurchase))));
 		// The duplicate went before binding the billing events: a paid purchase credits once.
-		GoogleIAB.testPayNextPurchase();
-		Click(Store(), "lightning_10");
-		Engine.Frames(30);
+		Buy("lightning_10");
 		Assert.Equal(10, Player.lightning);
 		Assert.Empty(Engine.Errors);
 	}
@@ -142,10 +107,8 @@ public class StoreTests
 	{
 		Menu();
 		Player.AddLightning(295);
-		GoogleIAB.testPayNextPurchase();
-		Click(Store(), "lightning_10");
-		Engine.Frames(30);
-		Assert.Contains("You can't have more than 300 lightnings.", Texts(Overlay<MessageOverlay>()));
+		Buy("lightning_10");
+		Assert.Contains("You can't have more than 300 lightnings.", Texts(Layer<MessageOverlay>()));
 		Assert.Equal(295, Player.lightning);
 		Assert.Empty(Engine.Errors);
 	}
@@ -154,10 +117,7 @@ public class StoreTests
 	public void OfferWallClosedGoesThroughFetchPointBackToMenuWithNoPoints()
 	{
 		Menu();
-		var store = Store();
-		Click(store, "Get some Lightnings for free");
-		Engine.Frames(30);
-		Click(Overlay<FetchPointBackOverlay>(), "Get Points");
+		ClickRow(OfferWall(), "Get Points");
 		Assert.True(Engine.FramesUntil(() => Application.loadedLevelName == "FetchPointBack", 5));
 		Assert.True(Engine.FramesUntil(() => Application.loadedLevelName == "Menu", 5));
 		Engine.Frames(30);
@@ -172,15 +132,13 @@ public class StoreTests
 		// Development builds convert 2 points to 1 lightning; the odd point stays.
 		Menu(true);
 		TapjoyPlugin.testTapPoints = 21;
-		Click(Store(), "Get some Lightnings for free");
-		Engine.Frames(30);
-		Click(Overlay<FetchPointBackOverlay>(), "Reload Points");
+		ClickRow(OfferWall(), "Reload Points");
 		Assert.True(Engine.FramesUntil(() => Application.loadedLevelName == "Menu" && Player.lightning > 0, 60));
 		Engine.Frames(60);
 		Assert.Equal(10, Player.lightning);
 		Assert.Equal(1, TapjoyPlugin.testTapPoints);
 		Assert.Equal(1, SaveData.tapPoints);
-		Assert.Contains("FREE LIGHTNINGS", GameObject.Find("PuzzleOverlayLayer").GetComponentsInChildren<UILabel>().Select(l => l.text));
+		Assert.Contains("FREE LIGHTNINGS", Texts(GameObject.Find("PuzzleOverlayLayer").transform));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -200,18 +158,13 @@ public class StoreTests
 	public void LightningRequiredBuyStartsThePaySdk()
 	{
 		Menu();
-		UICamera.Click(GameObject.Find("Gods"));
-		Engine.Frames(60);
-		UICamera.Click(Overlay<UnitListOverlay>().GetComponentsInChildren<UnitListCell>().First(c => c.labelText == "Geryon").gameObject);
-		Engine.Frames(60);
-		var detail = GameObject.Find("PuzzleOverlayLayer").GetComponentInChildren<PuzzleUnitDetailOverlay>();
-		Click(detail, "unlock");
-		Engine.Frames(30);
-		var required = Overlay<LightningRequiredOverlay>();
+		OpenGod("Geryon");
+		ClickRow(Puzzle<PuzzleUnitDetailOverlay>(), "unlock", 30);
+		var required = Layer<LightningRequiredOverlay>();
 		Assert.Contains("\nNeed:30", Texts(required).First(t => t.StartsWith("Lightning Required!")));
-		Assert.Contains("callAndroid(startPaySDK, start pay sdk)", Logged(() => Click(required, "Buy")));
+		Assert.Contains("callAndroid(startPaySDK, start pay sdk)", Logged(() => ClickRow(required, "Buy")));
 		Engine.Frames(30);
-		Assert.Null(Overlay<LightningRequiredOverlay>());
+		Assert.Null(Layer<LightningRequiredOverlay>());
 		Assert.Null(Player.allUnits["geryon"]);
 		Assert.Empty(Engine.Errors);
 	}

@@ -12,7 +12,6 @@ namespace UnityEngine.StandIn
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly List<string> sceneOrder = new List<string>();
 		static readonly List<string> guiClicks = new List<string>();
 		static readonly List<string> guiDrawn = new List<string>();
 		static readonly List<string> guiShown = new List<string>();
@@ -103,12 +102,8 @@ namespace UnityEngine.StandIn
 
 		public static void RegisterScene(string name, Action build)
 		{
-			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
 			scenes[name] = build;
 		}
-
-		internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
 
 		internal static void RequestScene(string name, AsyncOperation op)
 		{
@@ -307,7 +302,7 @@ namespace UnityEngine.StandIn
 		public static void ClickGui(string label) { guiClicks.Add(label); }
 
 		/// Labels of the GUI buttons drawn in the last frame's OnGUI.
-		public static IList<string> GuiButtons { get { return guiShown.FindAll(s => s.StartsWith("[")).ConvertAll(s => s.Substring(1, s.Length - 2)); } }
+		public static IList<string> GuiButtons { get { return guiShown.ConvertAll(s => s.Substring(1, s.Length - 2)); } }
 
 		internal static bool GuiButton(string label)
 		{
@@ -317,11 +312,6 @@ namespace UnityEngine.StandIn
 			if (i < 0) return false;
 			guiClicks.RemoveAt(i);
 			return true;
-		}
-
-		internal static void GuiLabel(string text)
-		{
-			if (inGui) guiDrawn.Add("\"" + text + "\"");
 		}
 
 		// ---------------------------------------------------------------- screenshots

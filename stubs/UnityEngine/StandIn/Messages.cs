@@ -78,13 +78,5 @@ namespace UnityEngine.StandIn
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
-
-		internal static void Broadcast(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
-		{
-			if (!go.activeInHierarchy) return;
-			Send(go, name, value, hasValue, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in go.transform.children.ToArray())
-				Broadcast(child.gameObject, name, value, hasValue, options);
-		}
 	}
 }

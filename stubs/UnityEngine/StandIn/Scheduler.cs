@@ -46,13 +46,6 @@ namespace UnityEngine.StandIn
 			timers.RemoveAll(t => t.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour b, string methodName)
-		{
-			foreach (Timer t in timers)
-				if (!t.cancelled && t.owner == (object)b && (methodName == null || t.method == methodName)) return true;
-			return false;
-		}
-
 		internal static void Forget(MonoBehaviour b)
 		{
 			CancelInvoke(b, null);
@@ -122,7 +115,6 @@ namespace UnityEngine.StandIn
 			if (nested != null) yielded = Start(co.owner, nested);
 			co.waitingOn = yielded;
 			co.yieldFrame = Time.frameCount;
-			co.yieldTime = Time.time;
 		}
 
 		static bool Ready(Coroutine co)
@@ -130,7 +122,6 @@ namespace UnityEngine.StandIn
 			object w = co.waitingOn;
 			if (w is Coroutine) return ((Coroutine)w).done;
 			if (Time.frameCount <= co.yieldFrame) return false;
-			if (w is WaitForSeconds) return Time.time >= co.yieldTime + ((WaitForSeconds)w).seconds;
 			if (w is WWW) return ((WWW)w).isDone;
 			if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
 			return true;

@@ -1,2 +1,0 @@
-// The engine stand-in and the game keep their state in statics: tests run one at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
