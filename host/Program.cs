@@ -48,15 +48,16 @@ public static class Program
 
 	// The active object of that name or path; else the button that carries a label with that text,
 	// as rows and buttons made from one prefab share their names.
+	// The newest such label wins, as the overlay on top is made last; a line break is written \n in NAME.
 	static GameObject Target(string name)
 	{
 		GameObject go = GameObject.Find(name);
 		if (go != null) return go;
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
-			if (label.text == name)
+			if (label.text.Replace("\n", "\\n") == name)
 				for (Transform t = label.transform; t != null; t = t.parent)
-					if (t.gameObject.GetComponents<Button>().Length > 0) return t.gameObject;
-		return null;
+					if (t.gameObject.GetComponents<Button>().Length > 0) { go = t.gameObject; break; }
+		return go;
 	}
 
 	// One command; false to stop.

@@ -269,6 +269,7 @@ public class Player
 		if (all_units.ContainsKey(name))
 			return;
 		all_units[name] = new Hash { { "name", name }, { "lv", 1 }, { "exp", 0 }, { "cool_down", 0 } };
+		Save();
 	}
 
 	/// <summary>
@@ -278,14 +279,15 @@ public class Player
 	{
 		if (name == null) {
 			_units[slot] = null;
-			return;
+		} else {
+			InitUnit(name);
+			for (int i = 0; i < _units.Length; i++) {
+				if (_units[i] != null && _units[i].name == name)
+					_units[i] = null;
+			}
+			_units[slot] = new Unit(all_units[name] as Hash);
 		}
-		InitUnit(name);
-		for (int i = 0; i < _units.Length; i++) {
-			if (_units[i] != null && _units[i].name == name)
-				_units[i] = null;
-		}
-		_units[slot] = new Unit(all_units[name] as Hash);
+		Save();
 	}
 
 	/// <summary>

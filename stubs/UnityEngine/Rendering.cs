@@ -6,7 +6,14 @@ namespace UnityEngine
 		public Material material { get; set; }
 	}
 
-	public class MeshRenderer : Renderer { }
+	// The screen print names the texture a mesh draws, in place of drawing it.
+	public class MeshRenderer : Renderer, StandIn.IDescribe
+	{
+		public string Describe()
+		{
+			return material == null || material.mainTexture == null ? "" : "texture " + material.mainTexture.name;
+		}
+	}
 
 	public class Shader : Object
 	{

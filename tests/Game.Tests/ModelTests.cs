@@ -22,12 +22,14 @@ public class ModelTests
 		Player.AddAchievement("chained_3_bombs");
 		SaveData.server_name_index = 1;
 		Player.Save();
+		Player.PlaceUnit(2, "zeus");
 
 		Run(Application.persistentDataPath);
 		Assert.Equal(4, Player.stage);
 		Assert.Equal(5, Player.maxStage);
 		Assert.Equal("knightdouble", Player.monster.name);
 		Assert.Null(Player.units[0]);
+		Assert.Equal("zeus", Player.units[2].name);
 		Assert.Equal(2, Player.units[1].lv);
 		Assert.Equal(2, Player.units[1].exp);
 		Assert.True(Player.HasWeapon("hera", 1));

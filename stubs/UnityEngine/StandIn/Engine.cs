@@ -22,6 +22,8 @@ namespace UnityEngine.StandIn
 		static double clock;
 
 		internal static string pendingScene;
+		// An asynchronous load finishes a frame later than LoadLevel, so the scene it leaves shows once more.
+		static int pendingFrames;
 
 		/// Exceptions thrown by game code inside messages, Invoke and coroutines (logged and skipped, as Unity does).
 		public static readonly List<Exception> Errors = new List<Exception>();
@@ -114,6 +116,7 @@ namespace UnityEngine.StandIn
 			}
 			pendingScene = name;
 			pendingOperation = op;
+			pendingFrames = op != null ? 1 : 0;
 		}
 
 		/// Loads a scene now: the old scene's objects go (DontDestroyOnLoad ones stay), the builder runs, then Awake; Start comes with the next frame.
@@ -212,7 +215,8 @@ namespace UnityEngine.StandIn
 
 			FlushDestroys();
 			WriteScreenshots();
-			if (pendingScene != null)
+			if (pendingScene != null && pendingFrames > 0) pendingFrames--;
+			else if (pendingScene != null)
 			{
 				string name = pendingScene;
 				AsyncOperation op = pendingOperation;
