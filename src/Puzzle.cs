@@ -175,8 +175,8 @@ public class Puzzle : BaconMonoBehaviour
 	{
 		public override IEnumerator<string> GetEnumerator()
 		{
-			// Enumerates unit names for the debug buttons; a null entry here would fail on
-			// unit.name.
+			// Enumerates unit names for the debug buttons; an empty slot gets an empty label, so
+			// the buttons stay in slot order.
 			foreach (Unit unit in Player.units)
 				yield return unit != null ? unit.name : "";
 		}
