@@ -36,6 +36,9 @@ public static class MenuScene
 		GameObject meter = Child(root, "BottomUpMeter", 0, -225);
 		meter.AddComponent<UISprite>().spriteName = "bottom_up_meter";
 		meter.AddComponent<BottomUpMeter>();
+		// Held, the meter shows its hint bubble; the editor's hint text is not known, so it keeps the default.
+		meter.AddComponent<BoxCollider>();
+		meter.AddComponent<Hint>();
 		GameObject bottom_up = Button(root, "BottomUp", 250, -545, "button_up");
 		Child(bottom_up, "Label", 0, 0).AddComponent<UILabel>().text = "UP";
 		bottom_up.AddComponent<BottomUp>();
