@@ -36,7 +36,7 @@ public static class Program
 			{
 				if (!Run(line)) break;
 			}
-			catch (FormatException)
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
 			{
 				Console.Out.WriteLine("bad command: " + line + " (" + Usage + ")");
 			}
@@ -90,7 +90,8 @@ public static class Program
 				else UICamera.Press(go, verb == "press");
 				return true;
 			case "drag":
-				string name = xy.Length > 2 ? rest.Substring(rest.IndexOf(xy[2], rest.IndexOf(xy[1]) + xy[1].Length)) : "";
+				string[] parts = rest.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+				string name = parts.Length > 2 ? parts[2] : "";
 				GameObject dragged = Target(name);
 				if (dragged == null) { Console.Out.WriteLine("no active object " + name); return true; }
 				UICamera.Drag(dragged, new Vector2(Number(xy[0]), Number(xy[1])));

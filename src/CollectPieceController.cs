@@ -647,19 +647,19 @@ public partial class CollectPieceController : PieceController
 		internal Boo.Lang.List Pieces;
 	}
 
-	///////////////// results
-	internal sealed class ZipCountSequence : GenericGenerator<int>
+	[Serializable]
+	internal sealed partial class ZipCountSequence : Boo.Lang.GenericGenerator<int>
 	{
-		private readonly CollectState state;
+		internal CollectState State;
 
 		public ZipCountSequence(CollectState state)
 		{
-			this.state = state;
+			State = state;
 		}
 
 		public override IEnumerator<int> GetEnumerator()
 		{
-			foreach (object item in state.Pieces)
+			foreach (object item in State.Pieces)
 			{
 				// Each collected item is coerced to Piece; the zip counts come in collection
 				// order.
@@ -669,7 +669,8 @@ public partial class CollectPieceController : PieceController
 		}
 	}
 
-	internal sealed class AliveUnits : GenericGenerator<Unit>
+	[Serializable]
+	internal sealed partial class AliveUnits : Boo.Lang.GenericGenerator<Unit>
 	{
 		public override IEnumerator<Unit> GetEnumerator()
 		{

@@ -135,9 +135,6 @@ public class PuzzleUnitDetailOverlay : PuzzleUnitOverlay {
 		if (action_cost > 0) {
 			Player.UseLightning(action_cost);
 		}
-		if (unit == null) {
-			Player.InitUnit(master.name);
-		}
 		Player.PlaceUnit(slot, master.name);
 		isPerformedAction = true;
 		if (unit_layer != null) {

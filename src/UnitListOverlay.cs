@@ -99,17 +99,18 @@ public partial class UnitListOverlay : OverlayBase
 		Close();
 	}
 	
-    internal sealed class UnitMasterEntries : GenericGenerator<UnitMaster>
-    {
-        public override IEnumerator<UnitMaster> GetEnumerator()
-        {
-            // One UnitMaster is built per master key, each time the sequence is enumerated.
-            foreach (object k in GameEnv.masterUnits.Keys)
-            {
-                string key = k as string ?? (string)RuntimeServices.Coerce(k, typeof(string));
-                yield return new UnitMaster(key);
-            }
-        }
-    }
+	internal sealed partial class UnitMasterEntries : GenericGenerator<UnitMaster>
+	{
+		public override IEnumerator<UnitMaster> GetEnumerator()
+		{
+			// One UnitMaster is built per master key, each time the sequence is enumerated.
+			foreach (object k in GameEnv.masterUnits.Keys)
+			{
+				string key = k as string ?? (string)RuntimeServices.Coerce(k, typeof(string));
+				yield return new UnitMaster(key);
+			}
+		}
+		
+	}
 	
 }

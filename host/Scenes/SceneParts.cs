@@ -8,29 +8,23 @@ public static class SceneParts
 	// Engine.Reset clears the assets, so each scene that makes objects from them calls this first.
 	public static void Prefabs()
 	{
-		// The rows of the overlays and the gods' portraits are buttons that brighten when pressed.
+		// The rows of the overlays and the gods' portraits are buttons that brighten when pressed;
+		// asked for on a placeholder prefab, a component is made there.
 		foreach (string cell in new[] { "OverlayButtonCell", "OverlaySwitchCell", "OverlayLightningCell", "UnitListCell", "LightningStoreCell", "StageSelectBossCell", "StageSelectNormalCell" })
-			On<ColorButton>(Prefab(cell));
+			Prefab(cell).GetComponent<ColorButton>();
 		foreach (string side in new[] { "ON", "OFF" })
-			On<UILabel>(Prefab("OverlaySwitchCell").transform.Find(side).gameObject).text = side;
-		On<ColorButton>(Prefab("UnitCell").transform.Find("UnitImage").gameObject);
+			Prefab("OverlaySwitchCell").transform.Find(side).gameObject.GetComponent<UILabel>().text = side;
+		Prefab("UnitCell").transform.Find("UnitImage").gameObject.GetComponent<ColorButton>();
 		// The stage clear's panel: the row of gods and the high score counting up.
 		Transform panel = Prefab("PuzzleCongratulationsOverlay").transform.Find("Panel");
-		On<SimpleUnitLayer>(panel.Find("SimpleUnitLayer").gameObject).cellPrefab = Prefab("SimpleUnitCell");
-		On<ValueInterpolator>(panel.Find("HighScore").gameObject);
-		On<HighScore>(panel.Find("HighScore").gameObject);
+		panel.Find("SimpleUnitLayer").gameObject.GetComponent<SimpleUnitLayer>().cellPrefab = Prefab("SimpleUnitCell");
+		panel.Find("HighScore").gameObject.GetComponent<ValueInterpolator>();
+		panel.Find("HighScore").gameObject.GetComponent<HighScore>();
 	}
 
 	public static GameObject Prefab(string name)
 	{
 		return (GameObject)Resources.Load("menu/prefab/" + name);
-	}
-
-	// The component on a prefab, added the first time the scene is built.
-	static T On<T>(GameObject prefab) where T : Component
-	{
-		T[] found = prefab.GetComponents<T>();
-		return found.Length > 0 ? found[0] : prefab.AddComponent<T>();
 	}
 
 	public static Camera MainCamera()

@@ -20,6 +20,8 @@ public class ServerTests : IDisposable
 		Player.debugCurrentLanguage = null;
 		PuzzleEvent.Clear();
 		Engine.Reset(Directory.CreateTempSubdirectory("server").FullName);
+		GoogleIAB.testReset();
+		TapjoyPlugin.testReset();
 		Scenes.Register();
 		// The chain ends where the Menu scene is loaded; what Menu does is another area's.
 		Engine.RegisterScene("Menu", () => new GameObject("Menu"));

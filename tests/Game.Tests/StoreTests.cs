@@ -7,8 +7,6 @@ public class StoreTests
 	public StoreTests()
 	{
 		Run();
-		GoogleIAB.testReset();
-		TapjoyPlugin.testReset();
 		Engine.RegisterScene("Boot", Services);
 	}
 

@@ -29,6 +29,8 @@ static class TestGame
 	{
 		folder = folder ?? Directory.CreateTempSubdirectory("game").FullName;
 		Engine.Reset(folder);
+		GoogleIAB.testReset();
+		TapjoyPlugin.testReset();
 		Engine.Seed(3);
 		EncryptedPlayerPrefs.keys = new[] { "k1", "k2", "k3" };
 		GameEnv.master = Json("master.json");

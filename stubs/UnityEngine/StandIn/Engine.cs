@@ -36,7 +36,7 @@ namespace UnityEngine.StandIn
 
 		// ---------------------------------------------------------------- state
 
-		/// Destroys everything without messages, forgets assets, resets time, input and Random, and reloads PlayerPrefs from the folder.
+		/// The player quits (every object gets OnDisable and OnDestroy); then assets, time, input and Random are reset and PlayerPrefs reloaded from the folder.
 		public static void Reset(string persistentDataPath)
 		{
 			// The player quits: every object gets its OnDisable and OnDestroy, then whatever is left is forgotten.
