@@ -11,7 +11,8 @@ namespace UnityEngine.StandIn
 	{
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Object> destroyQueue = new List<Object>();
-		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		// Scene names match whatever their case, as in the engine.
+		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
 		static readonly List<string> guiClicks = new List<string>();
 		static readonly List<string> guiDrawn = new List<string>();
 		static readonly List<string> guiShown = new List<string>();
@@ -126,7 +127,8 @@ namespace UnityEngine.StandIn
 			if (!scenes.TryGetValue(name, out build)) throw new ArgumentException("No scene registered as " + name);
 			foreach (GameObject go in SceneObjects())
 				if (go.transform.parent == null && !go.keepOnLoad && !go.destroyed) Lifecycle.Destroy(go);
-			Application.loadedLevelName = name;
+			foreach (string registered in scenes.Keys)
+				if (string.Equals(registered, name, StringComparison.OrdinalIgnoreCase)) Application.loadedLevelName = registered;
 			Time.m_levelLoadTime = Time.m_time;
 			Lifecycle.BeginDefer();
 			try { build(); }
