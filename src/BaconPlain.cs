@@ -48,11 +48,10 @@ public class BaconPlain : BaconMonoBehaviour {
 		return root_plain;
 	}
 
-	// Clears the screen: every node under the root goes at the end of the frame.
+	// Puts the root back where root() places it, at its scale; the nodes under it stay.
 	public static void ResetRoot() {
-		foreach (Transform child in root().transform) {
-			Destroy(child.gameObject);
-		}
+		root().transform.localScale = new Vector3(1 / PIXELS_PER_UNIT, 1 / PIXELS_PER_UNIT, 1);
+		root().SetPosition(Vector3.zero);
 	}
 
 	// A touch that began, moved or ended goes to the nodes; parents come before their children,

@@ -258,10 +258,12 @@ public class OverlayBase : MenuMonoBehaviour {
 
 	/// <summary>
 	/// The rows drop out of the screen with their touch off; done runs when the last has left.
+	/// A glide stops, so no layout restarts their tweens.
 	/// </summary>
 	public void Hide(bool animated, CompilerGenerated.VoidCallback done) {
 		var self = this;
 
+		scroll_velocity = 0;
 		var all = self.all_cells();
 		if (((ICollection)all).Count == 0) {
 			done();

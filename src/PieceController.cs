@@ -336,7 +336,9 @@ public class PieceController : BaconActor
 		if (Player.isPausing)
 			return;
 		if (!isTouchEnableForce) {
-			cancel_touch();
+			// A tile waiting on its lightning menu keeps its touch, so the shot finds it later.
+			if (!(touched_piece && touched_piece.isLightning))
+				cancel_touch();
 			return;
 		}
 		if (is_beginning && tutorial_level == 0) {

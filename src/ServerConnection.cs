@@ -69,8 +69,8 @@ public class ServerConnection {
 	}
 
 	/// <summary>
-	/// A failed connection or an error answer is a WwwError; an answer that is not a JSON object is a
-	/// JsonError and leaves GameEnv untouched.
+	/// A failed connection, an error answer or a maintenance lock is a WwwError; an answer that is not
+	/// a JSON object is a JsonError and leaves GameEnv untouched.
 	/// </summary>
 	protected IEnumerator do_request(Hash param) {
 		string url = url_root + (string)param["path"];
@@ -88,6 +88,10 @@ public class ServerConnection {
 				status = StatusCode.JsonError;
 			} else if (param["on_data"] != null) {
 				((Action<Hash>)param["on_data"])(data);
+			}
+			// The server's maintenance lock stops the game as a failed connection does.
+			if (GameEnv.isMaintenanceLock) {
+				status = StatusCode.WwwError;
 			}
 		}
 		if (param["callback"] != null) {

@@ -10,10 +10,13 @@ public static class AutoLoginScene
 		SceneParts.Prefabs();
 		new GameObject("App").AddComponent<App>();
 		new GameObject("FiveRocks");
-		// InAppPurchase keeps its object across scene loads, and the offer wall's TapjoyUtil with it.
-		GameObject purchase = new GameObject("InAppPurchase");
-		purchase.AddComponent<InAppPurchase>();
-		purchase.AddComponent<TapjoyUtil>();
+		// InAppPurchase keeps its object across scene loads, and the offer wall's TapjoyUtil with it;
+		// a later load finds them kept and makes no duplicate, whose TapjoyUtil would become the instance.
+		if (GameObject.Find("InAppPurchase") == null) {
+			GameObject purchase = new GameObject("InAppPurchase");
+			purchase.AddComponent<InAppPurchase>();
+			purchase.AddComponent<TapjoyUtil>();
+		}
 		GameObject bgm = new GameObject("BgmEffector");
 		bgm.AddComponent<AudioSource>();
 		bgm.AddComponent<BgmEffector>();

@@ -103,6 +103,26 @@ public class BoardTests
 		AssertFull();
 	}
 
+	// An overlay (a level-up) takes the board's touch as the lightning menu answers: the shot waits for it.
+	[Fact]
+	public void ALightningShotPendingWhileAnOverlayHoldsTheTouchLandsAfterIt()
+	{
+		Start(1);
+		Player.maxStage = Player.LIGHTNING_UNLOCK_STAGE;
+		Player.AddLightning(1);
+		Paint(SWORD, 0, 0);
+		Hold(0, 0, 2);
+		Assert.Single(Events("LightningMenu"));
+		Puzzle.isTouchEnable = false;
+		PuzzleEvent.ShotLightning("damage");
+		Engine.Frames(5);
+		Puzzle.isTouchEnable = true;
+		Engine.Frames(60);
+		Assert.Empty(Engine.Errors);
+		Assert.Single(Events("BrokePiece"), h => (string)h["mode"] == "lightning");
+		Assert.Equal(0, Player.totalLightning);
+	}
+
 	[Fact]
 	public void HoldPreviewsLinksThenStacksAndStacksMerge()
 	{

@@ -46,6 +46,21 @@ public class MenuOverlayTests
 	}
 
 	[Fact]
+	public void AListClosedWhileItStillGlidesLeaves()
+	{
+		Menu(5, "zeus");
+		Click("Achievements");
+		Engine.Frames(60);
+		var rows = Layer<AchievementListOverlay>().GetComponentsInChildren<AchievementListCell>();
+		UICamera.Press(rows[1].gameObject, true, new Vector2(320, 500));
+		UICamera.Drag(rows[1].gameObject, new Vector2(0, 100));
+		UICamera.Press(rows[1].gameObject, false);
+		Engine.Frames(5);
+		ClickRow(Layer<AchievementListOverlay>(), "Close", 150);
+		Assert.Null(Layer<AchievementListOverlay>());
+	}
+
+	[Fact]
 	public void GodDetailDeploysAnOwnedGodRemovesADeployedOneAndUnlocksForLightning()
 	{
 		Menu(5, "zeus");

@@ -105,6 +105,25 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
+	public void MaintenanceLockStopsTheLoadUntilLiftedAndRetried()
+	{
+		string data = Directory.CreateTempSubdirectory("serverdata").FullName;
+		File.Copy(Path.Combine(DataFolder, "master.json"), Path.Combine(data, "master.json"));
+		Directory.CreateDirectory(Path.Combine(data, "texts"));
+		File.Copy(Path.Combine(DataFolder, "texts", "en.json"), Path.Combine(data, "texts", "en.json"));
+		File.WriteAllText(Path.Combine(data, "server_status.txt"), "maintenance-lock");
+		StartServer(data);
+		Assert.Equal(new[] { "Loading Texts...", "Loading Master Data..." }, LoadingTexts());
+		var message = (MessageOverlay)UnityEngine.Object.FindObjectOfType(typeof(MessageOverlay));
+		Assert.Equal("Connection failed. (WwwError)", message.message);
+
+		File.Delete(Path.Combine(data, "server_status.txt"));
+		UICamera.Click(message.GetComponentInChildren<OverlayButtonCell>().gameObject);
+		Assert.Equal(new[] { "Loading Master Data...", "Welcome" }, LoadingTexts(40));
+		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void LobbyResetAllDataWipesTheSaveButKeepsTheServerIndex()
 	{
 		StartServer();
