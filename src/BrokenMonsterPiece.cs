@@ -33,10 +33,9 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
         this.transform.localPosition = p;
         this.transform.localScale = new Vector3(UnityEngine.Random.Range(0.2f, 0.55f), UnityEngine.Random.Range(0.2f, 0.55f), 1f);
         this.transform.localRotation = ((Quaternion)(Quaternion.Euler(((int)(0)), ((int)(0)), ((float)(this.rotation)))));
-        // Unknown monster names fall back to DEFAULT_COLORS. Range over float with the count as
-        // the upper bound picks an index from 0 to count-1.
+        // Unknown monster names fall back to DEFAULT_COLORS.
         colors = (((Hashtable)(BrokenMonsterPiece.COLORS))[((object)(name))] as List) ?? BrokenMonsterPiece.DEFAULT_COLORS;
-        pieceColors.BaseColor = MenuMonoBehaviour.RGB(Boo.Lang.Runtime.RuntimeServices.UnboxUInt32(((Boo.Lang.List<object>)(colors))[((int)(UnityEngine.Random.Range(0f, (float)(((ICollection)(colors)).Count))))]));
+        pieceColors.BaseColor = MenuMonoBehaviour.RGB(Boo.Lang.Runtime.RuntimeServices.UnboxUInt32(((Boo.Lang.List<object>)(colors))[UnityEngine.Random.Range(0, ((ICollection)(colors)).Count)]));
         pieceColors.LightColor = MenuMonoBehaviour.Brightness(pieceColors.BaseColor, ((int)(34)));
         // The light colour gets extra red; Color channels are not clamped here.
         pieceColors.LightColor = new Color(pieceColors.LightColor.r + 0.75f, pieceColors.LightColor.g, pieceColors.LightColor.b, pieceColors.LightColor.a);

@@ -36,11 +36,9 @@ public class BrokenPiece : MenuMonoBehaviour{
 	}
 	public static Color randomColorOf(int color_index) {
 		var colors = colorsOf(color_index);
-		// Range with float bounds can return the upper bound, in which case the int index equals
-		// Count.
 		return RGB(
 			Convert.ToUInt32(
-				colors[(int)UnityEngine.Random.Range(0f, (float)colors.Count)]
+				colors[UnityEngine.Random.Range(0, colors.Count)]
 			)
 		);
 	}

@@ -124,7 +124,7 @@ public class PuzzleUnitLevelupOverlay : PuzzleUnitOverlay
             Color color;
             if (Random.Range(0f, 2f) < 1f)
                 color = RGB(RuntimeServices.UnboxUInt32(
-                    UnitCell.COLORS[(int)Random.Range(0f, (float)UnitCell.COLORS.Count)]));
+                    UnitCell.COLORS[Random.Range(0, UnitCell.COLORS.Count)]));
             else
                 color = RGB(0xEEEEEEu);
             // 8 to 15 sparks, since the floor makes 16 unreachable.

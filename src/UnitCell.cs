@@ -207,7 +207,7 @@ public class UnitCell : GridCell<Unit>
 				if (!use_skill_visible)
 				{
 					use_skill_visible = true;
-					use_skill.GetComponent<UseSkill>().Reset();
+					use_skill.GetComponent<UseSkill>().reset();
 					MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromS(MenuMonoBehaviour.TweenS(use_skill, 0.4f, 1f), 0f), 0.6f));
 				}
 			}

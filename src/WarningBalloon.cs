@@ -27,9 +27,9 @@ public class WarningBalloon : MenuMonoBehaviour
 
         UILabel label = GetChild("Label").GetComponent<UILabel>();
         label.spacingY = 4;
-        // Floor of Range(0, Count) gives an index 0..Count-1, picking one interjection at random.
+        // One interjection at random.
         label.text = I18NModule.Localize("WARNING!\n%0, \"UP\" will break me",
-                                  new object[] { SOUNDS[(int)Mathf.Floor(Random.Range(0f, (float)SOUNDS.Count))] });
+                                  new object[] { SOUNDS[Random.Range(0, SOUNDS.Count)] });
     }
 
     public void Start() {

@@ -149,6 +149,20 @@ public class MenuSceneTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// A full bag of the Menu's board, drawn afresh: saboteurs are in it from the unlock stage on.
+	[Fact]
+	public void SaboteursFallFromTheirUnlockStageOn()
+	{
+		int unlock = Convert.ToInt32(GameEnv.@const["saboteur_unlock_stage"]);
+		foreach (int stage in new[] { unlock - 1, unlock }) {
+			Menu(stage);
+			PieceGenerator.Reset();
+			int bag = PuzzleStatus.data.Values.Cast<object>().Sum(Convert.ToInt32);
+			int saboteurs = Enumerable.Range(0, bag).Count(_ => PieceGenerator.Pop() == BasicPiece.SABOTEUR_COLOR_INDEX);
+			Assert.Equal(stage < unlock ? 0 : Convert.ToInt32(GameEnv.@const["drop_saboteur_min"]), saboteurs);
+		}
+	}
+
 	[Fact]
 	public void UpButtonPushesTheBoardUpAndBlinksWhenAsked()
 	{

@@ -260,6 +260,6 @@ public class ModelTests
 		Assert.InRange(boxes, 60, 140);
 
 		Assert.Equal(0, GameParam.DropSaboteurNum(2, 9));
-		Assert.Equal(new[] { 0, 2, 3 }, new[] { GameParam.DropSaboteurNum(3, 1), GameParam.DropSaboteurNum(3, 4), GameParam.DropSaboteurNum(3, 20) });
+		Assert.Equal(new[] { 1, 2, 3 }, new[] { GameParam.DropSaboteurNum(3, 1), GameParam.DropSaboteurNum(3, 4), GameParam.DropSaboteurNum(3, 20) });
 	}
 }
