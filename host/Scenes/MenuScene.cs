@@ -39,7 +39,7 @@ public static class MenuScene
 		// Held, the meter shows its hint bubble; the editor's hint text is not known, so it keeps the default.
 		meter.AddComponent<BoxCollider>();
 		meter.AddComponent<Hint>();
-		GameObject bottom_up = Button(root, "BottomUp", 250, -545, "button_up");
+		GameObject bottom_up = Button(root, "BottomUp", 60, -256, "button_up");
 		Child(bottom_up, "Label", 0, 0).AddComponent<UILabel>().text = "UP";
 		bottom_up.AddComponent<BottomUp>();
 

@@ -20,6 +20,14 @@ public static class SceneParts
 		panel.Find("SimpleUnitLayer").gameObject.GetComponent<SimpleUnitLayer>().cellPrefab = Prefab("SimpleUnitCell");
 		panel.Find("HighScore").gameObject.GetComponent<ValueInterpolator>();
 		panel.Find("HighScore").gameObject.GetComponent<HighScore>();
+		// The effects go once played: the broken tile's smoke fades out, the sprite animations play
+		// once; the Cancel button of the menus sets its caption.
+		Prefab("BrokenSmoke").GetComponent<BrokenSmoke>();
+		foreach (string effect in new[] { "Explosion", "Smoke", "Melt", "Thaw", "Heal", "WindFire" }) {
+			Prefab(effect).GetComponent<OneShot>();
+			Prefab(effect).GetComponent<UISpriteAnimation>().loop = false;
+		}
+		Prefab("UseSkillCancel").GetComponent<UseSkillCancel>();
 	}
 
 	public static GameObject Prefab(string name)
