@@ -27,6 +27,9 @@ public static class SceneParts
 			Prefab(effect).GetComponent<OneShot>();
 			Prefab(effect).GetComponent<UISpriteAnimation>().loop = false;
 		}
+		// Melt and thaw restart their animation after up to 0.57 s unseen, so the first play lasts longer.
+		foreach (string effect in new[] { "Melt", "Thaw" })
+			Prefab(effect).GetComponent<UISpriteAnimation>().frameCount = 20;
 		Prefab("UseSkillCancel").GetComponent<UseSkillCancel>();
 	}
 
