@@ -42,16 +42,16 @@ public class BaconPlain : BaconMonoBehaviour {
 	public static BaconPlain root() {
 		if (!root_plain) {
 			root_plain = new GameObject("BaconRoot").AddComponent<BaconPlain>();
-			root_plain.transform.localScale = new Vector3(1 / PIXELS_PER_UNIT, 1 / PIXELS_PER_UNIT, 1);
-			root_plain.apply_position();
+			ResetRoot();
 		}
 		return root_plain;
 	}
 
-	// Puts the root back where root() places it, at its scale; the nodes under it stay.
+	// Puts the root at its scale with the layout's centre at the world origin; the nodes under it stay.
 	public static void ResetRoot() {
-		root().transform.localScale = new Vector3(1 / PIXELS_PER_UNIT, 1 / PIXELS_PER_UNIT, 1);
-		root().SetPosition(Vector3.zero);
+		BaconPlain r = root();
+		r.transform.localScale = new Vector3(1 / PIXELS_PER_UNIT, 1 / PIXELS_PER_UNIT, 1);
+		r.SetPosition(Vector3.zero);
 	}
 
 	// A touch that began, moved or ended goes to the nodes; parents come before their children,
