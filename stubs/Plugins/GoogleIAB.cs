@@ -13,8 +13,6 @@ using UnityEngine.StandIn;
 public static class GoogleIAB
 {
 	static bool logging;
-	static bool auto_verify_signatures;
-	static string public_key;
 	static bool bound;
 	static readonly Dictionary<string, GooglePurchase> owned = new Dictionary<string, GooglePurchase>();
 	static readonly Dictionary<string, GoogleSkuInfo> prices = new Dictionary<string, GoogleSkuInfo>();
@@ -28,13 +26,11 @@ public static class GoogleIAB
 
 	public static void setAutoVerifySignatures(bool shouldVerify)
 	{
-		auto_verify_signatures = shouldVerify;
 		log("setAutoVerifySignatures(" + shouldVerify + ")");
 	}
 
 	public static void init(string publicKey)
 	{
-		public_key = publicKey;
 		bound = true;
 		log("init");
 		Engine.Post(GoogleIABManager.raiseBillingSupported);

@@ -1,13 +1,13 @@
 // Stand-in for NGUI's UITweener (a modified copy with static Penner easing functions): the base of
 // the tween components. A tween waits `delay` seconds, then moves its value from `from` to `to` over
-// `duration` seconds of Time.deltaTime, shaped by `method` (or by `easing` when that is set), and at
-// the end disables itself and calls onFinished once.
+// `duration` seconds of Time.deltaTime, shaped by `easing` when that is set (linear otherwise), and
+// at the end disables itself and calls onFinished once.
 using System;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+	public enum Method { Linear }
 
 	public Method method = Method.Linear;
 	public Func<float, float> easing;
@@ -49,20 +49,7 @@ public abstract class UITweener : MonoBehaviour
 	public void Sample(float factor, bool isFinished)
 	{
 		float t = Mathf.Clamp01(factor);
-		if (easing != null) {
-			t = easing(t);
-		} else if (method == Method.EaseIn) {
-			t = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - t));
-		} else if (method == Method.EaseOut) {
-			t = Mathf.Sin(0.5f * Mathf.PI * t);
-		} else if (method == Method.EaseInOut) {
-			t = t - Mathf.Sin(t * 2f * Mathf.PI) / (2f * Mathf.PI);
-		} else if (method == Method.BounceIn) {
-			t = 1f - easeOutBounce(1f - t, 0f, 1f, 1f);
-		} else if (method == Method.BounceOut) {
-			t = easeOutBounce(t, 0f, 1f, 1f);
-		}
-		OnUpdate(t, isFinished);
+		OnUpdate(easing != null ? easing(t) : t, isFinished);
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
@@ -70,11 +57,7 @@ public abstract class UITweener : MonoBehaviour
 	// Makes (or reuses) the tween of type T on go and starts it afresh: no delay, linear, no callback.
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
-		T comp = null;
-		foreach (Component c in go.GetComponents(typeof(T))) {
-			comp = (T)c;
-			break;
-		}
+		T comp = go.GetComponent<T>();
 		if (comp == null)
 			comp = go.AddComponent<T>();
 		comp.duration = duration;

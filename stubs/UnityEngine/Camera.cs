@@ -36,10 +36,8 @@ namespace UnityEngine
 		static List<Camera> all()
 		{
 			var found = new List<Camera>();
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is Camera && ((Camera)c).enabled && !c.destroyed) found.Add((Camera)c);
+			foreach (Camera c in FindObjectsOfType(typeof(Camera)))
+				if (c.enabled) found.Add(c);
 			return found;
 		}
 

@@ -101,10 +101,7 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() where T : Component
 		{
-			var found = new List<T>();
-			foreach (Component c in components)
-				if (c is T && !c.destroyed) found.Add((T)c);
-			return found.ToArray();
+			return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c);
 		}
 
 		Component GetComponentInChildren(Type type)

@@ -29,9 +29,6 @@ namespace UnityEngine.StandIn
 		/// Exceptions thrown by game code inside messages, Invoke and coroutines (logged and skipped, as Unity does).
 		public static readonly List<Exception> Errors = new List<Exception>();
 
-		/// When true (the default), each frame first waits for the answers of the HTTP requests started before it, so runs repeat.
-		public static bool WaitForRequests = true;
-
 		/// Set once Application.Quit has been called.
 		public static bool HasQuit { get; private set; }
 
@@ -56,7 +53,6 @@ namespace UnityEngine.StandIn
 			screenshots.Clear();
 			Input.current = new Touch[0];
 			Input.m_mousePosition = Vector3.zero;
-			Input.mouseDown = Input.mouseHeld = Input.mouseUp = false;
 			pendingScene = null;
 			pendingOperation = null;
 			Errors.Clear();
@@ -169,12 +165,7 @@ namespace UnityEngine.StandIn
 
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{
-			var found = new List<MonoBehaviour>();
-			foreach (GameObject go in SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is MonoBehaviour) found.Add((MonoBehaviour)c);
-			return found;
+			return Array.ConvertAll(Object.FindObjectsOfType(typeof(MonoBehaviour)), o => (MonoBehaviour)o);
 		}
 
 		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.awoken && b.m_enabled && b.gameObject.activeInHierarchy; }
@@ -188,7 +179,8 @@ namespace UnityEngine.StandIn
 		/// One player-loop frame at Time.deltaTime = 1 / Application.targetFrameRate.
 		public static void Frame()
 		{
-			if (WaitForRequests) WWW.WaitAll(TimeSpan.FromSeconds(30));
+			// Each frame first waits for the answers of the HTTP requests started before it, so runs repeat.
+			WWW.WaitAll(TimeSpan.FromSeconds(30));
 			int fps = Application.targetFrameRate > 0 ? Application.targetFrameRate : 60;
 			Time.m_deltaTime = 1f / fps;
 			clock += Time.m_deltaTime;
@@ -271,7 +263,6 @@ namespace UnityEngine.StandIn
 
 		static void NextInput()
 		{
-			Input.mouseDown = Input.mouseUp = false;
 			if (Input.current.Length > 0)
 			{
 				Touch t = Input.current[0];
@@ -279,27 +270,22 @@ namespace UnityEngine.StandIn
 				else
 				{
 					t.phase = TouchPhase.Stationary;
-					t.deltaPosition = Vector2.zero;
 					Input.current = new Touch[] { t };
 				}
 			}
 			if (inputEvents.Count > 0) inputEvents.Dequeue()();
-			Input.mouseHeld = Input.current.Length > 0 && Input.current[0].phase != TouchPhase.Ended;
 		}
 
 		static void SetTouch(TouchPhase phase, float x, float y)
 		{
 			Vector2 p = new Vector2(x, y);
 			Touch t = Input.current.Length > 0 ? Input.current[0] : new Touch();
-			if (phase == TouchPhase.Began) t = new Touch { fingerId = 0, position = p };
+			if (phase == TouchPhase.Began) t = new Touch();
 			else if (Input.current.Length == 0) return;
-			t.deltaPosition = p - t.position;
 			t.position = p;
 			t.phase = phase;
 			Input.current = new Touch[] { t };
 			Input.m_mousePosition = p;
-			if (phase == TouchPhase.Began) Input.mouseDown = true;
-			if (phase == TouchPhase.Ended) Input.mouseUp = true;
 		}
 
 		// ---------------------------------------------------------------- GUI
@@ -308,12 +294,12 @@ namespace UnityEngine.StandIn
 		public static void ClickGui(string label) { guiClicks.Add(label); }
 
 		/// Labels of the GUI buttons drawn in the last frame's OnGUI.
-		public static IList<string> GuiButtons { get { return guiShown.ConvertAll(s => s.Substring(1, s.Length - 2)); } }
+		public static IList<string> GuiButtons { get { return guiShown.ToArray(); } }
 
 		internal static bool GuiButton(string label)
 		{
 			if (!inGui) return false;
-			guiDrawn.Add("[" + label + "]");
+			guiDrawn.Add(label);
 			int i = guiClicks.IndexOf(label);
 			if (i < 0) return false;
 			guiClicks.RemoveAt(i);
@@ -348,7 +334,7 @@ namespace UnityEngine.StandIn
 			sb.AppendFormat(CultureInfo.InvariantCulture, "scene {0}  frame {1}  time {2:F2}\n", Application.loadedLevelName, Time.frameCount, Time.time);
 			foreach (GameObject go in SceneObjects())
 				if (go.transform.parent == null && go.activeSelf) DumpObject(go, 0, sb);
-			if (guiShown.Count > 0) sb.Append("GUI ").Append(string.Join(" ", guiShown)).Append('\n');
+			if (guiShown.Count > 0) sb.Append("GUI ").Append('[').Append(string.Join("] [", guiShown)).Append("]\n");
 			return sb.ToString();
 		}
 
