@@ -15,11 +15,11 @@ public class BaconMonoBehaviour : MonoBehaviour {
 	}
 
 	public static int rand(int n) {
-		return UnityEngine.Random.Range(0, n);
+		return Utils.UtilsModule.rand(n);
 	}
 
 	public static int clamp(int v, int min, int max) {
-		return v < min ? min : (v > max ? max : v);
+		return Utils.UtilsModule.clamp(v, min, max);
 	}
 
 	public static Component CreateComponentAndGameObject(Type type) {

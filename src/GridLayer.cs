@@ -99,10 +99,8 @@ public partial class GridLayer<C,D> : MenuMonoBehaviour
 		{
 			GridLayer<C,D> self = this;
 			int index = ((System.Collections.ICollection)cells).Count;
-			UnityEngine.GameObject o = (UnityEngine.GameObject)Instantiate (cellPrefab);
-			o.transform.parent = cell_layer.transform;
+			UnityEngine.GameObject o = add_child (cellPrefab, cell_layer.transform);
 			o.transform.localPosition = self.cell_position_of (index);
-			o.transform.localScale = Vector3.one;
 			C cell = (C)(object)o.GetComponent (typeof(C));
 			GridCell<D> grid_cell = (GridCell<D>)(object)cell;
 			grid_cell.data = data;

@@ -11,9 +11,9 @@ public class Lightning : MenuMonoBehaviour {
 	protected UILabel count_label = null;
 
 	public void Awake() {
-		marks = new GameObject[5];
-		mark_sprites = new UISprite[5];
-		for (int i = 0; i < 5; i++) {
+		marks = new GameObject[Player.FREE_LIGHTNING_MAX];
+		mark_sprites = new UISprite[marks.Length];
+		for (int i = 0; i < marks.Length; i++) {
 			marks[i] = GetChild("L_" + i);
 			mark_sprites[i] = marks[i].GetComponent<UISprite>();
 		}
@@ -26,7 +26,7 @@ public class Lightning : MenuMonoBehaviour {
 
 	public void Update() {
 		int free = Player.freeLightning;
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < marks.Length; i++) {
 			mark_sprites[i].spriteName = i < free ? "mark_lightning" : "mark_lightning_base";
 		}
 		count_label.text = I18NModule.Localize("x %0", new object[] { string.Format("{0:#,0}", Player.lightning) });
@@ -40,7 +40,7 @@ public class Lightning : MenuMonoBehaviour {
 	/// Each mark pops in turn, 0.05 s apart, after the delay.
 	/// </summary>
 	public void Blink(float delay) {
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < marks.Length; i++) {
 			EaseOutBack(Delay(FromS(TweenS(marks[i], 0.4f, 1), 1.6f), delay + i * 0.05f));
 		}
 		EaseOutSine(Delay(FromA(TweenA(count_label.gameObject, 0.4f, 1), 0.3f), delay));

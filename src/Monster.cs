@@ -26,9 +26,11 @@ public class Monster
 		object obj = GameEnv.masterStages[stage];
 		if (!(obj is Hash)) obj = RuntimeServices.Coerce(obj, typeof(Hash));
 		data = (Hash)obj;
-		hp = UtilModule.int_of(data, "hp");
+		hp = maxHp;
 		turn = maxTurn;
 	}
+
+	public int maxHp { get { return UtilModule.int_of(data, "hp"); } }
 
 	public string name { get { return data["monster"] as string; } }
 

@@ -170,12 +170,12 @@ public class OverlayBase : MenuMonoBehaviour {
 	public void Reload(bool animated) {
 		var self = this;
 
-		foreach (var list in new List<OverlayCell>[] { header_cells, cells, footer_cells }) {
-			foreach (var cell in list) {
-				Destroy(cell.gameObject);
-			}
-			list.Clear();
+		foreach (var cell in self.all_cells()) {
+			Destroy(cell.gameObject);
 		}
+		header_cells.Clear();
+		cells.Clear();
+		footer_cells.Clear();
 		self.Prepare();
 		self.Show(animated);
 	}
@@ -273,10 +273,7 @@ public class OverlayBase : MenuMonoBehaviour {
 		int n = 0;
 		foreach (var cell in all) {
 			var o = cell.gameObject;
-			var button = AsButton(o);
-			if (button != null) {
-				button.touchEnabled = false;
-			}
+			self.set_touch_enabled(cell, false);
 			var t = EaseInExpo(Delay(TweenY(o, 0.3f, o.transform.localPosition.y - 1136.0f), delay));
 			if (++n == ((ICollection)all).Count) {
 				AnimateAndThen(t, animated, done);
@@ -340,7 +337,13 @@ public class OverlayBase : MenuMonoBehaviour {
 		float total = UICamera.currentTouch.totalDelta.y;
 		scroll_velocity = total - drag_total;
 		drag_total = total;
-		scroll_amount = Mathf.Clamp(scroll_amount + scroll_velocity, 0, self.max_scroll_amount());
+		self.scroll_by(scroll_velocity);
+	}
+
+	public void scroll_by(float amount) {
+		var self = this;
+
+		scroll_amount = Mathf.Clamp(scroll_amount + amount, 0, self.max_scroll_amount());
 		self.layout(false);
 	}
 
@@ -355,8 +358,7 @@ public class OverlayBase : MenuMonoBehaviour {
 			if (Mathf.Abs(scroll_velocity) < 0.5f) {
 				scroll_velocity = 0;
 			}
-			scroll_amount = Mathf.Clamp(scroll_amount + scroll_velocity, 0, self.max_scroll_amount());
-			self.layout(false);
+			self.scroll_by(scroll_velocity);
 		}
 	}
 }

@@ -210,7 +210,7 @@ public class PieceController : BaconActor
 		}
 		if (monster_turn <= 0)
 			return false;
-		int max_hp = new Monster(Player.stage).hp;
+		int max_hp = monster.maxHp;
 		if (monster.heal > 0 && monster.hp < max_hp) {
 			monster.hp = Mathf.Min(max_hp, monster.hp + monster.heal * monster_turn);
 			push_event("MonsterHeal", "hp", monster.hp);
