@@ -980,9 +980,9 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		Vector3 p = n < 0 ? new Vector3(-120, -545, 0) : new Vector3(-294 + 24 * n, -545, 0);
 		Vector3 q = (Vector3)o["position"];
 		q = puzzle_space_to_local_space(q);
-		// The angle is converted to degrees and turned by 90 so the arrow sprite, which points up,
-		// faces the target.
-		float r = (Mathf.Atan2(q.y - p.y, q.x - p.x) / 3.1415927F * 180) + 90;
+		// The angle is converted to degrees and turned back by 90 so the arrow sprite, which points
+		// up, faces the target.
+		float r = (Mathf.Atan2(q.y - p.y, q.x - p.x) / 3.1415927F * 180) - 90;
 		GameObject rocket = (GameObject)Instantiate(lightning_arrow_prefab);
 		rocket.transform.parent = transform;
 		rocket.transform.localPosition = p + new Vector3(0, 60, 0);

@@ -17,14 +17,14 @@ public class TapjoyUtil : UnityEngine.MonoBehaviour {
   }}
   protected IntActionHandler get_tap_points_callback;
   protected IntActionHandler spend_tap_points_callback;
-  public void Awake() {
-    UnityEngine.Debug.Log("TapjoyUtil.Awake");
+  public void OnEnable() {
+    UnityEngine.Debug.Log("TapjoyUtil.OnEnable");
     if(UnityEngine.Debug.isDebugBuild) {
       // Debug builds convert at 2 points per lightning instead of 7.
       TAPPOINT_LIGHTNING_RATE = 2;
     }
 
-    // The single instance is the last TapjoyUtil to wake; instance is null before any Awake runs.
+    // The single instance is the last TapjoyUtil enabled; instance is null before any OnEnable runs.
     __instance = this;
 
     TapjoyPlugin.getTapPointsSucceeded += handle_get_tap_points_succeeded;
@@ -37,8 +37,7 @@ public class TapjoyUtil : UnityEngine.MonoBehaviour {
   }
   public void OnDisable() {
     UnityEngine.Debug.Log("TapjoyUtil.OnDisable");
-    // Handlers are removed here, but Awake is where they are added, so a component disabled and
-    // re-enabled stays unsubscribed.
+    // Handlers are removed here and added again in OnEnable.
     TapjoyPlugin.getTapPointsSucceeded -= handle_get_tap_points_succeeded;
     TapjoyPlugin.getTapPointsFailed -= handle_get_tap_points_failed;
     TapjoyPlugin.spendTapPointsSucceeded -= handle_spend_tap_points_succeeded;

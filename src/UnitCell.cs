@@ -248,6 +248,7 @@ public class UnitCell : GridCell<Unit>
 			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInOutSine(MenuMonoBehaviour.FromA(MenuMonoBehaviour.TweenA(cool_down_frame, 0.3f, 0f), 1f)), animated, new VoidCallback(() => MenuMonoBehaviour.SetWidgetActive(cool_down_frame, false)));
 			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInOutSine(MenuMonoBehaviour.FromA(MenuMonoBehaviour.TweenA(cool_down_fill, 0.3f, 0f), 1f)), animated, new VoidCallback(() => MenuMonoBehaviour.SetWidgetActive(cool_down_fill, false)));
 			MenuMonoBehaviour.AsButton(unit_image).touchEnabled = true;
+			unit_image.GetComponent<ColorButton>().colorChangeEnabled = true;
 			MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseInOutSine(MenuMonoBehaviour.TweenC(unit_image, 0.3f, MenuMonoBehaviour.RGB(0xFFFFFFu))), animated);
 		}
 	}
@@ -266,7 +267,7 @@ public class UnitCell : GridCell<Unit>
 		if (use_skill_visible)
 		{
 			use_skill_visible = false;
-			MenuMonoBehaviour.EaseInBack(MenuMonoBehaviour.FromS(MenuMonoBehaviour.TweenS(use_skill, 0.4f, 0f), 1f));
+			MenuMonoBehaviour.Animate(MenuMonoBehaviour.EaseInBack(MenuMonoBehaviour.FromS(MenuMonoBehaviour.TweenS(use_skill, 0.4f, 0f), 1f)), animated);
 		}
 	}
 

@@ -322,12 +322,11 @@ public class UnitSkill : BaconMonoBehaviour
 		List affected = new List();
 		int n = 0;
 		// Random probing capped at 1024 tries so a board with too few matching pieces cannot loop
-		// forever; fewer than three may change. Piece.Find is dereferenced here without a presence
-		// check.
+		// forever; fewer than three may change. Empty cells are skipped.
 		for (int i = 0; i < 1024; i++)
 		{
 			Piece p = Piece.Find(rand(BasicPiece.MAXX), rand(BasicPiece.MAXY));
-			if (p.zipCount == 1 && (p.isExp || p.isSword))
+			if (p && p.zipCount == 1 && (p.isExp || p.isSword))
 			{
 				int color = BasicPiece.CROSSBOM_COLOR_INDEX;
 				p.ChangeColor(CHANGE_WAIT_TIME, color);
@@ -407,7 +406,7 @@ public class UnitSkill : BaconMonoBehaviour
 		for (int i = 0; i < 1024; i++)
 		{
 			Piece p = Piece.Find(rand(BasicPiece.MAXX), rand(BasicPiece.MAXY));
-			if (!p.isBomb)
+			if (p && !p.isBomb)
 			{
 				int index = BasicPiece.NameToIndex(name);
 				p.ChangeColor(CHANGE_WAIT_TIME, index);

@@ -189,7 +189,7 @@ namespace SimpleExpression {
 						buf += c;
 						i += 1;
 					} else {
-						_tokens.Add(new Token(Token.Type.Number, decimal.Parse(buf)));
+						_tokens.Add(new Token(Token.Type.Number, decimal.Parse(buf, System.Globalization.CultureInfo.InvariantCulture)));
 						mode = Mode.NORMAL;
 					}
 				}

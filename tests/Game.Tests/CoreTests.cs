@@ -10,6 +10,11 @@ public class CoreTests
 		Assert.Equal(-1.0m, calc.Evaluate("(+ 1.5 -2.5)"));
 		Assert.Equal(6.5m, calc.Evaluate("(* (+ 1.5 -0.25) (- 7 +1.8))"));
 		Assert.Equal(3.0m, calc.Evaluate("(twice (/ 3 2))"));
+		// A device whose locale writes decimals with a comma reads the expression the same.
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Assert.Equal(-1.0m, calc.Evaluate("(+ 1.5 -2.5)")); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]

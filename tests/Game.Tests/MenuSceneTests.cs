@@ -163,6 +163,28 @@ public class MenuSceneTests
 		}
 	}
 
+	// A lone tile tapped, Destroy chosen: the arrow, whose sprite points up, flies at the tile facing it.
+	[Fact]
+	public void LightningArrowFacesTheTileItFliesAt()
+	{
+		Menu(Player.LIGHTNING_UNLOCK_STAGE, "zeus");
+		Player.AddLightning(1);
+		Piece.Find(3, 0).ChangeColor(7);
+		Vector3 p = GameObject.Find("PieceCamera").camera.WorldToScreenPoint(Piece.Find(3, 0).transform.position);
+		Engine.Touch(p.x, p.y);
+		Engine.Frames(2);
+		Engine.Release(p.x, p.y);
+		Engine.Frames(20);
+		Click("LightningDelete(Clone)");
+		Engine.Frames(2);
+		Transform arrow = GameObject.Find("LightningArrow(Clone)").transform;
+		Vector3 start = arrow.localPosition;
+		Engine.Frames(20);
+		Vector3 heading = arrow.localPosition - start, facing = arrow.localRotation * Vector3.up;
+		Assert.True(heading.y > 0 && facing.x * heading.x + facing.y * heading.y > 0);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void UpButtonPushesTheBoardUpAndBlinksWhenAsked()
 	{
