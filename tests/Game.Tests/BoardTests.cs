@@ -39,18 +39,6 @@ public class BoardTests
 		for (int i = 0; i < xy.Length; i += 2) At(xy[i], xy[i + 1]).ChangeColor(color);
 	}
 
-	static Vector3 ScreenOf(int x, int y) { return GameObject.Find("PieceCamera").camera.WorldToScreenPoint(At(x, y).transform.position); }
-
-	// A finger on the piece at (x, y) for the given frames, then released.
-	static void Hold(int x, int y, int frames)
-	{
-		Vector3 p = ScreenOf(x, y);
-		Engine.Touch(p.x, p.y);
-		Engine.Frames(frames);
-		Engine.Release(p.x, p.y);
-		Engine.Frame();
-	}
-
 	static void AssertFull()
 	{
 		for (int y = 0; y < BasicPiece.MAXY; y++)

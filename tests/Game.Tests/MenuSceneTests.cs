@@ -170,11 +170,8 @@ public class MenuSceneTests
 		Menu(Player.LIGHTNING_UNLOCK_STAGE, "zeus");
 		Player.AddLightning(1);
 		Piece.Find(3, 0).ChangeColor(7);
-		Vector3 p = GameObject.Find("PieceCamera").camera.WorldToScreenPoint(Piece.Find(3, 0).transform.position);
-		Engine.Touch(p.x, p.y);
-		Engine.Frames(2);
-		Engine.Release(p.x, p.y);
-		Engine.Frames(20);
+		Hold(3, 0, 2);
+		Engine.Frames(19);
 		Click("LightningDelete(Clone)");
 		Engine.Frames(2);
 		Transform arrow = GameObject.Find("LightningArrow(Clone)").transform;

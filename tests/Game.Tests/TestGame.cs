@@ -101,6 +101,18 @@ static class TestGame
 		return Puzzle<PuzzleCongratulationsOverlay>();
 	}
 
+	public static Vector3 ScreenOf(int x, int y) { return GameObject.Find("PieceCamera").camera.WorldToScreenPoint(Piece.Find(x, y).transform.position); }
+
+	// A finger on the board's piece at (x, y) for the given frames, then released.
+	public static void Hold(int x, int y, int frames)
+	{
+		Vector3 p = ScreenOf(x, y);
+		Engine.Touch(p.x, p.y);
+		Engine.Frames(frames);
+		Engine.Release(p.x, p.y);
+		Engine.Frame();
+	}
+
 	public static CollectPieceController Controller() { return GameObject.Find("PuzzleController").GetComponent<CollectPieceController>(); }
 
 	// The top overlay of that type on the menu's layer, and the one on the puzzle's.
