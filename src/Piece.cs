@@ -730,8 +730,8 @@ public partial class Piece : BasicPiece
 
 	public void update_zip_count_text()
 	{
-		double small_size = 59.5d;
-		double large_size = 40.25d;
+		double two_digit_size = 59.5d;
+		double three_digit_size = 40.25d;
 		Piece ___self = this;
 		// A count of 1 and boxes show no number; the text is created only when first needed.
 		if (zip_count > 1 && !___self.isBox)
@@ -752,11 +752,11 @@ public partial class Piece : BasicPiece
 			}
 			else if (digit == 2)
 			{
-				zip_text.fontSize = (int)small_size;
+				zip_text.fontSize = (int)two_digit_size;
 			}
 			else if (digit == 3)
 			{
-				zip_text.fontSize = (int)large_size;
+				zip_text.fontSize = (int)three_digit_size;
 			}
 			else
 			{
@@ -1259,8 +1259,8 @@ public partial class Piece : BasicPiece
 		}
 		else if (flash_timer > 0 && !(___self.isBox))
 		{
-			float kSmoothFactor = 0.28f;
-			color = Color.white * (1f + kSmoothFactor - (Mathf.Cos(flash_timer) * kSmoothFactor));
+			float flash_strength = 0.28f;
+			color = Color.white * (1f + flash_strength - (Mathf.Cos(flash_timer) * flash_strength));
 			flash_timer -= ((float)(Mathf.PI * 4)) * BaconMonoBehaviour.dt;
 			speed = 10f;
 		}
