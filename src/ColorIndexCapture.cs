@@ -11,6 +11,6 @@ public partial class Piece
     [Serializable]
     internal class ColorIndexCapture
     {
-        internal object act;
+        internal object color_index;
     }
 }

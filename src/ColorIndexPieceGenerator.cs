@@ -25,7 +25,7 @@ public partial class Piece
         {
             // Uses the runtime equality operator so boxed colour indices compare by value.
             foreach (Piece p in FindAll())
-                if (RuntimeServices.EqualityOperator(p.colorIndex, capture.act))
+                if (RuntimeServices.EqualityOperator(p.colorIndex, capture.color_index))
                     yield return p;
         }
     }

@@ -149,7 +149,7 @@ public partial class Piece : BasicPiece
 	public static int CountByColorIndex(object idx)
 	{
 		ColorIndexCapture capture = new ColorIndexCapture();
-		capture.act = idx;
+		capture.color_index = idx;
 		return ((ICollection)new List(new ColorIndexPieceGenerator(capture))).Count;
 	}
 
