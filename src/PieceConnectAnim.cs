@@ -52,9 +52,9 @@ public class PieceConnectAnim : BaconMonoBehaviour
 		if( !is_finished ){
 			// Frame index advances 60 per second and starts at 2, so frames 0 and 1 are never
 			// shown; at timer 0.1 the frame is 8.
-			int nn = (int)( 2+timer*60 );
-			if( nn < ANM_SIZE ){
-				tex.textureOffsetX = 44 * nn;
+			int frame = (int)( 2+timer*60 );
+			if( frame < ANM_SIZE ){
+				tex.textureOffsetX = 44 * frame;
 				timer += dt;
 			}
 			else{
