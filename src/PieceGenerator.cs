@@ -46,18 +46,18 @@ public class PieceGenerator : BaconMonoBehaviour {
   }
 
   public static void generate(){
-    int patterns, x, index;
+    int count, x, index;
     foreach (DictionaryEntry entry in PuzzleStatus.data) {
-      string s = ((string)(RuntimeServices.Coerce(((object)(entry.Key)), typeof(string))));
+      string key = ((string)(RuntimeServices.Coerce(entry.Key, typeof(string))));
       // A key "drop:red" with value 3 adds red's index three times; the name is the text after the
       // first colon.
-      if ((s.Contains("drop:") == true)) {
-        string[] ss = s.Split(new char[] {
+      if ((key.Contains("drop:") == true)) {
+        string[] parts = key.Split(new char[] {
               System.Convert.ToChar(":")});
-        string tmp = ss[1];
-        patterns = System.Convert.ToInt32(entry.Value);
-        for (x = 0; (x < patterns); x++) {
-          index = BasicPiece.NameToIndex(tmp);
+        string piece_name = parts[1];
+        count = System.Convert.ToInt32(entry.Value);
+        for (x = 0; (x < count); x++) {
+          index = BasicPiece.NameToIndex(piece_name);
           PieceGenerator.buffer.Add(index);
         };
       }
