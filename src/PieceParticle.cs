@@ -8,10 +8,10 @@ public class PieceParticle : MenuMonoBehaviour{
 	public void Initialize(float n, Vector3 p, Vector3Provider d, float s, string t) {
 		this.GetComponent<UISprite>().spriteName = t;
 		float angle = UnityEngine.Random.Range(0f, 360f);
-		float seed = UnityEngine.Random.Range(0, (float)Math.PI * 2);
-		float d_distance = UnityEngine.Random.Range(40f, 120f);
-		float x = p.x + d_distance * Mathf.Cos(seed);
-		float y = p.y + d_distance * Mathf.Sin(seed);
+		float burst_angle = UnityEngine.Random.Range(0, (float)Math.PI * 2);
+		float burst_distance = UnityEngine.Random.Range(40f, 120f);
+		float x = p.x + burst_distance * Mathf.Cos(burst_angle);
+		float y = p.y + burst_distance * Mathf.Sin(burst_angle);
 		this.transform.localPosition = p;
 		this.transform.localScale = Vector3.one * s;
 		this.transform.localRotation = Quaternion.Euler(0, 0, angle);
