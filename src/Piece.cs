@@ -193,8 +193,7 @@ public partial class Piece : BasicPiece
 
 	public static Piece[] FindAllAlmighy()
 	{
-		Piece parent = null;
-		return (Piece[])Boo.Lang.Builtins.array(typeof(Piece), new AlmightyPieceGenerator(parent));
+		return (Piece[])Boo.Lang.Builtins.array(typeof(Piece), new AlmightyPieceGenerator(null));
 	}
 
 	public static GameObject[] FindGameObjects()
@@ -551,10 +550,7 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public object Match(Piece other)
 	{
-		Piece ___self = this;
-		Piece ___piece = other;
-		Piece fallback = ___piece;
-		return !(bool)___piece ? (object)fallback : ___self.Match(other.colorIndex);
+		return !(bool)other ? (object)other : Match(other.colorIndex);
 	}
 
 	public Piece MatchByOffset(int ox, int oy)
