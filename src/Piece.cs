@@ -361,15 +361,14 @@ public partial class Piece : BasicPiece
 	{
 		get
 		{
-			Piece ___self = this;
-			bool result = ___self.isMatched;
+			bool result = isMatched;
 			if (!(result))
 			{
-				result = ___self.isDamaged;
+				result = isDamaged;
 			}
 			if (!(result))
 			{
-				result = ___self.is_deleting;
+				result = is_deleting;
 			}
 			return result;
 		}
@@ -448,8 +447,7 @@ public partial class Piece : BasicPiece
 	{
 		get
 		{
-			Piece ___self = this;
-			return ___self.target_position();
+			return target_position();
 		}
 	}
 
@@ -459,17 +457,15 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void OnDestroy()
 	{
-		Piece ___self = this;
-		___self.__finalize__();
+		__finalize__();
 		mode = PieceMode.Destroyed;
 		Object.Destroy(((Component)this).gameObject);
 	}
 
 	public void shine(bool flag)
 	{
-		Piece ___self = this;
 		is_shining = flag;
-		___self.shine_text(flag);
+		shine_text(flag);
 	}
 
 	public void shine_text(bool flag)
@@ -505,7 +501,6 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public override void SetLine(int x, int y)
 	{
-		Piece ___self = this;
 		if (is_member_piece_buffer)
 		{
 			piece_buffer_clear(line_x, line_y);
@@ -513,11 +508,11 @@ public partial class Piece : BasicPiece
 		piece_buffer_add(x, y, this);
 		is_member_piece_buffer = true;
 		base.SetLine(x, y);
-		___self.set_moving(true);
+		set_moving(true);
 		// A Zipped piece keeps its mode so its bounce animation in Update is not cut short.
 		if (mode != PieceMode.Zipped)
 		{
-			___self.SetMode(PieceMode.Idle);
+			SetMode(PieceMode.Idle);
 		}
 	}
 
@@ -527,7 +522,6 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void Swap(Piece piece)
 	{
-		Piece ___self = this;
 		int other_line_x = piece.lineX;
 		int other_line_y = piece.lineY;
 		piece_buffer_swap(line_x, line_y, other_line_x, other_line_y);
@@ -536,7 +530,7 @@ public partial class Piece : BasicPiece
 		piece.set_swaping(true);
 		line_x = other_line_x;
 		line_y = other_line_y;
-		___self.set_swaping(true);
+		set_swaping(true);
 	}
 
 	public bool Match(int other)
@@ -572,8 +566,7 @@ public partial class Piece : BasicPiece
 
 	public void ResetLightning()
 	{
-		Piece ___self = this;
-		if (___self.isLightning)
+		if (isLightning)
 		{
 			is_lightning = false;
 			SetTexture(BasicPiece.texture_name(color_index));
@@ -582,8 +575,7 @@ public partial class Piece : BasicPiece
 
 	public void ChangeColor(int new_color_index)
 	{
-		Piece ___self = this;
-		___self.ChangeColor(0f, new_color_index);
+		ChangeColor(0f, new_color_index);
 	}
 
 	/// <summary>
@@ -592,18 +584,17 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void ChangeColor(float wait_time, int new_color_index)
 	{
-		Piece ___self = this;
 		color_index = new_color_index;
 		if (!(wait_time <= 0))
 		{
 			this.wait_time = wait_time;
-			___self.SetMode(PieceMode.ChangingColor);
+			SetMode(PieceMode.ChangingColor);
 		}
 		else
 		{
 			SetTexture(BasicPiece.texture_name(color_index));
 		}
-		___self.shine(false);
+		shine(false);
 	}
 
 	public void create_zip_text()
@@ -629,9 +620,8 @@ public partial class Piece : BasicPiece
 		}
 		set
 		{
-			Piece ___self = this;
 			zip_count = value;
-			___self.update_zip_count_text();
+			update_zip_count_text();
 		}
 	}
 
@@ -645,8 +635,7 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public List Zip(int bonus)
 	{
-		Piece ___self = this;
-		List pieces = ___self.chain_pieces(new List());
+		List pieces = chain_pieces(new List());
 		if (((ICollection)(pieces)).Count < 3)
 		{
 			return new List();
@@ -669,32 +658,29 @@ public partial class Piece : BasicPiece
 			}
 		}
 		zip_count_updated = false;
-		___self.SetMode(PieceMode.Zipped);
+		SetMode(PieceMode.Zipped);
 		return pieces;
 	}
 
 	public void PreZipping()
 	{
-		Piece ___self = this;
 		pre_zip_floating = UnityEngine.Random.Range(20f, 30f);
 		// A drift of 20 to 30 units, tilted 5 to 30 degrees to a random side.
 		pre_zip_rotation = UnityEngine.Random.Range(5f, 30f) * (UnityEngine.Random.Range(0f, 1f) >= 0.5f ? 1f : -1f);
-		___self.SetMode(PieceMode.PreZipping);
+		SetMode(PieceMode.PreZipping);
 	}
 
 	public void CancelPreZipping()
 	{
-		Piece ___self = this;
-		___self.set_moving(true);
-		___self.SetMode(PieceMode.Idle);
+		set_moving(true);
+		SetMode(PieceMode.Idle);
 	}
 
 	public void SetZipCount(float wait_time, uint count)
 	{
-		Piece ___self = this;
 		zip_count = (int)count;
 		this.wait_time = wait_time;
-		___self.SetMode(PieceMode.UpdatingZipCount);
+		SetMode(PieceMode.UpdatingZipCount);
 	}
 
 	/// <summary>
@@ -702,15 +688,14 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void box_upgrade()
 	{
-		Piece ___self = this;
-		if (___self.IsA("box0"))
+		if (IsA("box0"))
 		{
-			___self.ChangeColor(BasicPiece.NameToIndex("box1"));
+			ChangeColor(BasicPiece.NameToIndex("box1"));
 			zip_count = (int)((int)zip_count / 3);
 		}
-		else if (___self.IsA("box1"))
+		else if (IsA("box1"))
 		{
-			___self.ChangeColor(BasicPiece.NameToIndex("box2"));
+			ChangeColor(BasicPiece.NameToIndex("box2"));
 			zip_count = (int)((int)zip_count / 3);
 		}
 	}
@@ -719,8 +704,7 @@ public partial class Piece : BasicPiece
 	{
 		get
 		{
-			Piece ___self = this;
-			return ___self.isBox ? zip_count : ___self.isSword ? GameParam.AttackDamage(GameParam.Stack2Score(zip_count), Player.atk) : GameParam.Stack2Score(zip_count);
+			return isBox ? zip_count : isSword ? GameParam.AttackDamage(GameParam.Stack2Score(zip_count), Player.atk) : GameParam.Stack2Score(zip_count);
 		}
 	}
 
@@ -728,11 +712,10 @@ public partial class Piece : BasicPiece
 	{
 		double two_digit_size = 59.5d;
 		double three_digit_size = 40.25d;
-		Piece ___self = this;
 		// A count of 1 and boxes show no number; the text is created only when first needed.
-		if (zip_count > 1 && !___self.isBox)
+		if (zip_count > 1 && !isBox)
 		{
-			int score = ___self.zipScore;
+			int score = zipScore;
 			string text = string.Format("{0:#,0}", new object[]
 			{
 				score
@@ -740,7 +723,7 @@ public partial class Piece : BasicPiece
 			int digit = text.Length;
 			if (!(bool)zip_text)
 			{
-				___self.create_zip_text();
+				create_zip_text();
 			}
 			if (digit == 1)
 			{
@@ -769,7 +752,6 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void match_around(CompilerGenerated.PieceCallback func)
 	{
-		Piece ___self = this;
 		foreach (object element in ((Boo.Lang.List<object>)new List(new object[]
 		{
 			new List(new object[]
@@ -802,7 +784,7 @@ public partial class Piece : BasicPiece
 			List offset = (List)item;
 			int ox = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(((Boo.Lang.List<object>)offset)[0]);
 			int oy = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(((Boo.Lang.List<object>)offset)[1]);
-			Piece around = ___self.MatchByOffset(ox, oy);
+			Piece around = MatchByOffset(ox, oy);
 			if ((bool)around)
 			{
 				func.Invoke(around);
@@ -812,14 +794,13 @@ public partial class Piece : BasicPiece
 
 	public List Collect(string eff_mode, Piece eff_origin)
 	{
-		Piece ___self = this;
-		if (___self.isBomb)
+		if (isBomb)
 		{
 			return new List();
 		}
 		// Bombs never start a collection; any chain of three or more is damaged in full, the
 		// starting piece included.
-		List pieces = ___self.chain_pieces(new List());
+		List pieces = chain_pieces(new List());
 		if (((ICollection)(pieces)).Count < 3)
 		{
 			return new List();
@@ -839,22 +820,19 @@ public partial class Piece : BasicPiece
 
 	public int PreCollect()
 	{
-		Piece ___self = this;
-		return ((ICollection)(___self.PreCollectList())).Count;
+		return ((ICollection)(PreCollectList())).Count;
 	}
 
 	public List PreCollectList()
 	{
-		Piece ___self = this;
-		return ___self.isBomb || ___self.isSaboteur ? new List() : ___self.chain_pieces(new List());
+		return isBomb || isSaboteur ? new List() : chain_pieces(new List());
 	}
 
 	public int score
 	{
 		get
 		{
-			Piece ___self = this;
-			return ___self.zipCount * ___self.zipCount;
+			return zipCount * zipCount;
 		}
 	}
 
@@ -934,7 +912,6 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public List chain_pieces(List pieces)
 	{
-		Piece ___self = this;
 		ChainCollector collector = new ChainCollector();
 		collector.Collected = pieces;
 		if (((Boo.Lang.List<object>)collector.Collected).Contains(this))
@@ -942,7 +919,7 @@ public partial class Piece : BasicPiece
 			return collector.Collected;
 		}
 		((Boo.Lang.List<object>)collector.Collected).Add(this);
-		___self.match_around(new CompilerGenerated.PieceCallback(new ChainStep(collector).Invoke));
+		match_around(new CompilerGenerated.PieceCallback(new ChainStep(collector).Invoke));
 		return collector.Collected;
 	}
 
@@ -965,8 +942,7 @@ public partial class Piece : BasicPiece
 
 	public void Damage(int v, string effect_mode, Piece effect_origin)
 	{
-		Piece ___self = this;
-		___self.Damage(v, 0f, effect_mode, effect_origin);
+		Damage(v, 0f, effect_mode, effect_origin);
 	}
 
 	/// <summary>
@@ -975,25 +951,24 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void Damage(int v, float wait_time, string effect_mode, Piece effect_origin)
 	{
-		Piece ___self = this;
 		this.wait_time = wait_time;
 		this.effect_mode = effect_mode;
 		this.effect_origin = effect_origin;
-		if (___self.isBusy)
+		if (isBusy)
 		{
 			MonoBehaviour.print("this piece is damaged!");
 		}
 		else
 		{
-			___self.SetMode(PieceMode.Matched);
+			SetMode(PieceMode.Matched);
 			is_fire = true;
-			if (___self.isBomb)
+			if (isBomb)
 			{
-				___self.achievement_chained_bombs();
+				achievement_chained_bombs();
 			}
 			else
 			{
-				___self.achievement_lost_stacked_piece(effect_mode);
+				achievement_lost_stacked_piece(effect_mode);
 			}
 		}
 	}
@@ -1006,10 +981,9 @@ public partial class Piece : BasicPiece
 
 	public void achievement_lost_stacked_piece(string effect_mode)
 	{
-		Piece ___self = this;
 		if (effect_mode == "lightning" || effect_mode == "burst" || effect_mode == "explosion" || effect_mode == "skill")
 		{
-			Achievement.LostStackedPiece(___self.zipScore);
+			Achievement.LostStackedPiece(zipScore);
 		}
 	}
 
@@ -1023,8 +997,7 @@ public partial class Piece : BasicPiece
 
 	public void damage_saboteur()
 	{
-		Piece ___self = this;
-		if (!(___self.isSaboteur))
+		if (!(isSaboteur))
 		{
 			foreach (object element in ((Boo.Lang.List<object>)new List(new object[]
 			{
@@ -1076,10 +1049,9 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void SetMode(PieceMode mode)
 	{
-		Piece ___self = this;
-		bool delete_pre = ___self.is_deleting;
+		bool was_deleting = is_deleting;
 		this.mode = mode;
-		if (___self.is_deleting && !(delete_pre))
+		if (is_deleting && !(was_deleting))
 		{
 			deleting_count = deleting_count + 1;
 		}
@@ -1106,11 +1078,10 @@ public partial class Piece : BasicPiece
 
 	public void Init(int color_index, int x, int y, Vector3 offset)
 	{
-		Piece ___self = this;
 		tag = "Piece";
 		((Component)this).gameObject.layer = LayerMask.NameToLayer("Piece");
 		this.color_index = color_index;
-		position = ___self.target_position(x, y) + offset;
+		position = target_position(x, y) + offset;
 		((BaconPlain)this).SetPosition(position);
 		SetLine(x, y);
 	}
@@ -1326,7 +1297,6 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void trigger_hline_bom()
 	{
-		Piece ___self = this;
 		int next = 0;
 		int limit = BasicPiece.MAXX;
 		if (limit < 0)
@@ -1337,10 +1307,10 @@ public partial class Piece : BasicPiece
 		{
 			int i = next;
 			next++;
-			Piece target = Find(i, ___self.lineY);
+			Piece target = Find(i, lineY);
 			if ((bool)target && !target.isBusy)
 			{
-				int distance = Mathf.Abs(target.lineX - ___self.lineX);
+				int distance = Mathf.Abs(target.lineX - lineX);
 				float wait_time = BOMB_DELAY * distance;
 				target.Damage(1, wait_time, "explosion", this);
 			}
@@ -1349,7 +1319,6 @@ public partial class Piece : BasicPiece
 
 	public void trigger_vline_bom()
 	{
-		Piece ___self = this;
 		int next = 0;
 		// Stops before the last row, so the bottom row is never hit.
 		int limit = BasicPiece.MAXY - 1;
@@ -1361,10 +1330,10 @@ public partial class Piece : BasicPiece
 		{
 			int i = next;
 			next++;
-			Piece target = Find(___self.lineX, i);
+			Piece target = Find(lineX, i);
 			if ((bool)target && !target.isBusy)
 			{
-				int distance = Mathf.Abs(target.lineY - ___self.lineY);
+				int distance = Mathf.Abs(target.lineY - lineY);
 				float wait_time = BOMB_DELAY * distance;
 				target.Damage(1, wait_time, "explosion", this);
 			}
@@ -1377,9 +1346,8 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void trigger_square_bom()
 	{
-		Piece ___self = this;
-		int next_y = ___self.lineY - 1;
-		int end_y = ___self.lineY + 2;
+		int next_y = lineY - 1;
+		int end_y = lineY + 2;
 		int step_y = 1;
 		if (end_y < next_y)
 		{
@@ -1389,8 +1357,8 @@ public partial class Piece : BasicPiece
 		{
 			int i = next_y;
 			next_y += step_y;
-			int next_x = ___self.lineX - 1;
-			int end_x = ___self.lineX + 2;
+			int next_x = lineX - 1;
+			int end_x = lineX + 2;
 			int step_x = 1;
 			if (end_x < next_x)
 			{
@@ -1417,13 +1385,12 @@ public partial class Piece : BasicPiece
 
 	public void move_to_target()
 	{
-		Piece ___self = this;
-		Vector3 target_position = ___self.target_position();
+		Vector3 target_position = this.target_position();
 		move_time += (float)BaconMonoBehaviour.dt;
 		if (move_time >= move_duration)
 		{
 			position = target_position;
-			___self.set_moving(false);
+			set_moving(false);
 		}
 		else
 		{
@@ -1436,13 +1403,12 @@ public partial class Piece : BasicPiece
 
 	public void move_to_swap_target()
 	{
-		Piece ___self = this;
-		Vector3 target_position = ___self.target_position();
+		Vector3 target_position = this.target_position();
 		move_time += (float)BaconMonoBehaviour.dt;
 		if (move_time >= move_duration)
 		{
 			position = target_position;
-			___self.set_swaping(false);
+			set_swaping(false);
 		}
 		else
 		{
@@ -1455,23 +1421,20 @@ public partial class Piece : BasicPiece
 
 	public Vector3 target_position()
 	{
-		Piece ___self = this;
-		return ___self.target_position(line_x, line_y);
+		return target_position(line_x, line_y);
 	}
 
 	public Vector3 target_position(int lx, int ly)
 	{
-		Piece ___self = this;
 		// Rows grow downward from base_y; e.g. lx 0 gives base_x + WIDTH/2.
-		return new Vector3(BasicPiece.base_x + (lx * BasicPiece.WIDTH) + BasicPiece.WIDTH / 2, BasicPiece.base_y - (ly * BasicPiece.WIDTH) - BasicPiece.WIDTH / 2, ___self.target_z(ly));
+		return new Vector3(BasicPiece.base_x + (lx * BasicPiece.WIDTH) + BasicPiece.WIDTH / 2, BasicPiece.base_y - (ly * BasicPiece.WIDTH) - BasicPiece.WIDTH / 2, target_z(ly));
 	}
 
 	public float target_z(int ly)
 	{
-		Piece ___self = this;
 		// Lower rows sit at higher z; a touched piece moves 0.15 nearer.
 		float z = BasicPiece.base_z + (ly * 0.1f);
-		if (___self.isTouching)
+		if (isTouching)
 		{
 			z -= 0.15f;
 		}
@@ -1480,14 +1443,13 @@ public partial class Piece : BasicPiece
 
 	public void set_moving(bool flag)
 	{
-		Piece ___self = this;
 		if (flag && !(is_moving))
 		{
 			is_moving = true;
 			moving_count = moving_count + 1;
 			move_time = 0;
 			// 0.22 s plus 0.065 s per tile of distance, e.g. three tiles take about 0.415 s.
-			move_duration = 0.22f + 0.065f * (___self.target_position() - position).magnitude / (float)BasicPiece.WIDTH;
+			move_duration = 0.22f + 0.065f * (target_position() - position).magnitude / (float)BasicPiece.WIDTH;
 			move_start_position = position;
 		}
 		else if (is_moving && !flag)
@@ -1519,8 +1481,7 @@ public partial class Piece : BasicPiece
 
 	public void Delete(string effect_mode, Piece effect_origin)
 	{
-		Piece ___self = this;
-		___self.Delete(0f, effect_mode, effect_origin);
+		Delete(0f, effect_mode, effect_origin);
 	}
 
 	/// <summary>
@@ -1528,26 +1489,24 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void Delete(float wait_time, string effect_mode, Piece effect_origin)
 	{
-		Piece ___self = this;
 		this.effect_mode = effect_mode;
 		this.effect_origin = effect_origin;
-		___self.achievement_lost_stacked_piece(effect_mode);
+		achievement_lost_stacked_piece(effect_mode);
 		if (!(wait_time <= 0))
 		{
 			this.wait_time = wait_time;
-			___self.SetMode(PieceMode.DelayedDeleting);
+			SetMode(PieceMode.DelayedDeleting);
 		}
 		else
 		{
-			___self.push_broke_event();
-			___self.destroy_gameobject();
+			push_broke_event();
+			destroy_gameobject();
 		}
 	}
 
 	public void destroy_gameobject()
 	{
-		Piece ___self = this;
-		___self.__finalize__();
+		__finalize__();
 		mode = PieceMode.BeforeDestroy;
 		Object.Destroy(((Component)this).gameObject);
 	}
@@ -1578,17 +1537,16 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public void __finalize__()
 	{
-		Piece ___self = this;
 		if (is_member_piece_buffer)
 		{
 			piece_buffer_clear(line_x, line_y);
 			is_member_piece_buffer = false;
 		}
-		if (___self.is_deleting)
+		if (is_deleting)
 		{
 			deleting_count = deleting_count - 1;
 		}
-		___self.set_moving(false);
+		set_moving(false);
 	}
 
 	/// <summary>
