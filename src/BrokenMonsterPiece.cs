@@ -32,7 +32,7 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
         this.rotation = UnityEngine.Random.Range(0f, 360f);
         this.transform.localPosition = p;
         this.transform.localScale = new Vector3(UnityEngine.Random.Range(0.2f, 0.55f), UnityEngine.Random.Range(0.2f, 0.55f), 1f);
-        this.transform.localRotation = ((Quaternion)(Quaternion.Euler(((int)(0)), ((int)(0)), ((float)(this.rotation)))));
+        this.transform.localRotation = Quaternion.Euler(0, 0, this.rotation);
         // Unknown monster names fall back to DEFAULT_COLORS.
         colors = (((Hashtable)(BrokenMonsterPiece.COLORS))[((object)(name))] as List) ?? BrokenMonsterPiece.DEFAULT_COLORS;
         pieceColors.BaseColor = MenuMonoBehaviour.RGB(Boo.Lang.Runtime.RuntimeServices.UnboxUInt32(((Boo.Lang.List<object>)(colors))[UnityEngine.Random.Range(0, ((ICollection)(colors)).Count)]));
@@ -49,19 +49,19 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
     }
     
     public void Update() {
-        float delta = ((float)(UnityEngine.Time.deltaTime));
+        float delta = UnityEngine.Time.deltaTime;
         this.transform.localPosition = this.transform.localPosition + this.velocity * delta;
-        this.transform.localRotation = ((Quaternion)(Quaternion.Euler(((int)(0)), ((int)(0)), ((float)(this.rotation)))));
+        this.transform.localRotation = Quaternion.Euler(0, 0, this.rotation);
         // Gravity is 1568 units per second squared; spin follows horizontal speed, in the opposite
         // direction.
         this.velocity += new Vector3(0f, -1568f, 0f) * delta;
-        this.rotation += ((float)(((this.velocity.x * -0.5f) * delta)));
+        this.rotation += ((this.velocity.x * -0.5f) * delta);
         float positionY = this.transform.localPosition.y;
         // Only one bounce: the piece is reflected 30% back above the line and keeps 30% of its
         // vertical speed, upward.
-        if (!((bool)bounced) && positionY < BOUNCE_LINE) {
+        if (!bounced && positionY < BOUNCE_LINE) {
             this.bounced = true;
-            float bouncedY = (float)((this.transform.localPosition.y + ((BOUNCE_LINE - positionY) * 0.3f)));
+            float bouncedY = this.transform.localPosition.y + ((BOUNCE_LINE - positionY) * 0.3f);
             Vector3 localPosition = this.transform.localPosition;
             localPosition.y = bouncedY;
             this.transform.localPosition = localPosition;
@@ -69,7 +69,7 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
         }
         // Uses the Y read before any bounce correction; pieces are destroyed once below -600.
         if (positionY < -600f) {
-            UnityEngine.Object.Destroy(((UnityEngine.Object)(this.gameObject)));
+            UnityEngine.Object.Destroy(this.gameObject);
         }
     }
     
