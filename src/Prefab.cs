@@ -12,6 +12,6 @@ public class Prefab : MenuMonoBehaviour {
   /// Removes its own GameObject as soon as it wakes.
   /// </summary>
   public void Awake(){
-    UnityEngine.Object.DestroyImmediate(((UnityEngine.Object)(this.gameObject)));
+    UnityEngine.Object.DestroyImmediate(this.gameObject);
   }
 }
