@@ -256,24 +256,24 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 				if (unit != null && unit.atk != 0) {
 					// At least one particle per attacking unit, even when its share rounds down to
 					// nothing.
-					long sn = (long)Mathf.Max(1, sword_score * (unit.atk / atk_score));
-					float n = Mathf.Log10(sn);
+					long amount = (long)Mathf.Max(1, sword_score * (unit.atk / atk_score));
+					float log_amount = Mathf.Log10(amount);
 					int j = 0;
 					float wait = 1F;
 					// Spawns particles digit by digit, starting at the units digit. Digit k spawns
 					// as many particles as its value and starts 0.25 s later than the digit before
 					// it. Only the top three or four digits pass the j >= log10 - 3 test, so large
-					// amounts stay cheap. For sn = 12345 (log10 ≈ 4.09), only j = 2..4 pass,
-					// giving 3 + 2 + 1 = 6 particles. For sn = 999 every digit passes.
-					for (int k = 0; sn > 0; ++k) {
-						if (j >= n - 3) {
-							for (int l = 0, m = (int)(sn % 10); l < m; ++l) {
+					// amounts stay cheap. For amount = 12345 (log10 ≈ 4.09), only j = 2..4 pass,
+					// giving 3 + 2 + 1 = 6 particles. For amount = 999 every digit passes.
+					for (int k = 0; amount > 0; ++k) {
+						if (j >= log_amount - 3) {
+							for (int l = 0, m = (int)(amount % 10); l < m; ++l) {
 								GameObject particle = (GameObject)Instantiate(this.sword_particle_prefab);
 								particle.transform.parent = this.transform;
 								particle.GetComponent<SwordParticle>().Initialize(k, this.unit_position_of(i) + new Vector3(0, 70, 0), destination, wait);
 							}
 						}
-						sn /= 10;
+						amount /= 10;
 						wait += 0.25F;
 						j++;
 					}
@@ -529,8 +529,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 	public void box_opened(Hash o) {
 		Hash result;
 		if ((result = o["result"] as Hash) != null) {
-			var position = o["position"];
-			this.acquire_item((Vector3)position, true, result, null);
+			this.acquire_item((Vector3)o["position"], true, result, null);
 		}
 	}
 	
@@ -982,7 +981,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		q = puzzle_space_to_local_space(q);
 		// The angle is converted to degrees and turned back by 90 so the arrow sprite, which points
 		// up, faces the target.
-		float r = (Mathf.Atan2(q.y - p.y, q.x - p.x) / 3.1415927F * 180) - 90;
+		float r = (Mathf.Atan2(q.y - p.y, q.x - p.x) / Mathf.PI * 180) - 90;
 		GameObject rocket = (GameObject)Instantiate(lightning_arrow_prefab);
 		rocket.transform.parent = transform;
 		rocket.transform.localPosition = p + new Vector3(0, 60, 0);
@@ -1171,7 +1170,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		++num_achievement_banners;
 		if (Social.localUser.authenticated) {
 			// Reports the achievement as fully complete (100 %). The result is ignored.
-			Social.ReportProgress((string)o["id"], (double)100.0, (bool s) => {});
+			Social.ReportProgress((string)o["id"], 100.0, (bool s) => {});
 		}
 	}
 
@@ -1367,20 +1366,20 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 
 	public void make_broken_smoke(Hash o)
 	{
-		object p = o["position"];
-		p = this.puzzle_space_to_local_space((Vector3)p);
+		Vector3 p = (Vector3)o["position"];
+		p = this.puzzle_space_to_local_space(p);
 		GameObject t = (GameObject)Instantiate(broken_smoke_prefab);
 		t.transform.parent = this.transform;
-		t.transform.localPosition = (Vector3)p;
+		t.transform.localPosition = p;
 		t.transform.localScale = Vector3.one;
 	}
 	
 	public void make_explosion(Hash o) {
-		object p = o["position"];
-		p = this.puzzle_space_to_local_space((Vector3)p);
+		Vector3 p = (Vector3)o["position"];
+		p = this.puzzle_space_to_local_space(p);
 		GameObject t = (GameObject)Instantiate(explosion_prefab);
 		t.transform.parent = this.transform;
-		t.transform.localPosition = (Vector3)p;
+		t.transform.localPosition = p;
 		t.transform.localScale = Vector3.one;
 	}
 
@@ -1395,28 +1394,28 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		// sword stacks), scaled by this piece's share zip_count / all, and is never below 1. For
 		// example, a gain of 300 with atk 1, zip_count 2 and all 6 gives 100, which yields 1
 		// particle from the hundreds digit.
-		long n = (long)Mathf.Max(1, Mathf.Round(((score - old_score) / atk_score) * (zip_count / all)));
-		object p = o["position"];
-		p = this.puzzle_space_to_local_space((Vector3)p);
+		long amount = (long)Mathf.Max(1, Mathf.Round(((score - old_score) / atk_score) * (zip_count / all)));
+		Vector3 p = (Vector3)o["position"];
+		p = this.puzzle_space_to_local_space(p);
 		Piece piece = o["origin"] as Piece;
 		CompilerGenerated.Vector3Provider destination = (() => {
 			return this.puzzle_space_to_local_space(piece.targetPosition);
 		});
-		object ot = o["texture"];
-		float l = Mathf.Log10(n);
+		object texture = o["texture"];
+		float log_amount = Mathf.Log10(amount);
 		int j = 0;
 		float wait = 0.5F;
 		// Same digit-by-digit scheme as the sword particles in stacked(), but the first digit
 		// waits only 0.5 s.
-		for (int k = 0; n > 0; ++k) {
-			if (j >= (l - 3)) {
-				for (int i = 0, im = (int)(n % 10); i < im; ++i) {
+		for (int k = 0; amount > 0; ++k) {
+			if (j >= (log_amount - 3)) {
+				for (int i = 0, im = (int)(amount % 10); i < im; ++i) {
 					GameObject t = (GameObject)Instantiate(this.piece_particle_prefab);
 					t.transform.parent = this.transform;
-					t.GetComponent<PieceParticle>().Initialize(k, (Vector3)p, destination, wait, (string)ot);
+					t.GetComponent<PieceParticle>().Initialize(k, p, destination, wait, (string)texture);
 				}
 			}
-			n /= 10;
+			amount /= 10;
 			wait += 0.25F;
 			j++;
 		}
@@ -1459,28 +1458,28 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 	/// damage amount.
 	/// </summary>
 	public void make_piece_slime(Hash o, CompilerGenerated.Vector3Provider d, bool fast) {
-		object p = o["position"];
-		p = this.puzzle_space_to_local_space((Vector3)p);
+		Vector3 p = (Vector3)o["position"];
+		p = this.puzzle_space_to_local_space(p);
 		Piece piece = o["origin"] as Piece;
-		Vector3 o0 = this.to_score_effect_position(piece.piecePosition, 0) + new Vector3(0, 20, 0);
+		Vector3 center = this.to_score_effect_position(piece.piecePosition, 0) + new Vector3(0, 20, 0);
 		Color c = BrokenPiece.randomColorOf(RuntimeServices.UnboxInt32(o["color_index"]));
 		double scale = 0.6 + 0.4 * Mathf.Clamp(piece_slime_scale, 0, 1);
 		GameObject t = (GameObject)Instantiate(piece_slime_prefab);
 		t.transform.parent = this.transform;
 		t.GetComponent<UIWidget>().color = c;
-		t.GetComponent<PieceSlime>().Initialize((Vector3)p, o0, (float)scale, d, fast);
+		t.GetComponent<PieceSlime>().Initialize(p, center, (float)scale, d, fast);
 	}
 
 	public void make_lightning_broken_piece(Hash o)
 	{
-		object p = o["position"];
-		p = puzzle_space_to_local_space((Vector3)p);
+		Vector3 p = (Vector3)o["position"];
+		p = puzzle_space_to_local_space(p);
 		int color_index = RuntimeServices.UnboxInt32(o["color_index"]);
 		// Twelve fragments, each scaled to 50–80 % of the prefab size.
 		for (int i = 0; i < 12; ++i) {
 			GameObject t = (GameObject)Instantiate(this.broken_piece_prefab);
 			t.transform.parent = transform;
-			t.GetComponent<BrokenPiece>().Initialize((Vector3)p, (uint)color_index);
+			t.GetComponent<BrokenPiece>().Initialize(p, (uint)color_index);
 			t.transform.localScale = t.transform.localScale * UnityEngine.Random.Range(0.5f, 0.8f);
 		}
 	}
@@ -1493,7 +1492,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 			t.transform.localPosition = p;
 			t.transform.localScale = Vector3.one;
 			// Smokes start 0.15 s apart.
-			t.GetComponent<LightningSmoke>().delay = ((float)i) * 0.15F;
+			t.GetComponent<LightningSmoke>().delay = i * 0.15F;
 		}
 	}
 
@@ -1503,7 +1502,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 			t.transform.parent = this.transform;
 			t.transform.localPosition = monster_position();
 			t.transform.localScale = Vector3.one;
-			t.GetComponent<AttackSmoke>().delay = ((float)i) * 0.1F;
+			t.GetComponent<AttackSmoke>().delay = i * 0.1F;
 		}
 	}
 	
@@ -1513,7 +1512,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 			t.transform.parent = this.transform;
 			t.transform.localPosition = monster_position();
 			t.transform.localScale = Vector3.one;
-			t.GetComponent<BrokenMonsterSmoke>().delay = ((float)i) * 0.15F;
+			t.GetComponent<BrokenMonsterSmoke>().delay = i * 0.15F;
 		}
 	}
 
@@ -1543,8 +1542,8 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 			f.transform.parent = transform;
 			f.transform.localPosition = p;
 			f.transform.localScale = Vector3.one;
-			((Transform)f.transform.Find("Background")).GetComponent<UIWidget>().color = c;
-			((Transform)f.transform.Find("Label")).GetComponent<UILabel>().text = (new StringBuilder("x")).Append(u.atk).ToString();
+			f.transform.Find("Background").GetComponent<UIWidget>().color = c;
+			f.transform.Find("Label").GetComponent<UILabel>().text = (new StringBuilder("x")).Append(u.atk).ToString();
 			// Fades in after 0.2 s, then fades out 0.1 s later and is destroyed.
 			AnimateAndThen(Delay(EaseOutSine(FromA(TweenA(f, 0.3F, 1), 0)), 0.2F), true, () => {
 				AnimateAndThen(Delay(EaseOutSine(FromA(TweenA(f, 0.3F, 0), 1)), 0.1F), true, () => Destroy(f));
