@@ -64,12 +64,12 @@ public partial class CollectPieceController : PieceController
 						SoundEffector.Play("p_bomb");
 					}
 				} else {
-					// Worked example: with highSwordStack 20 and the default scale 0.3, num is 6.
+					// Worked example: with highSwordStack 20 and the default scale 0.3, zip_count is 6.
 					// The piece gets zip count 6 and the monster gets 60 turns. The checked casts
 					// throw instead of wrapping if the value overflows or goes negative.
-					int num = checked((int)(Player.highSwordStack * GameEnv.const_single("stack_lightning_scale", 0.3f)));
-					touched_piece.SetZipCount(0.2f, checked((uint)num));
-					Player.monster.AddTotalTurn(num * 10);
+					int zip_count = checked((int)(Player.highSwordStack * GameEnv.const_single("stack_lightning_scale", 0.3f)));
+					touched_piece.SetZipCount(0.2f, checked((uint)zip_count));
+					Player.monster.AddTotalTurn(zip_count * 10);
 				}
 				// A lightning shot counts as zero turns.
 				pack(0);
@@ -145,10 +145,10 @@ public partial class CollectPieceController : PieceController
 						// A tap is a release within 0.2 seconds. Longer touches that end before
 						// the stack threshold just return the piece to idle.
 						if (touching_time < 0.2f && can_tap) {
-							int num2 = touched_piece.PreCollect();
+							int collect_count = touched_piece.PreCollect();
 							// Below three pieces the release does nothing here. The piece stays
 							// touched until the next touch resets or cancels it.
-							if (num2 >= 3) {
+							if (collect_count >= 3) {
 								state.Pieces = touched_piece.Collect("collected", touched_piece);
 								Boo.Lang.List nums = new Boo.Lang.List(new ZipCountSequence(state));
 								rec_score( touched_piece, state.Pieces, nums);
@@ -170,7 +170,7 @@ public partial class CollectPieceController : PieceController
 					find_connection();
 				}
 				if (!(touch.isEnded)) {
-					if ((((bool)touched_piece) && touched_piece.isTouching) && !(touched_piece.isLightning)) {
+					if ((touched_piece && touched_piece.isTouching) && !(touched_piece.isLightning)) {
 						// A hold of 0.5 seconds or more stacks the group. Between 0.2 and 0.5
 						// seconds it only previews which pieces would be absorbed.
 						if (touching_time >= 0.5f) {
@@ -213,14 +213,14 @@ public partial class CollectPieceController : PieceController
 											}
 										}
 									}
-									Boo.Lang.List more_then_three_pieces = touched_piece.Zip(bonus);
+									Boo.Lang.List zipped_pieces = touched_piece.Zip(bonus);
 									// The touched piece survives as the stack. Only the absorbed
 									// pieces receive the Stacked side effect and its zip-count
 									// sum.
-									more_then_three_pieces.Remove(touched_piece);
+									zipped_pieces.Remove(touched_piece);
 									int zip_num = touched_piece.zipCount;
 									int zip_score = touched_piece.zipScore;
-									stacked_event( more_then_three_pieces, zip_num, old_zip_num, zip_score, old_zip_score, bonus);
+									stacked_event( zipped_pieces, zip_num, old_zip_num, zip_score, old_zip_score, bonus);
 									pack(1);
 									SoundEffector.Play("p_stack");
 								}
@@ -230,13 +230,13 @@ public partial class CollectPieceController : PieceController
 							if (all_pieces.Count >= 3) {
 								all_pieces.Remove(touched_piece);
 								pre_zipping_pieces = all_pieces;
-								IEnumerator enumerator2;
-								enumerator2 = pre_zipping_pieces.GetEnumerator();
-								while (enumerator2.MoveNext()) {
-									object current = enumerator2.Current;
-									Piece piece2;
-									piece2 = current is Piece? (Piece) current : (Piece) Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Piece));
-									piece2.PreZipping();
+								IEnumerator enumerator;
+								enumerator = pre_zipping_pieces.GetEnumerator();
+								while (enumerator.MoveNext()) {
+									object current = enumerator.Current;
+									Piece pre_zipping_piece;
+									pre_zipping_piece = current is Piece? (Piece) current : (Piece) Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Piece));
+									pre_zipping_piece.PreZipping();
 								}
 							}
 							delete_connection(false);
@@ -261,13 +261,13 @@ public partial class CollectPieceController : PieceController
 		// shot.
 		int lightning = Player.freeLightning;
 		Player.UseLightning(1);
-		Boo.Lang.Hash h_l = new Boo.Lang.Hash();
-		h_l.Add("name", "Lightning");
-		h_l.Add("position", touched_piece.piecePosition);
-		h_l.Add("color_index", touched_piece.colorIndex);
-		h_l.Add("lightning", lightning);
-		h_l.Add("is_box", touched_piece.isBox);
-		PuzzleEvent.Push(h_l);
+		Boo.Lang.Hash h_lightning = new Boo.Lang.Hash();
+		h_lightning.Add("name", "Lightning");
+		h_lightning.Add("position", touched_piece.piecePosition);
+		h_lightning.Add("color_index", touched_piece.colorIndex);
+		h_lightning.Add("lightning", lightning);
+		h_lightning.Add("is_box", touched_piece.isBox);
+		PuzzleEvent.Push(h_lightning);
 		SoundEffector.Play("p_on_thunder");
 	}
 	public void act_collect_all()
@@ -383,24 +383,24 @@ public partial class CollectPieceController : PieceController
 	}
 	public void rec_score(Piece piece, Boo.Lang.List all_pieces, Boo.Lang.List nums)
 	{
-		int num = 0;
-		int num2 = 0;
+		int score = 0;
+		int max_zip_count = 0;
 		IEnumerator enumerator;
 		enumerator = nums.GetEnumerator();
 		while (enumerator.MoveNext()) {
-			// num is the summed score of all zip counts, and num2 is the largest single zip count.
-			// Empty nums gives 0 for both.
-			int num3 = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(enumerator.Current);
-			num += GameParam.Stack2Score(num3);
-			if (num3 > num2) {
-				num2 = num3;
+			// score is the summed score of all zip counts, and max_zip_count is the largest single
+			// zip count. Empty nums gives 0 for both.
+			int zip_count = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(enumerator.Current);
+			score += GameParam.Stack2Score(zip_count);
+			if (zip_count > max_zip_count) {
+				max_zip_count = zip_count;
 			}
 		}
-		if (piece.isExp && num > Player.highNumber) {
-			Player.highNumber = num;
+		if (piece.isExp && score > Player.highNumber) {
+			Player.highNumber = score;
 			Boo.Lang.Hash h_high_number = new Boo.Lang.Hash();
 			h_high_number.Add("name", "HighNumber");
-			h_high_number.Add("num", num);
+			h_high_number.Add("num", score);
 			notify(all_pieces, h_high_number);
 		}
 		if (piece.isBox) {
@@ -411,15 +411,15 @@ public partial class CollectPieceController : PieceController
 			}
 		} else if (piece.isSword) {
 			// Only sword collects update highSwordStack, which later sizes charge lightning.
-			if (num2 > Player.highSwordStack) {
-				Player.highSwordStack = num2;
+			if (max_zip_count > Player.highSwordStack) {
+				Player.highSwordStack = max_zip_count;
 			}
-			int damage = GameParam.AttackDamage(num, Player.atk);
+			int damage = GameParam.AttackDamage(score, Player.atk);
 			Achievement.SwordDamage(damage);
 			// The final monster is never attacked here, but its damage still counts toward
 			// achievements and the high score.
 			if (!Player.monster.isFinal) {
-				attack_monster(all_pieces, num, damage, piece.piecePosition);
+				attack_monster(all_pieces, score, damage, piece.piecePosition);
 			}
 			// The int damage is widened to long before comparing with the ulong high score. The
 			// checked cast throws if damage is negative.
@@ -432,9 +432,9 @@ public partial class CollectPieceController : PieceController
 			}
 		} else if (piece.isExp) {
 			// Experience slots are zero-based, while colorIndex starts at 1.
-			add_exp(all_pieces, piece.colorIndex - 1, num, piece.piecePosition);
+			add_exp(all_pieces, piece.colorIndex - 1, score, piece.piecePosition);
 			update_sword_zip_count();
-			Achievement.CollectedExp(num);
+			Achievement.CollectedExp(score);
 		}
 	}
 	public void open_box(Boo.Lang.List all_pieces, int grade, Vector3 pos)
@@ -484,15 +484,13 @@ public partial class CollectPieceController : PieceController
 			h_monster_dead.Add("name", "MonsterDead");
 			h_monster_dead.Add("monster", monster);
 			h_monster_dead.Add("stage", Player.stage);
-			Boo.Lang.Hash result;
-			result = h_monster_dead;
 			// The monster's drop unit is granted only if the player lacks it. It is attached under
 			// "result" in the dead event.
 			if (string.IsNullOrEmpty(monster.dropUnit) == false && false == Player.HasUnit(monster.dropUnit)) {
 				Boo.Lang.Hash h_drop = new Boo.Lang.Hash();
 				h_drop.Add("item", "unit");
 				h_drop.Add("name", monster.dropUnit);
-				result["result"] = h_drop;
+				h_monster_dead["result"] = h_drop;
 				Player.InitUnit(monster.dropUnit);
 			}
 			PuzzleEvent.Push(h_monster_dead);
@@ -593,12 +591,12 @@ public partial class CollectPieceController : PieceController
 			return ;
 		}
 		// With no connectable group, the up button is flashed instead.
-		Boo.Lang.List conne_pieces = is_exit_connection();
-		if (conne_pieces != null) {
+		Boo.Lang.List connected_pieces = is_exit_connection();
+		if (connected_pieces != null) {
 			IEnumerator enumerator;
 			{
 				Piece piece;
-				enumerator = conne_pieces.GetEnumerator();
+				enumerator = connected_pieces.GetEnumerator();
 				while (enumerator.MoveNext()) {
 					object current = enumerator.Current;
 					piece = current is Piece? (Piece) current : (Piece) Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Piece));
