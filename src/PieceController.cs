@@ -374,7 +374,7 @@ public class PieceController : BaconActor
 	/// </summary>
 	protected void pack_pieces()
 	{
-		List news = new List();
+		List new_pieces = new List();
 		for (int x = 0; x < BasicPiece.MAXX; x++) {
 			int line = 0;
 			for (int y = 0; y < BasicPiece.MAXY; y++) {
@@ -388,18 +388,18 @@ public class PieceController : BaconActor
 				line++;
 			}
 			for (int y = line; y < BasicPiece.MAXY; y++)
-				news.Add(Piece.Create(piece_root, PieceGenerator.Pop(color_below(x, y)), x, y));
+				new_pieces.Add(Piece.Create(piece_root, PieceGenerator.Pop(color_below(x, y)), x, y));
 		}
-		if (news.Count == 0)
+		if (new_pieces.Count == 0)
 			return;
-		Player.pieceCount += news.Count;
+		Player.pieceCount += new_pieces.Count;
 		count_boxes();
 		if (GameParam.IsPoppedBomb(Player.stage, GameParam.PuzzleLv(Piece.zipCountMax), Piece.bombCount, PuzzleStatus.boxs)) {
-			Piece bomb = (Piece)news.Pop(rand(news.Count));
+			Piece bomb = (Piece)new_pieces.Pop(rand(new_pieces.Count));
 			bomb.ChangeColor(BasicPiece.NameToIndex(BOMB_NAMES[rand(BOMB_NAMES.Length)]));
 		}
-		if (news.Count > 0 && GameParam.IsPoppedBox(news.Count)) {
-			Piece box = (Piece)news[rand(news.Count)];
+		if (new_pieces.Count > 0 && GameParam.IsPoppedBox(new_pieces.Count)) {
+			Piece box = (Piece)new_pieces[rand(new_pieces.Count)];
 			box.ChangeColor(BasicPiece.BOX0_COLOR_INDEX);
 		}
 	}
