@@ -14,7 +14,7 @@ public class AttackSmoke : MenuMonoBehaviour {
     public void Start() {
         MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.FromA(MenuMonoBehaviour.TweenA(this.gameObject, 0.12f, 1f), 0), delay));
         MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(this.gameObject, (float)(0.25 - delay), 0f), delay)), true, new CompilerGenerated.VoidCallback(() => {
-            UnityEngine.Object.Destroy(((UnityEngine.Object)(this.gameObject)));
+            UnityEngine.Object.Destroy(this.gameObject);
         }));
     }
 }

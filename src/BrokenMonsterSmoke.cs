@@ -14,7 +14,7 @@ public class BrokenMonsterSmoke : MenuMonoBehaviour {
         // The fade starts 0.2s after the delay and ends 0.55s after Start, after which the smoke
         // destroys itself.
         MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenA(this.gameObject, ((float)(0.35 - delay)), 0), ((float)(delay + 0.2)))), true, new CompilerGenerated.VoidCallback(() => {
-            UnityEngine.Object.Destroy(((UnityEngine.Object)(this.gameObject)));
+            UnityEngine.Object.Destroy(this.gameObject);
         }));
     }
 }
