@@ -11,10 +11,10 @@ public class LoveParticle : MenuMonoBehaviour{
 	/// </summary>
 	public void Initialize(float n, Vector3 p, Vector3Provider d, float s) {
 		float angle = 0;
-		float seed = UnityEngine.Random.Range(0, (float)Math.PI * 2);
-		float d_distance = 40;
-		float x = p.x + d_distance * Mathf.Cos(seed);
-		float y = p.y + d_distance * Mathf.Sin(seed);
+		float radian = UnityEngine.Random.Range(0, (float)Math.PI * 2);
+		float radius = 40;
+		float x = p.x + radius * Mathf.Cos(radian);
+		float y = p.y + radius * Mathf.Sin(radian);
 		this.transform.localPosition = new Vector3(x, y, 0);
 		this.transform.localScale = Vector3.zero;
 		this.transform.localRotation = Quaternion.Euler(0, 0, angle);
