@@ -26,34 +26,31 @@ public class Hint : MenuMonoBehaviour, HintProvider
 
     public override void OnPress(bool active)
     {
-        Hint a = this;
         if (active)
         {
             // A press only schedules the hint; the release path must run reset, or the hint stays
             // on the layer.
-            a.reserve_presenting();
+            reserve_presenting();
         }
         else
         {
-            a.reset();
+            reset();
         }
     }
 
     public void OnDrag()
     {
-        Hint a = this;
         // The hint is cancelled once the touch has travelled 20 or more units in total, so a
         // scroll that starts on the cell does not leave a hint showing.
         if (!(UICamera.currentTouch.totalDelta.magnitude < 20f))
         {
-            a.reset();
+            reset();
         }
     }
 
     public void OnDestroy()
     {
-        Hint a = this;
-        a.reset();
+        reset();
     }
 
     /// <summary>
@@ -62,8 +59,7 @@ public class Hint : MenuMonoBehaviour, HintProvider
     /// </summary>
     public void OnDisable()
     {
-        Hint a = this;
-        a.reset();
+        reset();
     }
 
     public void reserve_presenting()
@@ -90,31 +86,28 @@ public class Hint : MenuMonoBehaviour, HintProvider
 
     public void present()
     {
-        Hint a = this;
         // is_reserving stays true after present runs, so a new press is ignored until reset clears
         // it.
         if (!is_presenting)
         {
             is_presenting = true;
-            a.hint_layer().PresentHint(a.hint_provider());
+            hint_layer().PresentHint(hint_provider());
         }
     }
 
     public void dismiss()
     {
-        Hint a = this;
         if (is_presenting)
         {
             is_presenting = false;
-            a.hint_layer().DismissHint(a.hint_provider());
+            hint_layer().DismissHint(hint_provider());
         }
     }
 
     public void reset()
     {
-        Hint a = this;
-        a.cancel_reserving();
-        a.dismiss();
+        cancel_reserving();
+        dismiss();
     }
 
     /// <summary>
@@ -124,13 +117,13 @@ public class Hint : MenuMonoBehaviour, HintProvider
     /// </summary>
     public HintProvider hint_provider()
     {
-        int a = 0;
-        Component[] b = this.gameObject.GetComponents(typeof(MonoBehaviour));
-        for (int c = b.Length; a < c; a = checked(a + 1))
+        int i = 0;
+        Component[] components = this.gameObject.GetComponents(typeof(MonoBehaviour));
+        for (int count = components.Length; i < count; i = checked(i + 1))
         {
-            if (b[a] != this && b[a] is HintProvider)
+            if (components[i] != this && components[i] is HintProvider)
             {
-                return b[a] as HintProvider;
+                return components[i] as HintProvider;
             }
         }
         return this;
