@@ -26,48 +26,48 @@ public class HintLayer : MenuMonoBehaviour
         prefab = (GameObject) Resources.Load("menu/prefab/Hint");
     }
 
-    public void PresentHint(HintProvider h)
+    public void PresentHint(HintProvider provider)
     {
-        Vector2 a = UICamera.lastTouchPosition;
-        Vector3 b = UICamera.currentCamera.ScreenToWorldPoint((Vector3) a);
-        Vector3 c = this.transform.InverseTransformPoint(b);
+        Vector2 touch_position = UICamera.lastTouchPosition;
+        Vector3 world_position = UICamera.currentCamera.ScreenToWorldPoint((Vector3) touch_position);
+        Vector3 position = this.transform.InverseTransformPoint(world_position);
         // The bubble's local x is clamped to -90..90, so a touch at x = 150 puts the bubble at 90.
-        if (!(c.x >= -90))
+        if (!(position.x >= -90))
         {
-            c.x = -90;
+            position.x = -90;
         }
 
-        if (!(c.x <= 90))
+        if (!(position.x <= 90))
         {
-            c.x = 90;
+            position.x = 90;
         }
 
-        GameObject d =
+        GameObject bubble =
             (GameObject)
             UnityEngine.Object.Instantiate(prefab);
-        d.transform.parent = this.transform;
+        bubble.transform.parent = this.transform;
         // The bubble sits 128 units above the touch point, so the finger does not cover it.
-        d.transform.localPosition = c +
+        bubble.transform.localPosition = position +
                                     new Vector3(0.0f, 128f, 0.0f);
-        d.transform.localScale = Vector3.one;
+        bubble.transform.localScale = Vector3.one;
         // Presenting again for the same provider overwrites the entry. The earlier bubble is then
         // never dismissed or destroyed.
-        hints[h] =new UnityEngine.Object[2]
-            {d, d.transform.Find("Label").gameObject.GetComponent<UILabel>()};
-        MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.FromA(MenuMonoBehaviour.TweenA(d, 0.2f, 1f),
+        hints[provider] =new UnityEngine.Object[2]
+            {bubble, bubble.transform.Find("Label").gameObject.GetComponent<UILabel>()};
+        MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.FromA(MenuMonoBehaviour.TweenA(bubble, 0.2f, 1f),
             0));
     }
 
-    public void DismissHint(HintProvider h)
+    public void DismissHint(HintProvider provider)
     {
         GameObject target;
 
-        if (hints.ContainsKey(h))
+        if (hints.ContainsKey(provider))
         {
             // The entry is removed before the fade-out, so Update stops refreshing this label
             // while it animates. The object is destroyed only after the 0.4 s tween ends.
-            target = (hints[h] as object[])[0] as GameObject;
-            hints.Remove(h);
+            target = (hints[provider] as object[])[0] as GameObject;
+            hints.Remove(provider);
             MenuMonoBehaviour.AnimateAndThen(
                 MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.FromA(MenuMonoBehaviour.TweenA(target,
                     0.4f, 0), 1f)), true, delegate { UnityEngine.Object.Destroy(target); });
@@ -76,15 +76,15 @@ public class HintLayer : MenuMonoBehaviour
 
     public void Update()
     {
-        IDictionaryEnumerator a = hints.GetEnumerator();
-        while (a.MoveNext())
+        IDictionaryEnumerator entries = hints.GetEnumerator();
+        while (entries.MoveNext())
         {
-            DictionaryEntry b = (DictionaryEntry) a.Current;
-            HintProvider c = b.Key as HintProvider;
-            UILabel d = (b.Value as object[])[1] as UILabel;
+            DictionaryEntry entry = (DictionaryEntry) entries.Current;
+            HintProvider provider = entry.Key as HintProvider;
+            UILabel label = (entry.Value as object[])[1] as UILabel;
             // MakeHint runs every frame for every shown hint, so the text can change while it is
             // visible.
-            d.text = c.MakeHint();
+            label.text = provider.MakeHint();
         }
     }
 }
