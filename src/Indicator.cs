@@ -10,8 +10,7 @@ public class Indicator : MenuMonoBehaviour
 		
 		public void Start ()
 		{
-			Indicator self_ = this;
-			self_.rotate ();
+			rotate ();
 		}
 		
 		public void rotate ()

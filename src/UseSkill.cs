@@ -9,7 +9,6 @@ public class UseSkill : MenuMonoBehaviour {
   }
 
   public void Start(){
-    var self = this;
     this.reset();
   }
 
@@ -28,8 +27,7 @@ public class UseSkill : MenuMonoBehaviour {
     // Out over 2 seconds, a 2 second pause, in over 2, then reset again, so it pulses endlessly.
     AnimateAndThen(EaseInOutSine(TweenA(this.gameObject, ((float)(2)), 0)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
       return AnimateAndThen(Delay(EaseInOutSine(TweenA(this.gameObject, ((float)(2)), 1f)), 2f), true, (() => {
-        var self = this;
-        self.reset();
+        this.reset();
       }));
     })));
   }
