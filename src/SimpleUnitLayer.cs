@@ -35,24 +35,21 @@ public class SimpleUnitLayer : GridLayer<SimpleUnitCell, Unit>
     }
 
     public void NotifyShow(float delay) {
-        float n = 0;
-        int c = cells.Count;
+        float order = 0;
+        int count = cells.Count;
         foreach (GameObject cell in cells) {
             float x = cell.transform.localPosition.x;
             // Each cell slides in from 480 to its left; the last cell moves first, with each
             // earlier one 0.05 s later.
             EaseOutCubic(Delay(FromX(TweenX(cell, 0.3f, x), x - 480),
-                               delay + (c - n - 1) * 0.05f));
-            n++;
+                               delay + (count - order - 1) * 0.05f));
+            order++;
         }
     }
 
     public void NotifyCongratulations() {
-        int n;
-        int c = cells.Count;
-        for (int i = 0, len = c; i < len; i++) {
-            n = i;
-            cell_at(n)     .NotifyCongratulations();
+        for (int i = 0, len = cells.Count; i < len; i++) {
+            cell_at(i).NotifyCongratulations();
         }
     }
 }
