@@ -46,41 +46,37 @@ public class UnitLayer : GridLayer<UnitCell, Unit>
 
 	public void Start()
 	{
-		UnitLayer unitLayer = this;
 		Unit[] units = Player.units;
 		int count = units.Length;
 		for (int i = 0; i < count; i = checked(i + 1))
 		{
-			unitLayer.add_cell(units[i]);
+			add_cell(units[i]);
 		}
 	}
 
 	public void cell_info_click_handler(UnitCell cell)
 	{
-		UnitLayer unitLayer = this;
 		if (unitInfoClickHandler != null)
 		{
 			// The handler receives the card's current position in the row, not the index it was
 			// added with.
-			unitInfoClickHandler(unitLayer.index_of(cell), cell.unit);
+			unitInfoClickHandler(index_of(cell), cell.unit);
 		}
 	}
 
 	public void cell_skill_click_handler(UnitCell cell)
 	{
-		UnitLayer unitLayer = this;
 		if (unitSkillClickHandler != null)
 		{
-			unitSkillClickHandler(unitLayer.index_of(cell), cell.unit);
+			unitSkillClickHandler(index_of(cell), cell.unit);
 		}
 	}
 
 	public void cell_replace_click_handler(UnitCell cell)
 	{
-		UnitLayer unitLayer = this;
 		if (unitReplaceClickHandler != null)
 		{
-			unitReplaceClickHandler(unitLayer.index_of(cell), cell.unit);
+			unitReplaceClickHandler(index_of(cell), cell.unit);
 		}
 	}
 
@@ -106,8 +102,7 @@ public class UnitLayer : GridLayer<UnitCell, Unit>
 
 	public void NotifyUnitReplaceBegan(bool selectable)
 	{
-		UnitLayer unitLayer = this;
-		int num = 0;
+		int index = 0;
 		int count = ((ICollection)cells).Count;
 		// Cannot be true for a collection count, but the check runs before the loop and would
 		// throw before any cell is touched.
@@ -115,10 +110,9 @@ public class UnitLayer : GridLayer<UnitCell, Unit>
 		{
 			throw new ArgumentOutOfRangeException("max");
 		}
-		while (num < count)
+		while (index < count)
 		{
-			int num2 = num++;
-			UnitCell unitCell = unitLayer.cell_at(num2);
+			UnitCell unitCell = cell_at(index++);
 			unitCell.NotifyUnitReplaceBegan(selectable);
 			// Raises the card's depth by 500 while it is lifted; NotifyUnitReplaceEnd takes the
 			// same 500 off again.
@@ -131,21 +125,19 @@ public class UnitLayer : GridLayer<UnitCell, Unit>
 
 	public void NotifyUnitReplaceEnd()
 	{
-		UnitLayer unitLayer = this;
-		int num = 0;
+		int index = 0;
 		int count = ((ICollection)cells).Count;
 		if (count < 0)
 		{
 			throw new ArgumentOutOfRangeException("max");
 		}
-		while (num < count)
+		while (index < count)
 		{
-			int num2 = num++;
-			UnitCell unitCell = unitLayer.cell_at(num2);
+			UnitCell unitCell = cell_at(index++);
 			unitCell.NotifyUnitReplaceEnd();
 			// The depth is restored only after the drop back to Y 0 finishes, so the card stays
 			// drawn above the others until it lands.
-			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInExpo(MenuMonoBehaviour.TweenY(unitCell.gameObject, 0.4f + UnityEngine.Random.Range(0f, 0.1f), 0)), true, unitLayer.adjust_depth_closure(unitCell.gameObject));
+			MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseInExpo(MenuMonoBehaviour.TweenY(unitCell.gameObject, 0.4f + UnityEngine.Random.Range(0f, 0.1f), 0)), true, adjust_depth_closure(unitCell.gameObject));
 		}
 	}
 
