@@ -26,28 +26,25 @@ public class SimpleUnitCell : GridCell<Unit> {
   }
 
   public void Awake(){
-    var self = this;
-    this.unit_image = self.GetChild("UnitImage");
-    this.unit_image_sprite = ((UISprite)(this.unit_image.GetComponent<UISprite>()));
+    this.unit_image = this.GetChild("UnitImage");
+    this.unit_image_sprite = this.unit_image.GetComponent<UISprite>();
     this.unit_image_sprite.pivot = UIWidget.Pivot.Bottom;
     this.unit_image_y = this.unit_image.transform.localPosition.y;
-    this.shadow = self.GetChild("Shadow");
-    this.shadow_widget = ((UIWidget)(this.shadow.GetComponent<UIWidget>()));
+    this.shadow = this.GetChild("Shadow");
+    this.shadow_widget = this.shadow.GetComponent<UIWidget>();
   }
 
   public override void Initialize(){
-    var self = this;
     // Shadow tint comes from UnitCell.COLORS only when index is in range; other cells keep their
     // existing color.
     if (((int)(index) < UnitCell.COLORS.Count)) {
       UnityEngine.Color color = RGB(RuntimeServices.UnboxUInt32(UnitCell.COLORS[((int)(index))]));
       this.shadow_widget.color = color;
     }
-    self.update(false);
+    this.update(false);
   }
 
   public void NotifyCongratulations(){
-    var self = this;
     this.start_congratulations();
   }
 
@@ -66,8 +63,7 @@ public class SimpleUnitCell : GridCell<Unit> {
       return AnimateAndThen(EaseInSine(TweenY(this.unit_image, ((float)(0.3)), (this.unit_image_y + 36))), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
         // Each finished hop schedules the next, so the celebration loops with no stop shown here.
         return AnimateAndThen(EaseOutBounce(TweenY(this.unit_image, ((float)(0.2)), this.unit_image_y)), true, (() => {
-          var self = this;
-          self.start_congratulations();
+          this.start_congratulations();
         }));
       })));
     })));
@@ -77,14 +73,13 @@ public class SimpleUnitCell : GridCell<Unit> {
   /// The visible flags track state, so repeated calls with the same unit start no new tweens.
   /// </summary>
   public void update(bool animated){
-    var self = this;
     bool SHOULD_CHANGE_SPRITE_NAME = true;
     float delay;
     if ((this.unit != null)) {
       delay = 0;
       if ((!this.unit_image_visible)) {
         this.unit_image_visible = true;
-        self.activate(this.unit_image);
+        this.activate(this.unit_image);
         // Scale is reset to 1 without animation because the hide tween leaves it at 0.
         Animate(TweenS(this.unit_image, ((float)(1)), 1f), false);
         Animate(Delay(EaseOutSine(FromA(TweenA(this.unit_image, ((float)(0.3)), 1f), 0)), delay), animated);
@@ -97,8 +92,7 @@ public class SimpleUnitCell : GridCell<Unit> {
       if (this.unit_image_visible) {
         this.unit_image_visible = false;
         AnimateAndThen(EaseInBack(FromS(TweenS(this.unit_image, ((float)(0.4)), 0), 1f)), animated, (() => {
-          var self = this;
-          self.deactivate(this.unit_image);
+          this.deactivate(this.unit_image);
         }));
         // The sprite name is kept while the shrink plays, so the old unit stays visible until it
         // vanishes.
@@ -109,7 +103,7 @@ public class SimpleUnitCell : GridCell<Unit> {
     if ((this.unit != null)) {
       if ((!this.shadow_visible)) {
         this.shadow_visible = true;
-        self.activate(this.shadow);
+        this.activate(this.shadow);
         // The shadow fades in 0.45 seconds late, after the unit has mostly landed.
         Animate(Delay(EaseOutSine(TweenA(this.shadow, ((float)(0.3)), 1f)), ((float)(0.45))), animated);
       }
@@ -118,8 +112,7 @@ public class SimpleUnitCell : GridCell<Unit> {
       if (this.shadow_visible) {
         this.shadow_visible = false;
         AnimateAndThen(EaseOutSine(TweenA(this.shadow, ((float)(0.3)), 0)), animated, (() => {
-          var self = this;
-          self.deactivate(this.shadow);
+          this.deactivate(this.shadow);
         }));
       }
     }
