@@ -14,7 +14,7 @@ public partial class UnitListOverlay : OverlayBase
 	{
 		Hash all_units = Player.allUnits;
 		
-		Boo.Lang.List<object> _units = new Boo.Lang.List(new UnitListOverlay.UnitMasterEntries());
+		Boo.Lang.List<object> all_masters = new Boo.Lang.List(new UnitListOverlay.UnitMasterEntries());
 		System.Predicate<object> is_visible = delegate (object item)
 		{
 			UnitMaster m;
@@ -25,7 +25,7 @@ public partial class UnitListOverlay : OverlayBase
 			m = (UnitMaster)item;
 			return !(m.isHidden);
 		};
-		Boo.Lang.List<object> units = _units.Collect(is_visible);
+		Boo.Lang.List<object> units = all_masters.Collect(is_visible);
 		
 		System.Comparison<object> by_id = delegate (object left, object right)
 		{
@@ -48,14 +48,14 @@ public partial class UnitListOverlay : OverlayBase
 		
 		header(make_label(I18NModule.Localize("GODS")));
 		
-		foreach (UnitMaster master_ in units)
+		foreach (UnitMaster listed_master in units)
 		{
 			// A hidden-free master with no entry in the player's units gets a null unit and is
 			// listed as unowned.
-			Hash unit_hash = all_units[master_.name] as Hash;
+			Hash unit_hash = all_units[listed_master.name] as Hash;
 			Unit unit = unit_hash == null ? null : new Unit(unit_hash);
 			// For owned units the unit's own master is used instead of the enumerated one.
-			UnitMaster master = unit == null ? master_ : unit.master;
+			UnitMaster master = unit == null ? listed_master : unit.master;
 			
 			add(make<UnitListCell>().Master(master).Unit(unit).ClickHandler(god_click_handler));
 		}
@@ -71,17 +71,17 @@ public partial class UnitListOverlay : OverlayBase
 		// are never shown together.
 		call_when_closed(delegate ()
 		{
-			Unit unit_ = unit_list_cell.unit;
-			UnitMaster master__ = unit_list_cell.master;
+			Unit unit = unit_list_cell.unit;
+			UnitMaster master = unit_list_cell.master;
 			// The scroll position is captured now, before Close runs, so the reopened list can
 			// start where the user left it.
-			float inertia = scrollAmount;
+			float scroll_amount = scrollAmount;
 			// A cell without a unit counts as not deployed; otherwise ownership is checked again
 			// against the player.
-			bool isDeployed_ = !(unit_ == null) && Player.HasUnit(unit_.name);
+			bool is_deployed = !(unit == null) && Player.HasUnit(unit.name);
 			PuzzleUnitDetailOverlay puzzle = PresentPuzzleOverlay<PuzzleUnitDetailOverlay>(CompilerGenerated.DetailOverlayAdapter.Adapt(delegate (PuzzleUnitDetailOverlay o)
 			{
-				return o.Unit(unit_).IsDeployed(isDeployed_).Master(master__).UseMoving(false);
+				return o.Unit(unit).IsDeployed(is_deployed).Master(master).UseMoving(false);
 			}));
 			puzzle.closeHandler = CompilerGenerated.PuzzleOverlayAdapter.Adapt(delegate ()
 			{
@@ -91,7 +91,7 @@ public partial class UnitListOverlay : OverlayBase
 				{
 					PresentOverlay<UnitListOverlay>(CompilerGenerated.UnitListOverlayAdapter.Adapt(delegate (UnitListOverlay o)
 					{
-						return o.scrollAmount = inertia;
+						return o.scrollAmount = scroll_amount;
 					}));
 				}
 			});
