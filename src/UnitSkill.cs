@@ -113,7 +113,7 @@ public class UnitSkill : BaconMonoBehaviour
 
 	// skills
 
-	private static System.Collections.Generic.IEnumerable<Piece> affected_pieces()
+	private static System.Collections.Generic.IEnumerable<Piece> bomb_pieces()
 	{
 		for (int y = 0; y < BasicPiece.MAXY; y++)
 		{
@@ -129,7 +129,7 @@ public class UnitSkill : BaconMonoBehaviour
 
 	public static void skill_delete_bomb(Unit u)
 	{
-		List affected = new List(affected_pieces());
+		List affected = new List(bomb_pieces());
 		if (!(affected.Count > 0)) return;
 
 		Piece piece = (Piece)affected[rand(affected.Count)];
