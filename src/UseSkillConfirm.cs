@@ -10,10 +10,10 @@ public class UseSkillConfirm : MenuMonoBehaviour
     }
 
     /// <summary>
-    /// Shows l as a plain number without grouping.
+    /// Shows lightning as a plain number without grouping.
     /// </summary>
-    public void Lightning(int l) {
+    public void Lightning(int lightning) {
         GetChild("Lightning").GetComponent<UILabel>().text
-            = new System.Text.StringBuilder().Append(l).ToString();
+            = new System.Text.StringBuilder().Append(lightning).ToString();
     }
 }
