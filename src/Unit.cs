@@ -124,11 +124,11 @@ public partial class Unit
 
 	public bool canUseSkill { get { return coolDownCount <= 0; } }
 
-	public void AddExp(int e)
+	public void AddExp(int amount)
 	{
 		if (isLevelMax)
 			return;
-		int total = exp + e;
+		int total = exp + amount;
 		while (!isLevelMax && total >= maxExp) {
 			total -= maxExp;
 			lv += 1;
