@@ -15,12 +15,12 @@ public class GotGem : MenuMonoBehaviour{
 	/// </summary>
 	public void Initialize(Vector3 p, Vector3 f, float d) {
 		this.delay = d;
-		float sca = 0.75f;
+		float full_scale = 0.75f;
 		this.force = f;
 		this.transform.localPosition = p;
 		this.transform.localScale = Vector3.zero;
-		AnimateAndThen(Delay(EaseOutExpo(FromS(TweenS(this.gameObject, 0.3f, sca), 0)), this.delay), true, () => {
-				EaseInSine(FromS(TweenS(this.gameObject, 0.6f, 0.4f), sca));
+		AnimateAndThen(Delay(EaseOutExpo(FromS(TweenS(this.gameObject, 0.3f, full_scale), 0)), this.delay), true, () => {
+				EaseInSine(FromS(TweenS(this.gameObject, 0.6f, 0.4f), full_scale));
 			});
 		EaseOutBack(Delay(FromR(TweenR(this.gameObject, 2.5f, 0), RandomAbs(405f, 450f)), this.delay + 0.1f));
 	}
@@ -29,16 +29,16 @@ public class GotGem : MenuMonoBehaviour{
 		this.elapsed_time += delta_time;
 		if(!(this.elapsed_time < this.delay) && !this.goal) {
 			Vector3 dest = this.destination();
-			Vector3 to_z = Vector3.zero;
-			to_z += this.force;
+			Vector3 step = Vector3.zero;
+			step += this.force;
 			this.force *= 0.7f;
 			// Homing starts 0.15s after the delay; velocity eases toward a quarter of the
 			// remaining distance, scaled to 30 fps.
 			if(!(this.elapsed_time < this.delay + 0.15f)) {
 				this.velocity += ((dest - this.transform.localPosition) * 0.25f - this.velocity) * 0.4f * 30 * delta_time;
-				to_z += this.velocity;
+				step += this.velocity;
 			}
-			transform.localPosition += to_z;
+			transform.localPosition += step;
 			
 			Vector3 v = dest - this.transform.localPosition;
 			
