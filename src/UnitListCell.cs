@@ -224,58 +224,50 @@ public class UnitListCell : OverlayLabeledButtonCell {
             // The row is laid out right to left from the printed width of the cost label. For
             // example, a 40-wide label puts the lightning at 320-66-21=233, the OR mark at 178,
             // and the boxes at 124, 77 and 30.
-            float f = (float)(((320f - (10f + this.deploy_cost_label.printedSize.x + 16f)) - 21f));
+            float lightning_x = 320f - (10f + this.deploy_cost_label.printedSize.x + 16f) - 21f;
             Vector3 deploy_lightning_vector = this.deploy_lightning.transform.localPosition;
-            deploy_lightning_vector.x = f;
-            Vector3 lightning_position = deploy_lightning_vector;
-            this.deploy_lightning.transform.localPosition = lightning_position;
-            float f0 = (float)((this.deploy_lightning.transform.localPosition.x - 55f));
+            deploy_lightning_vector.x = lightning_x;
+            this.deploy_lightning.transform.localPosition = deploy_lightning_vector;
+            float or_x = this.deploy_lightning.transform.localPosition.x - 55f;
             Vector3 or_g_vector = this.or_g.transform.localPosition;
-            or_g_vector.x = f0;
-            Vector3 or_g_position = or_g_vector;
-            this.or_g.transform.localPosition = or_g_position;
+            or_g_vector.x = or_x;
+            this.or_g.transform.localPosition = or_g_vector;
             for (int i = 0; i < 3; i++) {
-                float f1 = (float)(this.or_g.transform.localPosition.x - 54f - 47f * i);
+                float mark_x = this.or_g.transform.localPosition.x - 54f - 47f * i;
                 Vector3 mark_vector = (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject).transform.localPosition;
-                mark_vector.x = f1;
-                Vector3 mark = mark_vector;
-                (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject).transform.localPosition = mark;
+                mark_vector.x = mark_x;
+                (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject).transform.localPosition = mark_vector;
             }
         }
     }
     
     public UnitListCell Color(uint c) {
-        UnitListCell self_0 = (UnitListCell)this;
-        self_0.color = c;
-        return ((UnitListCell)this);
+        this.color = c;
+        return this;
     }
     
     public UnitListCell LabelColor(uint c) {
-        UnitListCell self_0 = (UnitListCell)this;
-        self_0.labelColor = c;
-        return ((UnitListCell)this);
+        this.labelColor = c;
+        return this;
     }
     
     public UnitListCell LabelText(string t) {
-        UnitListCell self_0 = (UnitListCell)this;
-        self_0.labelText = t;
-        return ((UnitListCell)this);
+        this.labelText = t;
+        return this;
     }
     
     public UnitListCell Master(UnitMaster m) {
-        UnitListCell self_0 = (UnitListCell)this;
-        self_0.master = m;
-        return ((UnitListCell)this);
+        this.master = m;
+        return this;
     }
     
     public UnitListCell Unit(Unit u) {
-        UnitListCell self_0 = (UnitListCell)this;
-        self_0.unit = u;
-        return ((UnitListCell)this);
+        this.unit = u;
+        return this;
     }
     
     public UnitListCell ClickHandler(CompilerGenerated.CellClickHandler f) {
         this.clickHandler = f;
-        return ((UnitListCell)this);
+        return this;
     }
 }
