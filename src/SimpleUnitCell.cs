@@ -73,7 +73,7 @@ public class SimpleUnitCell : GridCell<Unit> {
   /// The visible flags track state, so repeated calls with the same unit start no new tweens.
   /// </summary>
   public void update(bool animated){
-    bool SHOULD_CHANGE_SPRITE_NAME = true;
+    bool update_sprite = true;
     float delay;
     if ((this.unit != null)) {
       delay = 0;
@@ -96,7 +96,7 @@ public class SimpleUnitCell : GridCell<Unit> {
         }));
         // The sprite name is kept while the shrink plays, so the old unit stays visible until it
         // vanishes.
-        SHOULD_CHANGE_SPRITE_NAME = false;
+        update_sprite = false;
         delay = 0.3f;
       }
     }
@@ -116,7 +116,7 @@ public class SimpleUnitCell : GridCell<Unit> {
         }));
       }
     }
-    if (SHOULD_CHANGE_SPRITE_NAME) {
+    if (update_sprite) {
       // Spaces in the unit name become underscores, so "Red Cat" gives "character_Red_Cat".
       this.unit_image_sprite.spriteName = ((this.unit == null) ? null : ("character_" + this.unit.name.Replace(" ", "_")));
     }
