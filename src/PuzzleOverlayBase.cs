@@ -19,10 +19,8 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	}
 
 	public override void Awake() {
-		var self = this;
-
-		title = self.GetChild("Title");
-		title_line = self.GetChild("TitleLine");
+		title = GetChild("Title");
+		title_line = GetChild("TitleLine");
 	}
 
 	public override void Initialize() {
@@ -36,8 +34,6 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	}
 
 	public void Show(bool animated) {
-		var self = this;
-
 		show_builtins(animated);
 		show_children(animated);
 
@@ -47,7 +43,7 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 			Invoke("request_background", backgroundDelay);
 		}
 		else {
-			self.request_background();
+			request_background();
 		}
 	}
 
@@ -103,11 +99,11 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	/// match wins, so a subclass can reuse a parent's prefab.
 	/// </summary>
 	public T make<T>() where T : OverlayCell {
-		var type = typeof(T) as System.Type;
+		var type = typeof(T);
 		GameObject proto = null;
 		while (proto == null) {
 			if (type == null) {
-				throw new System.Exception("Prefab for cell '" + (typeof(T) as System.Type).Name + "' not found");
+				throw new System.Exception("Prefab for cell '" + typeof(T).Name + "' not found");
 			}
 			proto = Resources.Load("menu/prefab/" + type.Name) as GameObject;
 			type = type.BaseType;
@@ -148,9 +144,7 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	}
 
 	public OverlayButtonCell show_button_at(float line, bool animated, float delay) {
-		var self = this;
-
-		return (OverlayButtonCell)self.show(self.make<OverlayButtonCell>(), line, animated, delay);
+		return (OverlayButtonCell)show(make<OverlayButtonCell>(), line, animated, delay);
 	}
 	
 	public void hide(OverlayCell cell, bool animated, float delay) {
@@ -176,15 +170,11 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	}
 	
 	public void hide_button(OverlayButtonCell button, bool animated, float delay) {
-		var self = this;
-
-		self.hide(button, animated, delay);
+		hide(button, animated, delay);
 	}
 
 	public OverlayButtonCell show_close(bool animated, float delay) {
-		var self = this;
-
-		close_cell = self.show_button_at(0, animated, delay);
+		close_cell = show_button_at(0, animated, delay);
 		close_cell.Color(0x333333).LabelColor(0xEEEEEE).LabelText(I18NModule.Localize(
 			"Close"
 		)).SE(
@@ -196,10 +186,8 @@ public class PuzzleOverlayBase : MenuMonoBehaviour {
 	}
 	
 	public void hide_close(bool animated, float delay) {
-		var self = this;
-
 		if (close_cell != null) {
-			self.hide_button(close_cell, animated, delay);
+			hide_button(close_cell, animated, delay);
 		}
 	}
 
