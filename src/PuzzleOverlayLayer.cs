@@ -19,43 +19,35 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 	}
 	
 	public void Awake() {
-		var self = this;
-
-		self.RemoveAllChildren();
+		RemoveAllChildren();
 	}
 	
 	public T Present<T>(bool animated) where T : PuzzleOverlayBase {
-		var self = this;
-
-		return self.Present<T>(animated, null);
+		return Present<T>(animated, null);
 	}
 
 	public void Dismiss(bool animated) {
-		var self = this;
-
-		self.dismiss_at(((ICollection)overlaies).Count - 1, animated);
+		dismiss_at(overlaies.Count - 1, animated);
 	}
 	
 	public void Dismiss(PuzzleOverlayBase overlay, bool animated) {
-		var self = this;
-
 		int index = overlaies.IndexOf(overlay);
 		if (index >= 0) {
-			self.dismiss_at(index, animated);
+			dismiss_at(index, animated);
 		}
 	}
 	
 	public void dismiss_at(int index, bool animated) {
-		var overlay = (PuzzleOverlayBase)overlaies[index];
+		var overlay = overlaies[index];
 		var o = overlay.gameObject;
-		var background = (GameObject)backgrounds[index];
+		var background = backgrounds[index];
 
 		overlaies.RemoveAt(index);
 		backgrounds.RemoveAt(index);
 
 		// This is captured now, because more overlays may be pushed or removed before the fade
 		// finishes.
-		bool empty = ((ICollection)overlaies).Count == 0;
+		bool empty = overlaies.Count == 0;
 		overlay.Hide(animated);
 		// Unlike OverlayLayer, touch and pause are restored only when the background fade ends,
 		// and Closed runs just before the object is destroyed.
@@ -86,9 +78,7 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 	}
 	
 	public void overlay_close_requested_handler(PuzzleOverlayBase o) {
-		var self = this;
-
-		self.Dismiss(o, true);
+		Dismiss(o, true);
 	}
 
 	/// <summary>
@@ -97,16 +87,14 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 	/// takes the touch from the puzzle. setup runs after Initialize and before Prepare.
 	/// </summary>
 	public T Present<T>(bool animated, CompilerGenerated.ObjectCallback setup) where T : PuzzleOverlayBase {
-		var self = this;
-
-		int count = ((ICollection)overlaies).Count;
+		int count = overlaies.Count;
 		if (count == 0) {
 			pause_for_overlays(ref player_pausing, ref puzzle_controller_touch_enabled);
 		}
 
 		// As in OverlayLayer, the background goes under the overlay and each level draws 100 higher.
-		var o = self.add_child(prefab_for(typeof(T), "overlay"), transform);
-		var background = self.add_child(backgroundPrefab, o.transform);
+		var o = add_child(prefab_for(typeof(T), "overlay"), transform);
+		var background = add_child(backgroundPrefab, o.transform);
 		AdjustDepth(o, count * 100);
 		Animate(TweenA(background, 0.4f, 0), false);
 
