@@ -25,28 +25,25 @@ public class StageSelectCell : OverlayLabeledButtonCell {
         // Setting the number also rewrites the label through the "Stage %0" localization key, so
         // the label is never out of step with stage_number.
         set {
-            StageSelectCell self_ = (StageSelectCell)this;
             this.stage_number = value;
-            self_.labelText = I18NModule.Localize(((string)("Stage %0")), ((System.Object[])(new System.Object[] {
-                new System.Text.StringBuilder().Append(value).ToString()})));
+            this.labelText = I18NModule.Localize("Stage %0", new System.Object[] {
+                new System.Text.StringBuilder().Append(value).ToString()});
         }
     }
     
     public override void Awake() {
         base.Awake();
-        this.check = this.GetChild(((string)("Check")));
-        this.line = this.GetChild(((string)("Line")));
+        this.check = this.GetChild("Check");
+        this.line = this.GetChild("Line");
         // The line sprite is tinted once in Awake; Locked(false) does not reset it, so the tint
         // persists across state changes.
-        UISprite component = ((UISprite)(this.line.GetComponent<UISprite>() as UISprite));
-        Color color0 = (Color)(new Color32(((byte)(153)), ((byte)(204)), ((byte)(51)), ((byte)(255))));
-        ((UIWidget)component).color = (Color)color0;
+        UISprite line_sprite = this.line.GetComponent<UISprite>();
+        line_sprite.color = new Color32(((byte)(153)), ((byte)(204)), ((byte)(51)), ((byte)(255)));
     }
     
     public StageSelectCell StageNumber(int s) {
-        StageSelectCell self_ = (StageSelectCell)this;
-        self_.stageNumber = s;
-        return ((StageSelectCell)this);
+        this.stageNumber = s;
+        return this;
     }
     
     public virtual int active_color() {
@@ -62,19 +59,16 @@ public class StageSelectCell : OverlayLabeledButtonCell {
     /// those widgets hidden until UnlockEffect re-enables them.
     /// </summary>
     public virtual StageSelectCell Locked(bool b) {
-        StageSelectCell self_0 = (StageSelectCell)this;
         if (b) {
-            MenuMonoBehaviour.SetWidgetActive(((GameObject)this.check), false);
-            GameObject line = (GameObject)this.line;
-            bool active = false;
-            MenuMonoBehaviour.SetWidgetActive(((GameObject)line), ((bool)(active)));
-            self_0.color = ((uint)(10079283));
-            self_0.labelColor = ((uint)(1343508));
+            MenuMonoBehaviour.SetWidgetActive(this.check, false);
+            MenuMonoBehaviour.SetWidgetActive(this.line, false);
+            this.color = 10079283;
+            this.labelColor = 1343508;
         } else {
-            self_0.color = ((uint)(((uint)(this.active_color()))));
-            self_0.labelColor = ((uint)(((uint)(this.active_label_color()))));
+            this.color = (uint)this.active_color();
+            this.labelColor = (uint)this.active_label_color();
         }
-        return ((StageSelectCell)this);
+        return this;
     }
     
     /// <summary>
@@ -84,20 +78,19 @@ public class StageSelectCell : OverlayLabeledButtonCell {
     public virtual StageSelectCell Cleared(bool b) {
         if ((b)) {
             UISprite component = this.check.GetComponent<UISprite>();
-            component.spriteName = ((string)("mark_stage_checked"));
+            component.spriteName = "mark_stage_checked";
         }
-        return ((StageSelectCell)this);
+        return this;
     }
     
     /// <summary>
     /// Current(false) also does nothing; the colour from the previous Locked call stays in place.
     /// </summary>
     public virtual StageSelectCell Current(bool b) {
-        StageSelectCell self_0 = (StageSelectCell)this;
         if (b) {
-            self_0.color = ((uint)(13428883));
+            this.color = 13428883;
         }
-        return ((StageSelectCell)this);
+        return this;
     }
     
     /// <summary>
@@ -109,54 +102,46 @@ public class StageSelectCell : OverlayLabeledButtonCell {
     }
     
     public virtual void ClearEffect() {
-        StageSelectCell self_ = (StageSelectCell)this;
         // The check scales to 2 over 0.1s after the delay, and only then is the checked sprite
         // applied by PlayClearedEffect, which bounces it back to 1.
-        MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.1f, 2f), self_.base_effect_delay())), true, new CompilerGenerated.VoidCallback(this.PlayClearedEffect));
+        MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(this.check, 0.1f, 2f), this.base_effect_delay())), true, new CompilerGenerated.VoidCallback(this.PlayClearedEffect));
     }
     
     public virtual void UnlockEffect() {
-        StageSelectCell self_ = (StageSelectCell)this;
         // The widgets are re-enabled before being scaled to zero, so they are visible yet
         // collapsed until their tweens grow them.
-        MenuMonoBehaviour.SetWidgetActive(((GameObject)this.check), true);
-        GameObject gameObject = (GameObject)this.line;
-        bool active = true;
-        MenuMonoBehaviour.SetWidgetActive(((GameObject)gameObject), ((bool)(active)));
+        MenuMonoBehaviour.SetWidgetActive(this.check, true);
+        MenuMonoBehaviour.SetWidgetActive(this.line, true);
         this.check.transform.localScale = Vector3.zero;
-        float num = 0f;
-        Vector3 vector0 = this.line.transform.localScale;
-        vector0.y = num;
-        this.line.transform.localScale = vector0;
+        Vector3 line_scale = this.line.transform.localScale;
+        line_scale.y = 0f;
+        this.line.transform.localScale = line_scale;
         // With the base delay of 1.3s, the line starts growing at 1.45s, the colours at 1.5s and
         // the check at 1.75s, so the check pops after the line is under way.
-        MenuMonoBehaviour.EaseOutExpo(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(((GameObject)this.line), 0.8f, 1f), self_.base_effect_delay() + 0.15f));
-        MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.1f, 2f), self_.base_effect_delay() + 0.45f)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(this.CreateClearTween)));
-        MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(this.gameObject, 0.6f, MenuMonoBehaviour.RGB(((uint)this.active_color()))), self_.base_effect_delay() + 0.2f));
-        MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(((Component)this.label).gameObject, 0.8f, MenuMonoBehaviour.RGB(((uint)this.active_label_color()))), self_.base_effect_delay() + 0.2f));
+        MenuMonoBehaviour.EaseOutExpo(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(this.line, 0.8f, 1f), this.base_effect_delay() + 0.15f));
+        MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.EaseOutSine(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenS(this.check, 0.1f, 2f), this.base_effect_delay() + 0.45f)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(this.CreateClearTween)));
+        MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(this.gameObject, 0.6f, MenuMonoBehaviour.RGB((uint)this.active_color())), this.base_effect_delay() + 0.2f));
+        MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(this.label.gameObject, 0.8f, MenuMonoBehaviour.RGB((uint)this.active_label_color())), this.base_effect_delay() + 0.2f));
     }
     
     public StageSelectCell Color(uint c) {
-        StageSelectCell self_0 = (StageSelectCell)this;
-        self_0.color = c;
-        return ((StageSelectCell)this);
+        this.color = c;
+        return this;
     }
     
     public StageSelectCell LabelColor(uint c) {
-        StageSelectCell self_0 = (StageSelectCell)this;
-        self_0.labelColor = c;
-        return ((StageSelectCell)this);
+        this.labelColor = c;
+        return this;
     }
     
     public StageSelectCell LabelText(string t) {
-        StageSelectCell self_0 = (StageSelectCell)this;
-        self_0.labelText = t;
-        return ((StageSelectCell)this);
+        this.labelText = t;
+        return this;
     }
     
     public StageSelectCell ClickHandler(CompilerGenerated.CellClickHandler f) {
         this.clickHandler = f;
-        return ((StageSelectCell)this);
+        return this;
     }
     
     /// <summary>
@@ -164,15 +149,14 @@ public class StageSelectCell : OverlayLabeledButtonCell {
     /// scale.
     /// </summary>
     internal void PlayClearedEffect() {
-        StageSelectCell self_ = (StageSelectCell)this;
-        self_.Cleared(true);
-        MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.3f, 1f));
+        this.Cleared(true);
+        MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.TweenS(this.check, 0.3f, 1f));
     }
     
     /// <summary>
     /// Returns the follow-up tween so the unlock check pop settles back to scale 1.
     /// </summary>
     internal UITweener CreateClearTween() {
-        return MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.TweenS(((GameObject)this.check), 0.3f, 1f));
+        return MenuMonoBehaviour.EaseOutBack(MenuMonoBehaviour.TweenS(this.check, 0.3f, 1f));
     }
 }
