@@ -52,21 +52,21 @@ public class PuzzleUnitLevelupOverlay : PuzzleUnitOverlay
         title.GetComponent<UILabel>().text = I18NModule.Localize("LEVEL UP!");
         level_label.text = I18NModule.Localize("Lv.%0 → Lv.%1",
             new object[] { prevLv.ToString(), unit.lv.ToString() });
-        string persona = string.Empty;
+        string changes = string.Empty;
 
         // Only changed stats are listed, one per line; if neither changed the description stays
         // empty.
         if (unit.atk != prevAtk)
-            persona += I18NModule.Localize("attack +%0%",
+            changes += I18NModule.Localize("attack +%0%",
                 new object[] { ((int)Mathf.Round((unit.atk - prevAtk) * 1000f) / 10f).ToString() });
         if (unit.maxCoolDownCount != prevCoolDown) {
-            if (persona != string.Empty)
-                persona += "\n";
-            persona += I18NModule.Localize("cooldown -%0",
+            if (changes != string.Empty)
+                changes += "\n";
+            changes += I18NModule.Localize("cooldown -%0",
                 new object[] { (prevCoolDown - unit.maxCoolDownCount).ToString() });
         }
 
-        description_label.text = persona;
+        description_label.text = changes;
     }
 
     public override float baseDelay {
@@ -128,28 +128,28 @@ public class PuzzleUnitLevelupOverlay : PuzzleUnitOverlay
             else
                 color = RGB(0xEEEEEEu);
             // 8 to 15 sparks, since the floor makes 16 unreachable.
-            float _n = Mathf.Floor(Random.Range(8f, 16f));
-            float _x = Random.Range(-300f, 300f);
-            float _y = Random.Range(-100f, 400f);
-            float _r = Random.Range(12f, 24f);
-            float _v = Random.Range(300f, 600f);
-            float _s = Random.Range(0.2f, 0.4f);
+            float spark_count = Mathf.Floor(Random.Range(8f, 16f));
+            float x = Random.Range(-300f, 300f);
+            float y = Random.Range(-100f, 400f);
+            float step = Random.Range(12f, 24f);
+            float speed = Random.Range(300f, 600f);
+            float spark_scale = Random.Range(0.2f, 0.4f);
 
-            for (int r = 0, count = (int)_n; r < count; r++) {
+            for (int j = 0, count = (int)spark_count; j < count; j++) {
                 // Sparks are spread at equal angles; with 8 sparks they sit 45° apart.
-                float n = 2 * Mathf.PI / _n * r;
-                // The offset accumulates onto _x/_y instead of being measured from a fixed centre,
-                // so the start points trace a polygon with side _r rather than a circle.
-                _x += _r * Mathf.Cos(n);
-                _y += _r * Mathf.Sin(n);
-                float _V_x = _v * Mathf.Cos(n);
-                float _V_y = _v * Mathf.Sin(n);
+                float rad = 2 * Mathf.PI / spark_count * j;
+                // The offset accumulates onto x/y instead of being measured from a fixed centre,
+                // so the start points trace a polygon with sides of length step rather than a circle.
+                x += step * Mathf.Cos(rad);
+                y += step * Mathf.Sin(rad);
+                float vx = speed * Mathf.Cos(rad);
+                float vy = speed * Mathf.Sin(rad);
 
                 GameObject go = (GameObject)Instantiate(fireworks_prefab);
                 // Sparks are parented to the overlay so they move and are removed with it.
                 go.transform.parent = transform;
                 PuzzleCongratulationsFireworks f = go.GetComponent<PuzzleCongratulationsFireworks>();
-                f.Initialize(new Vector3(_x, _y, 0), new Vector3(_V_x, _V_y, 0), _s, color);
+                f.Initialize(new Vector3(x, y, 0), new Vector3(vx, vy, 0), spark_scale, color);
             }
         }
 
