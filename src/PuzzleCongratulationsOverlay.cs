@@ -202,31 +202,28 @@ public class PuzzleCongratulationsOverlay : PuzzleOverlayBase {
     public void make_fireworks() {
 	// Each call launches two bursts. Each burst independently takes either the monster's piece
 	// colour or near-white.
-	for (int i2 = 0; i2 < 2; i2++) {
-	    var i = i2;
+	for (int i = 0; i < 2; i++) {
 	    UI.Color color;
 	    if (UI.Random.Range(0, 2) < 1) {
-		var to_be_wool = ((Hashtable)BrokenMonsterPiece.COLORS)[monster.name] as Boo.Lang.List;
+		var colors = ((Hashtable)BrokenMonsterPiece.COLORS)[monster.name] as Boo.Lang.List;
 		// Monsters with no entry in COLORS fall back to DEFAULT_COLORS.
-		if (to_be_wool == null) {
-		    to_be_wool = BrokenMonsterPiece.DEFAULT_COLORS;
+		if (colors == null) {
+		    colors = BrokenMonsterPiece.DEFAULT_COLORS;
 		}
-		var colors = to_be_wool;
 		color = RGB(Convert.ToUInt32(colors[UI.Random.Range(0, colors.Count)]));
 	    } else {
 		color = RGB(0xefefef);
 	    }
 	    // Each burst has 8 to 15 particles spread evenly around a circle. The start point walks
 	    // around a ring of radius sr, and each particle's velocity points outward at its angle.
-	    var num = UI.Mathf.Floor(UI.Random.Range(8f, 16f));
+	    var spark_count = UI.Mathf.Floor(UI.Random.Range(8f, 16f));
 	    var sx = UI.Random.Range(-300.0f, 300.0f);
 	    var sy = UI.Random.Range(-100.0f, 400.0f);
 	    var sr = UI.Random.Range(12.0f, 24.0f);
 	    var sv = UI.Random.Range(300.0f, 600.0f);
 	    var sd = UI.Random.Range(0.2f, 0.4f);
-	    for (int j = 0; j < num; j++) {
-		var x = j;
-		var rad = 2 * UI.Mathf.PI / num * x;
+	    for (int j = 0; j < spark_count; j++) {
+		var rad = 2 * UI.Mathf.PI / spark_count * j;
 		sx += sr * UI.Mathf.Cos(rad);
 		sy += sr * UI.Mathf.Sin(rad);
 		var vx = sv * UI.Mathf.Cos(rad);
