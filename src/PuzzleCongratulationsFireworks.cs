@@ -25,7 +25,7 @@ public class PuzzleCongratulationsFireworks : MenuMonoBehaviour
         // Snaps to the full colour at once, then an unplayed tween toward a darker shade is
         // created.
         Animate(TweenC(this.gameObject, 1f   , color), false);
-        TweenC(this.gameObject, (float)(0.15f + Random.Range(0f, 0.1f)), darker);
+        TweenC(this.gameObject, 0.15f + Random.Range(0f, 0.1f), darker);
     }
 
     new public void Update() {
