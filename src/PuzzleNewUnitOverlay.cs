@@ -22,9 +22,9 @@ public class PuzzleNewUnitOverlay : PuzzleUnitOverlay {
 
   public override void Awake() {
     base.Awake();
-    var GOunit_layer = GameObject.Find("UnitLayer");
-    if (GOunit_layer != null) {
-      unit_layer = GOunit_layer.GetComponent<UnitLayer>();
+    var unit_layer_object = GameObject.Find("UnitLayer");
+    if (unit_layer_object != null) {
+      unit_layer = unit_layer_object.GetComponent<UnitLayer>();
     }
 
     share = GetChild("Share");
@@ -55,7 +55,6 @@ public class PuzzleNewUnitOverlay : PuzzleUnitOverlay {
       var ll_scale = choose_a_place_ll.transform.localScale;
       ll_scale.x = line_scale;
       choose_a_place_ll.transform.localScale = ll_scale;
-      line_scale = line_width / 640f;
       var rl_scale = choose_a_place_rl.transform.localScale;
       rl_scale.x = line_scale;
       choose_a_place_rl.transform.localScale = rl_scale;

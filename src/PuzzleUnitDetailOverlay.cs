@@ -29,9 +29,9 @@ public class PuzzleUnitDetailOverlay : PuzzleUnitOverlay {
 
 	public override void Awake() {
 		base.Awake();
-		var GOunit_layer = GameObject.Find("UnitLayer");
-		if (GOunit_layer != null) {
-			unit_layer = GOunit_layer.GetComponent<UnitLayer>();
+		var unit_layer_object = GameObject.Find("UnitLayer");
+		if (unit_layer_object != null) {
+			unit_layer = unit_layer_object.GetComponent<UnitLayer>();
 		}
 	}
 
