@@ -21,7 +21,7 @@ public class PuzzleDailyRewardOverlay : PuzzleOverlayBase
 		lightning = GetChild("Lightning");
 		lightnings = new List();
 		// Exactly five charge icons, L_0 to L_4; show_children indexes them by charge count.
-		for (int n = 0; n < 5; n++)
+		for (int n = 0; n < Player.FREE_LIGHTNING_MAX; n++)
 		{
 			lightnings.Add(GetChild(lightning, "L_" + n));
 		}
@@ -44,14 +44,14 @@ public class PuzzleDailyRewardOverlay : PuzzleOverlayBase
 
 		// Clamped to five so oldValue + amount cannot index past the icons; e.g. old 3 and amount
 		// 4 animate icons 3 and 4 only.
-		int newValue = Mathf.Min(5, oldValue + amount);
+		int newValue = Mathf.Min(Player.FREE_LIGHTNING_MAX, oldValue + amount);
 		for (int i = oldValue; i < newValue; i++)
 		{
 			// The offset from oldValue staggers each icon by 0.06 s, so the first recovered icon
 			// fills at 0.8 s, the next at 0.86 s.
 			recover_lightning(lightnings[i] as GameObject, i - oldValue);
 		}
-		for (int i = newValue; i < 5; i++)
+		for (int i = newValue; i < Player.FREE_LIGHTNING_MAX; i++)
 		{
 			(lightnings[i] as GameObject).GetComponent<UISprite>().spriteName = "mark_lightning_base_l";
 		}
