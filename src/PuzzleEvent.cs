@@ -41,12 +41,12 @@ public class PuzzleEvent
 		// Returns null on an empty queue, so callers must check before reading the event.
 		if (_queue.Count > 0)
 		{
-			object obj0 = _queue[0];
-			if (!(obj0 is Hash))
+			object head = _queue[0];
+			if (!(head is Hash))
 			{
-				obj0 = RuntimeServices.Coerce(obj0, typeof(Hash));
+				head = RuntimeServices.Coerce(head, typeof(Hash));
 			};
-			Hash result = (Hash)obj0;
+			Hash result = (Hash)head;
 			// Removes from the front, giving first-in first-out order.
 			_queue.RemoveAt(0);
 			return result;
