@@ -59,7 +59,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 		// master is already dereferenced two lines above, so a null master fails before this
 		// check.
 		unit_image_texture.mainTexture = master == null ? null : LoadCharacterTexture(master.name);
-		List weapons = Player.weapons[master.name] as List;
+		List slots = Player.weapons[master.name] as List;
 		for (int i = 0; i < this.weapons.Count; i++)
 		{
 			GameObject weapon = this.weapons[i] as GameObject;
@@ -67,7 +67,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 			{
 				// A slot with no list, an index past its end, or a value of zero or below is shown
 				// as an empty equip mark.
-				if (!((weapons == null || i >= weapons.Count ? 0 : RuntimeServices.UnboxInt32(weapons[i])) > 0))
+				if (!((slots == null || i >= slots.Count ? 0 : RuntimeServices.UnboxInt32(slots[i])) > 0))
 				{
 					weapon.GetComponent<UISprite>().spriteName = "mark_equip_base";
 				}
@@ -152,8 +152,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 		float scale = UnityEngine.Random.Range(40f, 90f);
 		float wx = scale * Mathf.Cos(rad);
 		float wy = scale * Mathf.Sin(rad);
-		Vector3 w = new Vector3(wx, wy, 0f);
-		return w;
+		return new Vector3(wx, wy, 0f);
 	}
 	
 	public override void Update()
