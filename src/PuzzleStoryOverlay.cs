@@ -75,7 +75,7 @@ public class PuzzleStoryOverlay : PuzzleOverlayBase
         image.transform.parent = this.transform;
         image.transform.localPosition = UnityEngine.Vector3.zero;
         image.transform.localScale = UnityEngine.Vector3.one;
-        image.GetComponent<UITexture>().mainTexture = (UnityEngine.Texture)(object)MenuMonoBehaviour.LoadResource(new System.Text.StringBuilder("menu/texture/story/").Append(((Boo.Lang.List<object>)images)[index]).ToString());
+        image.GetComponent<UITexture>().mainTexture = (UnityEngine.Texture)MenuMonoBehaviour.LoadResource(new System.Text.StringBuilder("menu/texture/story/").Append(((Boo.Lang.List<object>)images)[index]).ToString());
         // The first image fades in after a 0.4 s delay. Later images slide in from the right at
         // 640 instead.
         if (holder.Image == null)
