@@ -34,8 +34,8 @@ public partial class PuzzleController : BaconActor {
 				return false;
 
 			int count = 0;
-			foreach(Piece puzzle in piece_controller.puzzles) {
-				if(! puzzle.canUseSkill)
+			foreach(Piece piece in piece_controller.puzzles) {
+				if(! piece.canUseSkill)
 					count ++;
 			}
 			// Skills are usable only when the controller allows it and every piece allows it; an
