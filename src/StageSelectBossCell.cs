@@ -39,13 +39,13 @@ public class StageSelectBossCell : StageSelectCell
             stage_value = value;
             if ((object)stage_value != null)
             {
-                object monster = ((System.Collections.Hashtable)stage_value)[(object)"monster"];
+                object monster = ((System.Collections.Hashtable)stage_value)["monster"];
                 if (!(monster is string))
                 {
                     monster = Boo.Lang.Runtime.RuntimeServices.Coerce(monster, typeof(string));
                 }
                 name = (string)monster;
-                object leader_board_id = ((System.Collections.Hashtable)stage_value)[(object)"leader_board_id"];
+                object leader_board_id = ((System.Collections.Hashtable)stage_value)["leader_board_id"];
                 image_sprite.spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition("character_", name.Replace(" ", "_"));
                 name_label.text = I18NModule.Localize(name);
                 if (Boo.Lang.Runtime.RuntimeServices.ToBool(leader_board_id))
