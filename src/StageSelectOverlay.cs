@@ -71,10 +71,10 @@ public class StageSelectOverlay : OverlayBase
     /// Builds one cell with its locked, cleared and current flags. A stage equal to maxStage is
     /// reachable but not cleared.
     /// </summary>
-    public StageSelectCell make(int i, Boo.Lang.Hash stage)
+    public StageSelectCell make(int stage_number, Boo.Lang.Hash stage)
     {
         StageSelectContext context = new StageSelectContext();
-        context.StageNumber = i;
+        context.StageNumber = stage_number;
         context.IsReachable = context.StageNumber <= Player.maxStage;
         bool cleared = context.StageNumber < Player.maxStage;
         bool current = context.StageNumber == Player.stage;
