@@ -18,36 +18,29 @@ public class AchievementBanner : MenuMonoBehaviour {
     /// slides back out, and is then destroyed.
     /// </summary>
     public void Start() {
-        AchievementBanner self_ = (AchievementBanner)this;
         AchievementBanner.SlideStartState state = new AchievementBanner.SlideStartState();
-        GameObject component = self_.GetChild(((string)("Label")));
-        UILabel uILabel = ((UILabel)(component.GetComponent<UILabel>() as UILabel));
-        uILabel.text = ((string)(I18NModule.Localize(((string)("New Achievement")))));
+        UILabel label = GetChild("Label").GetComponent<UILabel>();
+        label.text = I18NModule.Localize("New Achievement");
         // OriginX is captured before the offset is applied, so both slides return to the placed
         // position.
         state.OriginX = this.transform.localPosition.x;
-        float f = ((float)(state.OriginX + 220f));
-        Vector3 localPosition0 = this.transform.localPosition;
-        localPosition0.x = f;
-        Vector3 localPosition = localPosition0;
+        Vector3 localPosition = this.transform.localPosition;
+        localPosition.x = state.OriginX + 220f;
         this.transform.localPosition = localPosition;
         MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.Delay(MenuMonoBehaviour.EaseOutCubic(MenuMonoBehaviour.TweenX(this.gameObject, 0.3f, state.OriginX)), delay), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(new AchievementBanner.SlideInTweenFactory(this, state).Invoke)));
-        SoundEffector.Play(((string)("thunder_charge")));
+        SoundEffector.Play("thunder_charge");
     }
     
     public void Lightning(int l) {
-        AchievementBanner self_ = (AchievementBanner)this;
-        GameObject component = self_.GetChild(((string)("Lightning")));
-        UILabel uILabel = ((UILabel)(component.GetComponent<UILabel>() as UILabel));
-        uILabel.text = ((string)(new System.Text.StringBuilder().Append(((int)(l))).ToString()));
+        UILabel label = GetChild("Lightning").GetComponent<UILabel>();
+        label.text = new System.Text.StringBuilder().Append(l).ToString();
     }
     
     internal void FinishAndDestroy() {
-        AchievementBanner self_ = (AchievementBanner)this;
-        if ((((CompilerGenerated.VoidCallback)(this.callback) != null))) {
+        if (this.callback != null) {
             this.callback.Invoke();
         }
-        UnityEngine.Object.Destroy(((UnityEngine.Object)(self_.gameObject)));
+        UnityEngine.Object.Destroy(this.gameObject);
     }
 
     [System.Serializable]
