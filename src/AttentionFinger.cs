@@ -25,8 +25,7 @@ public class AttentionFinger : MenuMonoBehaviour {
 
     
     public void Awake() {
-        UISpriteAnimation animation = ((UISpriteAnimation)this.GetComponent<UISpriteAnimation>() as UISpriteAnimation);
-        this.anim = ((UISpriteAnimation)(animation));
+        this.anim = this.GetComponent<UISpriteAnimation>();
         this.anim.loop = false;
     }
     
@@ -35,10 +34,10 @@ public class AttentionFinger : MenuMonoBehaviour {
     /// </summary>
     public void Update() {
         if ((this.is_waiting)) {
-            this.time += ((float)(UnityEngine.Time.deltaTime));
+            this.time += UnityEngine.Time.deltaTime;
             if ((this.time >= 2f)) {
                 this.is_waiting = false;
-                this.anim.frame = ((int)(12));
+                this.anim.frame = 12;
                 this.anim.isPlaying = true;
             }
         } else {
@@ -46,16 +45,16 @@ public class AttentionFinger : MenuMonoBehaviour {
                 if ((this.anim.isPlaying)) {
                     if (this.isPress && this.anim.frame == 11) {
                         this.is_waiting = true;
-                        this.time = ((int)(0));
+                        this.time = 0;
                         this.anim.isPlaying = false;
                     }
                 } else {
                     this.is_playing = false;
-                    this.time = ((int)(0));
+                    this.time = 0;
                 }
             }
-            if (!((bool)is_playing)) {
-                this.time += ((float)(UnityEngine.Time.deltaTime));
+            if (!is_playing) {
+                this.time += UnityEngine.Time.deltaTime;
                 if ((this.time >= 0.5f)) {
                     this.is_playing = true;
                     this.anim.Reset();
