@@ -38,75 +38,67 @@ public class AchievementListCell : OverlayLabeledCell
                 status_label.text = !(RuntimeServices.ToBool((((Hashtable) achievement_value)["is_achieved"])))
                     ? I18NModule.Localize("unachieved")
                     : I18NModule.Localize("complete");
-                UISprite c = icon_sprite;
                 // Unachieved entries share the "unachieve" sprite. Achieved ones use a sprite
                 // named after the achievement's name.
-                object d = !(RuntimeServices.ToBool((((Hashtable) achievement_value)["is_achieved"])))
+                object sprite_name = !(RuntimeServices.ToBool((((Hashtable) achievement_value)["is_achieved"])))
                     ? "unachieve"
                     : ((Hashtable) achievement_value)["name"];
-                if (!(d is string))
+                if (!(sprite_name is string))
                 {
-                    d = RuntimeServices.Coerce(d, typeof (string));
+                    sprite_name = RuntimeServices.Coerce(sprite_name, typeof (string));
                 }
 
-                c.spriteName = (string) d;
-                AchievementListCell e = this;
+                icon_sprite.spriteName = (string) sprite_name;
                 // Achieved and unachieved rows get different background colours. The checked cast
                 // throws only if the constant is negative.
-                e.Color(checked((uint)
+                Color(checked((uint)
                     (!(RuntimeServices.ToBool(((Hashtable) achievement_value)["is_achieved"]))
                         ? 10079283
                         : 14221240)));
-                AchievementListCell g = this;
-                object h = ((Hashtable) achievement_value)["name"];
-                if (!(h is string))
+                object achievement_name = ((Hashtable) achievement_value)["name"];
+                if (!(achievement_name is string))
                 {
-                    h = RuntimeServices.Coerce(h, (typeof (string)));
+                    achievement_name = RuntimeServices.Coerce(achievement_name, (typeof (string)));
                 }
 
-                g.LabelText(I18NModule.Localize((string) h));
+                LabelText(I18NModule.Localize((string) achievement_name));
             }
         }
     }
 
     public override void Awake()
     {
-        AchievementListCell a = this;
         base.Awake();
-        lightning_label = a.GetChild("Lightning").GetComponent<UILabel>();
-        status_label = a.GetChild("Status").GetComponent<UILabel>();
-        icon_sprite = a.GetChild("Icon").GetComponent<UISprite>();
-        a.LabelColor(20595);
+        lightning_label = GetChild("Lightning").GetComponent<UILabel>();
+        status_label = GetChild("Status").GetComponent<UILabel>();
+        icon_sprite = GetChild("Icon").GetComponent<UISprite>();
+        LabelColor(20595);
         // Reapplies any achievement already set, now that the child labels exist. When it is null,
         // only the field is stored.
-        a.Achievement(a.achievement);
+        Achievement(achievement);
     }
 
     public AchievementListCell Color(uint c)
     {
-        AchievementListCell a = this;
-        a.color = c;
-        return (AchievementListCell) this;
+        color = c;
+        return this;
     }
 
     public AchievementListCell LabelColor(uint c)
     {
-        AchievementListCell a = this;
-        a.labelColor = c;
-        return (AchievementListCell) this;
+        labelColor = c;
+        return this;
     }
 
     public AchievementListCell LabelText(string t)
     {
-        AchievementListCell a = this;
-        a.labelText = t;
-        return (AchievementListCell) this;
+        labelText = t;
+        return this;
     }
 
     public AchievementListCell Achievement(Boo.Lang.Hash a)
     {
-        AchievementListCell b = this;
-        b.achievement = a;
-        return (AchievementListCell) this;
+        achievement = a;
+        return this;
     }
 }
