@@ -14,40 +14,35 @@ public class OverlayButtonCell : OverlayLabeledButtonCell
 
     public override void Awake()
     {
-        OverlayButtonCell a = this;
         // The defaults are set after base.Awake. A colour assigned before Awake is overwritten.
         base.Awake();
-        a.Color(10079283);
-        a.LabelColor(15658734);
+        Color(10079283);
+        LabelColor(15658734);
     }
 
     public OverlayButtonCell Color(uint c)
     {
-        OverlayButtonCell a = this;
-        a.color = c;
-        return (OverlayButtonCell) this;
+        color = c;
+        return this;
     }
 
     public OverlayButtonCell LabelColor(uint c)
     {
-        OverlayButtonCell a = this;
-        a.labelColor = c;
-        return (OverlayButtonCell) this;
+        labelColor = c;
+        return this;
     }
 
     public OverlayButtonCell LabelText(string t)
     {
-        OverlayButtonCell a = this;
-        a.labelText = t;
-        return (OverlayButtonCell) this;
+        labelText = t;
+        return this;
     }
 
     public OverlayButtonCell SE(string s)
     {
-        OverlayButtonCell a = this;
         // Sets ButtonLabel, which is declared in the base class, despite the method's name.
-        a.ButtonLabel = s;
-        return (OverlayButtonCell) this;
+        ButtonLabel = s;
+        return this;
     }
 
     /// <summary>
@@ -56,6 +51,6 @@ public class OverlayButtonCell : OverlayLabeledButtonCell
     public OverlayButtonCell ClickHandler(CellClickHandler f)
     {
         clickHandler = f;
-        return (OverlayButtonCell) this;
+        return this;
     }
 }

@@ -12,31 +12,27 @@ public class OverlayLabelCell : OverlayLabeledCell
 
     public override void Awake()
     {
-        OverlayLabelCell a = this;
         // base.Awake must run first, so that the setters apply to the widget and label at once.
         base.Awake();
-        a.Color(16764989);
-        a.LabelColor(207436);
+        Color(16764989);
+        LabelColor(207436);
     }
 
     public OverlayLabelCell Color(uint c)
     {
-        OverlayLabelCell a = this;
-        a.color = c;
-        return (OverlayLabelCell) this;
+        color = c;
+        return this;
     }
 
     public OverlayLabelCell LabelColor(uint c)
     {
-        OverlayLabelCell a = this;
-        a.labelColor = c;
-        return (OverlayLabelCell) this;
+        labelColor = c;
+        return this;
     }
 
     public OverlayLabelCell LabelText(string t)
     {
-        OverlayLabelCell a = this;
-        a.labelText = t;
-        return (OverlayLabelCell) this;
+        labelText = t;
+        return this;
     }
 }

@@ -67,20 +67,18 @@ public class OverlayLabeledCell : OverlayCell
 
     public override void Awake()
     {
-        OverlayLabeledCell a = this;
         // Requires a UIWidget on the same object and a child named "Label". A missing one fails
         // here or in Start.
         widget = this.GetComponent<UIWidget>();
-        label = a.GetChild("Label").GetComponent<UILabel>();
+        label = GetChild("Label").GetComponent<UILabel>();
     }
 
     public override void Start()
     {
-        OverlayLabeledCell a = this;
         // This reapplies everything, including values set through the setters before Awake.
-        widget.color = MenuMonoBehaviour.RGB(a.color);
-        label.color = MenuMonoBehaviour.RGB(a.labelColor);
-        label.text = a.labelText;
+        widget.color = MenuMonoBehaviour.RGB(color);
+        label.color = MenuMonoBehaviour.RGB(labelColor);
+        label.text = labelText;
     }
 
     public virtual void color_was_changed()

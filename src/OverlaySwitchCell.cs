@@ -41,44 +41,39 @@ public class OverlaySwitchCell : OverlayLabeledButtonCell
 
     public override void Awake()
     {
-        OverlaySwitchCell a = this;
         // The child labels must be found before the colours are set and the flag is reapplied.
         base.Awake();
-        on_label = a.GetChild("ON").GetComponent<UILabel>();
-        off_label = a.GetChild("OFF").GetComponent<UILabel>();
-        a.Color(10079283);
-        a.LabelColor(15658734);
+        on_label = GetChild("ON").GetComponent<UILabel>();
+        off_label = GetChild("OFF").GetComponent<UILabel>();
+        Color(10079283);
+        LabelColor(15658734);
         // The flag is reapplied so the labels match a value stored before Awake. It is false by
         // default.
-        a.Flag(a.flag);
+        Flag(flag);
     }
 
     public OverlaySwitchCell Color(uint c)
     {
-        OverlaySwitchCell a = this;
-        a.color = c;
-        return (OverlaySwitchCell) this;
+        color = c;
+        return this;
     }
 
     public OverlaySwitchCell LabelColor(uint c)
     {
-        OverlaySwitchCell a = this;
-        a.labelColor = c;
-        return (OverlaySwitchCell) this;
+        labelColor = c;
+        return this;
     }
 
     public OverlaySwitchCell LabelText(string t)
     {
-        OverlaySwitchCell a = this;
-        a.labelText = t;
-        return (OverlaySwitchCell) this;
+        labelText = t;
+        return this;
     }
 
     public OverlaySwitchCell Flag(bool f)
     {
-        OverlaySwitchCell a = this;
-        a.flag = f;
-        return (OverlaySwitchCell) this;
+        flag = f;
+        return this;
     }
 
     /// <summary>
@@ -87,6 +82,6 @@ public class OverlaySwitchCell : OverlayLabeledButtonCell
     public OverlaySwitchCell ClickHandler(CellClickHandler f)
     {
         clickHandler = f;
-        return (OverlaySwitchCell) this;
+        return this;
     }
 }

@@ -19,30 +19,26 @@ public class OverlayTextCell : OverlayLabeledCell
 
     public override void Awake()
     {
-        OverlayTextCell a = this;
         base.Awake();
-        a.Color(11849681);
-        a.TextColor(207436);
+        Color(11849681);
+        TextColor(207436);
     }
 
     public OverlayTextCell Color(uint c)
     {
-        OverlayTextCell a = this;
-        a.color = c;
-        return (OverlayTextCell) this;
+        color = c;
+        return this;
     }
 
     public OverlayTextCell TextColor(uint c)
     {
-        OverlayTextCell a = this;
-        a.labelColor = c;
-        return (OverlayTextCell) this;
+        labelColor = c;
+        return this;
     }
 
     public OverlayTextCell Text(string t)
     {
-        OverlayTextCell a = this;
-        a.labelText = t;
-        return (OverlayTextCell) this;
+        labelText = t;
+        return this;
     }
 }
