@@ -15,29 +15,28 @@ public class CreditsOverlay : OverlayBase
 
     public override void Prepare()
     {
-        CreditsOverlay a = this;
         // Each label is a localization key. The embedded newline splits the role and the name over
         // two lines.
-        a.add(a.make_button().LabelText(I18NModule.Localize("Design\nAlex Morgan"))
+        add(make_button().LabelText(I18NModule.Localize("Design\nAlex Morgan"))
             .ClickHandler(CellClickHandlerAdapter.Adapt(new VoidCallback(jun_evtenor))));
-        a.add(
-            a.make_button().LabelText(I18NModule.Localize("Game Design\nSam Rivera"))
+        add(
+            make_button().LabelText(I18NModule.Localize("Game Design\nSam Rivera"))
                 .ClickHandler(CellClickHandlerAdapter.Adapt(new VoidCallback(quameren_zalbelix))));
-        a.add(
-            a.make_button().LabelText(I18NModule.Localize("Main Programming\nChris Baker"))
+        add(
+            make_button().LabelText(I18NModule.Localize("Main Programming\nChris Baker"))
                 .ClickHandler(CellClickHandlerAdapter.Adapt(new VoidCallback(dan_lanvobex))));
-        a.add(a.make_button().LabelText(I18NModule.Localize("UI Programming / Animation\nPat Lindholm"))
+        add(make_button().LabelText(I18NModule.Localize("UI Programming / Animation\nPat Lindholm"))
             .ClickHandler(CellClickHandlerAdapter.Adapt(new VoidCallback(zenlania_zalbelix))));
-        a.add(a.make_button().LabelText(I18NModule.Localize("Character Artwork\nNorth Pine Works"))
+        add(make_button().LabelText(I18NModule.Localize("Character Artwork\nNorth Pine Works"))
             .ClickHandler(CellClickHandlerAdapter.Adapt(new VoidCallback(hey_studio))));
         // This row and the last two rows have no click handler, so tapping them does nothing.
-        a.add(a.make_button().LabelText(I18NModule.Localize("Sound Design\nRobin Hale")));
-        a.add(a.make_button().LabelText(I18NModule.Localize("Programming Assistance\nJamie Ortiz"))
+        add(make_button().LabelText(I18NModule.Localize("Sound Design\nRobin Hale")));
+        add(make_button().LabelText(I18NModule.Localize("Programming Assistance\nJamie Ortiz"))
             .ClickHandler(CellClickHandlerAdapter.Adapt(new VoidCallback(syrator_pelnobex))));
-        a.add(a.make_button().LabelText(I18NModule.Localize("Management\nTaylor Quinn")));
-        a.add(a.make_button().LabelText(I18NModule.Localize("Developed by\nBlue Meadow Studio")));
+        add(make_button().LabelText(I18NModule.Localize("Management\nTaylor Quinn")));
+        add(make_button().LabelText(I18NModule.Localize("Developed by\nBlue Meadow Studio")));
         // The close button goes in the footer, outside the scrolling rows.
-        a.footer(a.make_close());
+        footer(make_close());
     }
 
     public void jun_evtenor()
