@@ -16,11 +16,10 @@ public class ColorButton : Button
 		
 		public override void Awake ()
 		{
-			ColorButton self = this;
 			widget = this.gameObject.GetComponent<UIWidget> ();
 			// Captures the widget's starting colour as the normal colour; call again if the widget
 			// colour is changed elsewhere, or release will tween back to the stale value.
-			self.AdjustWidgetColor ();
+			AdjustWidgetColor ();
 		}
 		
 		public override void OnPress (Boolean isPressed)

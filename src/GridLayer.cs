@@ -21,14 +21,12 @@ public partial class GridLayer<C,D> : MenuMonoBehaviour
 		
 		public C cellAt (int index)
 		{
-			GridLayer<C,D> self = this;
-			return self.cell_at (index);
+			return cell_at (index);
 		}
 		
 		public int indexOf (D data)
 		{
-			GridLayer<C,D> self = this;
-			return self.index_of (self.cell_of (data));
+			return index_of (cell_of (data));
 		}
 		
 		public virtual float cell_offset {
@@ -97,16 +95,15 @@ public partial class GridLayer<C,D> : MenuMonoBehaviour
 		/// </summary>
 		public void add_cell (D data)
 		{
-			GridLayer<C,D> self = this;
 			int index = ((System.Collections.ICollection)cells).Count;
 			UnityEngine.GameObject o = add_child (cellPrefab, cell_layer.transform);
-			o.transform.localPosition = self.cell_position_of (index);
+			o.transform.localPosition = cell_position_of (index);
 			C cell = (C)(object)o.GetComponent (typeof(C));
 			GridCell<D> grid_cell = (GridCell<D>)(object)cell;
 			grid_cell.data = data;
 			grid_cell.index = (uint)index;
 			cells.Add (o);
-			self.setup_cell (cell, data);
+			setup_cell (cell, data);
 			grid_cell.Initialize ();
 		}
 }

@@ -9,12 +9,10 @@ public class HighScore : MenuMonoBehaviour {
     value_interpolator = GetComponent<ValueInterpolator>();
   }
   public void Start() {
-    HighScore own = this;
-    
     // Shows zero first and syncs the interpolator so the score counts up from zero rather than
     // jumping.
-    own.OnUpdateValue(0L);
-    own.Update();
+    OnUpdateValue(0L);
+    Update();
     value_interpolator.SyncNow();
   }    
   public void OnUpdateValue(long val) {

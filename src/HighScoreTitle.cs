@@ -13,11 +13,9 @@ public class HighScoreTitle : MenuMonoBehaviour {
     label = GetComponent<UILabel>();
   }
   public void Update() {
-    HighScoreTitle own = this;
-    
     // Rank reloads when flagged or when sign-in state changes either way.
     if(needsReload || auth_state != Social.localUser.authenticated) {
-      own.load_rank();
+      load_rank();
     }
 
     auth_state = Social.localUser.authenticated;
