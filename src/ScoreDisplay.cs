@@ -24,11 +24,11 @@ public class ScoreDisplay : MenuMonoBehaviour
     /// Pops in from zero scale, holds about 0.4 s, shrinks away and destroys itself; 12345 displays
     /// as "12,345".
     /// </summary>
-    public void Initialize(long n, string detail, Vector3 p) {
-        number_label.text = String.Format("{0:#,0}", n);
+    public void Initialize(long score, string detail, Vector3 position) {
+        number_label.text = String.Format("{0:#,0}", score);
         detail_label.text = detail;
 
-        transform.localPosition = p;
+        transform.localPosition = position;
         transform.localScale    = new Vector3(0, 0, 1);
 
         AnimateAndThen(
