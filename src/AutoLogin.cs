@@ -27,19 +27,17 @@ public class AutoLogin : MenuMonoBehaviour {
   }
 
   public void load_prefereed_strings(){
-    var self = this;
     this.desc(I18NModule.Localize("Loading Texts..."), (() => {
       API().GetMasterTexts(Player.currentLanguage, APIHandler((() => {
-        self.load_prefereed_strings_complete_handler();
+        this.load_prefereed_strings_complete_handler();
       }), (ServerConnection.StatusCode s) => {
-        self.load_prefereed_strings_error_handler(s);
+        this.load_prefereed_strings_error_handler(s);
       }));
     }));
   }
 
   public void load_prefereed_strings_complete_handler(){
-    var self = this;
-    self.load_master();
+    this.load_master();
   }
 
   /// <summary>
@@ -47,34 +45,30 @@ public class AutoLogin : MenuMonoBehaviour {
   /// which retries the preferred language.
   /// </summary>
   public void load_prefereed_strings_error_handler(ServerConnection.StatusCode s){
-    var self = this;
     if ((s == ServerConnection.StatusCode.WwwError)) {
-      self.load_strings();
+      this.load_strings();
       return;
     }
     else {
       APIDefaultErrorHandler(s, (() => {
-        var self_ = this;
-        self_.load_prefereed_strings();
+        this.load_prefereed_strings();
       }));
       return;
     }
   }
 
   public void load_strings(){
-    var self = this;
     this.desc(I18NModule.Localize("Loading Texts..."), (() => {
       API().GetMasterTexts("en", APIHandler((() => {
-        self.load_strings_complete_handler();
+        this.load_strings_complete_handler();
       }), (ServerConnection.StatusCode s) => {
-        self.load_strings_error_handler(s);
+        this.load_strings_error_handler(s);
       }));
     }));
   }
 
   public void load_strings_complete_handler(){
-    var self = this;
-    self.load_master();
+    this.load_master();
   }
 
   /// <summary>
@@ -82,18 +76,16 @@ public class AutoLogin : MenuMonoBehaviour {
   /// </summary>
   public void load_strings_error_handler(ServerConnection.StatusCode s){
     APIDefaultErrorHandler(s, (() => {
-      var self = this;
-      self.load_strings();
+      this.load_strings();
     }));
   }
 
   public void load_master(){
-    var self = this;
     this.desc(I18NModule.Localize("Loading Master Data..."), (() => {
       API().GetMaster(APIHandler((() => {
-        self.load_master_complete_handler();
+        this.load_master_complete_handler();
       }), (ServerConnection.StatusCode s) => {
-        self.load_master_error_handler(s);
+        this.load_master_error_handler(s);
       }));
     }));
   }
@@ -102,15 +94,13 @@ public class AutoLogin : MenuMonoBehaviour {
   /// Player.Load runs only after master data has arrived.
   /// </summary>
   public void load_master_complete_handler(){
-    var self = this;
     Player.Load();
-    self.connect_game_center();
+    this.connect_game_center();
   }
 
   public void load_master_error_handler(ServerConnection.StatusCode s){
     APIDefaultErrorHandler(s, (() => {
-      var self = this;
-      self.load_master();
+      this.load_master();
     }));
   }
 
@@ -122,7 +112,6 @@ public class AutoLogin : MenuMonoBehaviour {
   }
 
   public void welcome(){
-    var self = this;
     this.desc(I18NModule.Localize("Welcome"), (() => {
       Application.LoadLevelAsync("Menu");
     }));
@@ -143,12 +132,11 @@ public class AutoLogin : MenuMonoBehaviour {
   /// </summary>
   internal void AuthenticateGameCenter(){
     UnityEngine.Social.localUser.Authenticate(CompilerGenerated.BoolActionAdapter.Adapt((() => {
-      var self = this;
       if (UnityEngine.Social.localUser.authenticated) {
         Player.gameCenterName = UnityEngine.Social.localUser.userName;
       }
       SendPlayLog("play");
-      self.welcome();
+      this.welcome();
     })));
   }
 }

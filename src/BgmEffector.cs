@@ -53,9 +53,8 @@ public class BgmEffector : UnityEngine.MonoBehaviour {
 		}
 	}
 	public static object IsPlaying() {
-		BgmEffector current = instance;
-		if (current == null) {
-			return current;
+		if (instance == null) {
+			return instance;
 		}
 		return instance.is_playing();
 	}

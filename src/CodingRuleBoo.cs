@@ -38,8 +38,7 @@ public class CodingRuleBoo : MonoBehaviour
 
 	public void PublicMethod()
 	{
-		CodingRuleBoo codingRuleBoo = this;
-		codingRuleBoo.private_method(true);
+		this.private_method(true);
 	}
 
 	public void Start()

@@ -97,7 +97,6 @@ public class IAPAndroid : IAP
 
     public void query_inventory_succeeded_handler(object pu, object ps)
     {
-        IAPAndroid m = this;
         var a = (pu as System.Collections.Generic.List<GooglePurchase>);
         // Items still owned from earlier sessions are consumed here without calling
         // acquire_function. A purchase whose success event never arrived is therefore lost rather
@@ -146,43 +145,39 @@ public class IAPAndroid : IAP
 
         // The product list is cached so that process_transaction can find the price and currency
         // of a purchased id.
-        m.products = c;
-        m.load_complete(c);
+        products = c;
+        load_complete(c);
     }
 
     public void query_inventory_failed_handler(string s)
     {
-        IAPAndroid a = this;
-        a.load_error(s);
+        load_error(s);
     }
 
     public void load_error(string s)
     {
-        IAPAndroid a = this;
         if (!(load_error_callback == null))
         {
             load_error_callback(s);
         }
 
         // Callbacks are cleared after one use. A late second result reaches no caller.
-        a.cleanup_load_callbacks();
+        cleanup_load_callbacks();
     }
 
     public void load_complete(List<IAPProduct> products)
     {
-        IAPAndroid a = this;
         if (!(load_complete_callback == null))
         {
             load_complete_callback(products);
         }
 
-        a.cleanup_load_callbacks();
+        cleanup_load_callbacks();
     }
 
     public virtual void ClearLoadProductsCallbacks()
     {
-        IAPAndroid a = this;
-        a.cleanup_load_callbacks();
+        cleanup_load_callbacks();
     }
 
     public void cleanup_load_callbacks()
@@ -203,8 +198,7 @@ public class IAPAndroid : IAP
 
     public void purchase_succeeded_handler(object t)
     {
-        IAPAndroid a = this;
-        a.process_transaction(t);
+        process_transaction(t);
     }
 
     public void process_transaction(object tr)
@@ -277,8 +271,7 @@ public class IAPAndroid : IAP
 
     public void purchase_failed_handler(string s)
     {
-        IAPAndroid a = this;
-        a.purchase_error(s);
+        purchase_error(s);
     }
 
     /// <summary>
@@ -287,13 +280,11 @@ public class IAPAndroid : IAP
     /// </summary>
     public void purchase_cancelled_handler(string s)
     {
-        IAPAndroid a = this;
-        a.purchase_complete(false);
+        purchase_complete(false);
     }
 
     public void purchase_error(string s)
     {
-        IAPAndroid a = this;
         // The transaction flag is cleared before the callback, so a callback can start a new
         // purchase. That new purchase's callbacks are then wiped by the cleanup that follows.
         has_transaction = false;
@@ -302,19 +293,18 @@ public class IAPAndroid : IAP
             purchase_error_callback(s);
         }
 
-        a.cleanup_purchase_callbacks();
+        cleanup_purchase_callbacks();
     }
 
     public void purchase_complete(bool s)
     {
-        IAPAndroid a = this;
         has_transaction = false;
         if (!(purchase_complete_callback == null))
         {
             purchase_complete_callback(s);
         }
 
-        a.cleanup_purchase_callbacks();
+        cleanup_purchase_callbacks();
     }
 
     public void cleanup_purchase_callbacks()

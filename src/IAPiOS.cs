@@ -68,36 +68,32 @@ public class IAPiOS : IAP
 
     public void product_list_received_error_handler(string s)
     {
-        IAPiOS a = this;
-        a.load_error(s);
+        load_error(s);
     }
 
     public void load_error(string s)
     {
-        IAPiOS a = this;
         if (!(load_error_callback == null))
         {
             load_error_callback(s);
         }
 
-        a.cleanup_load_callbacks();
+        cleanup_load_callbacks();
     }
 
     public void load_complete(List<IAPProduct> products)
     {
-        IAPiOS a = this;
         if (!(load_complete_callback == null))
         {
             load_complete_callback(products);
         }
 
-        a.cleanup_load_callbacks();
+        cleanup_load_callbacks();
     }
 
     public virtual void ClearLoadProductsCallbacks()
     {
-        IAPiOS a = this;
-        a.cleanup_load_callbacks();
+        cleanup_load_callbacks();
     }
 
     public void cleanup_load_callbacks()
@@ -118,8 +114,7 @@ public class IAPiOS : IAP
 
     public void transaction_updated_handler(object t)
     {
-        IAPiOS a = this;
-        a.process_transaction(t);
+        process_transaction(t);
     }
 
     /// <summary>
@@ -128,8 +123,7 @@ public class IAPiOS : IAP
     /// </summary>
     public void product_purchase_awainting_confirmation_handler(object t)
     {
-        IAPiOS a = this;
-        a.process_transaction(t);
+        process_transaction(t);
     }
 
     public void process_transaction(object tr)
@@ -139,14 +133,12 @@ public class IAPiOS : IAP
 
     public void purchase_failed_handler(string s)
     {
-        IAPiOS a = this;
-        a.purchase_error(s);
+        purchase_error(s);
     }
 
     public void purchase_cancelled_handler(string s)
     {
-        IAPiOS a = this;
-        a.purchase_complete(false);
+        purchase_complete(false);
     }
 
     /// <summary>
@@ -155,26 +147,24 @@ public class IAPiOS : IAP
     /// </summary>
     public void purchase_error(string s)
     {
-        IAPiOS a = this;
         has_transaction = false;
         if (!(purchase_error_callback == null))
         {
             purchase_error_callback(s);
         }
 
-        a.cleanup_purchase_callbacks();
+        cleanup_purchase_callbacks();
     }
 
     public void purchase_complete(bool s)
     {
-        IAPiOS a = this;
         has_transaction = false;
         if (!(purchase_complete_callback == null))
         {
             purchase_complete_callback(s);
         }
 
-        a.cleanup_purchase_callbacks();
+        cleanup_purchase_callbacks();
     }
 
     public void cleanup_purchase_callbacks()

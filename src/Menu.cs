@@ -21,10 +21,8 @@ public class Menu : MenuMonoBehaviour {
 	}
 
 	public void Awake() {
-		var self = this;
-
-		lightning = self.GetChild("Lightning");
-		unit_layer = self.GetChild("UnitLayer");
+		lightning = GetChild("Lightning");
+		unit_layer = GetChild("UnitLayer");
 	}
 
 	/// <summary>

@@ -14,12 +14,11 @@ namespace CompilerGenerated {
         /// UnitListOverlay is coerced first.
         /// </summary>
         public void Invoke(object arg0) {
-            OverlayHandler handler = this.Handler;
             object overlay = arg0;
             if (!(arg0 is global::UnitListOverlay)) {
                 overlay = Boo.Lang.Runtime.RuntimeServices.Coerce(overlay, typeof(global::UnitListOverlay));
             }
-            handler.Invoke((global::UnitListOverlay)overlay);
+            this.Handler.Invoke((global::UnitListOverlay)overlay);
         }
         
         public static ObjectCallback Adapt(OverlayHandler from) {
@@ -60,12 +59,11 @@ namespace CompilerGenerated {
         /// when it is not one already.
         /// </summary>
         public bool Invoke(object key) {
-            UnitMasterPredicate predicate = this.Predicate;
             object master = key;
             if (!(key is global::UnitMaster)) {
                 master = Boo.Lang.Runtime.RuntimeServices.Coerce(master, typeof(global::UnitMaster));
             }
-            return predicate.Invoke((global::UnitMaster)master);
+            return this.Predicate.Invoke((global::UnitMaster)master);
         }
         
         public static System.Predicate<object> Adapt(UnitMasterPredicate from) {
@@ -86,7 +84,6 @@ namespace CompilerGenerated {
         /// order of x and y is kept.
         /// </summary>
         public int Invoke(object x, object y) {
-            UnitMasterComparer comparer = this.Comparison;
             object first = x;
             if (!(x is global::UnitMaster)) {
                 first = Boo.Lang.Runtime.RuntimeServices.Coerce(first, typeof(global::UnitMaster));
@@ -96,7 +93,7 @@ namespace CompilerGenerated {
             if (!(y is global::UnitMaster)) {
                 second = Boo.Lang.Runtime.RuntimeServices.Coerce(second, typeof(global::UnitMaster));
             }
-            return comparer.Invoke(firstMaster, (global::UnitMaster)second);
+            return this.Comparison.Invoke(firstMaster, (global::UnitMaster)second);
         }
         
         public static System.Comparison<object> Adapt(UnitMasterComparer from) {

@@ -15,12 +15,11 @@ namespace CompilerGenerated {
     /// failed coercion throws.
     /// </summary>
     public void Invoke(object arg0){
-      var newMethod = target;
       object item = arg0;
       if ((!(arg0 is global::PuzzleUnitLevelupOverlay))) {
         item = RuntimeServices.Coerce(item, typeof(global::PuzzleUnitLevelupOverlay));
       }
-      newMethod(((global::PuzzleUnitLevelupOverlay)(item)));
+      target(((global::PuzzleUnitLevelupOverlay)(item)));
     }
 
     public static ObjectCallback Adapt(LevelUpOverlayFactory from){
