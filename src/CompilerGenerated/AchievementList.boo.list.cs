@@ -20,25 +20,23 @@ namespace CompilerGenerated
 
         public int Invoke(object x, object y)
         {
-            HashComparer a = comparer;
-            object b = x;
+            object first = x;
             // Elements that are not Hash are coerced. Coerce fails if a value cannot become a
             // Hash.
             if (!(x is Boo.Lang.Hash))
             {
-                b = RuntimeServices.Coerce(b, typeof (Boo.Lang.Hash));
+                first = RuntimeServices.Coerce(first, typeof (Boo.Lang.Hash));
             }
 
-            Boo.Lang.Hash c = (Boo.Lang.Hash) b;
-            object d = y;
+            Boo.Lang.Hash firstHash = (Boo.Lang.Hash) first;
+            object second = y;
             if (!(y is Boo.Lang.Hash))
             {
-                d = RuntimeServices.Coerce(d, typeof (Boo.Lang.Hash));
+                second = RuntimeServices.Coerce(second, typeof (Boo.Lang.Hash));
             }
 
-            // The comparer's result is cast to int. The sign gives the order, as Comparison
-            // requires.
-            return (int) a.Invoke(c, (Boo.Lang.Hash) d);
+            // The sign of the comparer's result gives the order, as Comparison requires.
+            return comparer.Invoke(firstHash, (Boo.Lang.Hash) second);
         }
 
         public static Comparison<object> Adapt(HashComparer from)
