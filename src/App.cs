@@ -45,7 +45,7 @@ public class App : BaconMonoBehaviour {
 			}
 		}
 		BaconText text = BaconText.Create("first draw");
-		text.SetPosition(0, -100, (object) 0);
+		text.SetPosition(0, -100, 0);
 		UnityEngine.Object.Destroy(text.gameObject);
 	}
 }

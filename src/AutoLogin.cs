@@ -16,14 +16,14 @@ public class AutoLogin : MenuMonoBehaviour {
   }
 
   public void Awake(){
-    this.label = ((UILabel)(this.GetChild("Label").GetComponent<UILabel>()));
+    this.label = this.GetChild("Label").GetComponent<UILabel>();
     this.label.text = String.Empty;
   }
 
   public void Start(){
     Player.InitAccessPoint();
     this.load_prefereed_strings();
-    UnityEngine.Camera.main.backgroundColor = new UnityEngine.Color32(((byte)(204)), ((byte)(232)), ((byte)(147)), ((byte)(0)));
+    UnityEngine.Camera.main.backgroundColor = new UnityEngine.Color32(204, 232, 147, 0);
   }
 
   public void load_prefereed_strings(){

@@ -20,7 +20,7 @@ public class BgmEffector : UnityEngine.MonoBehaviour {
 		set {
 			is_mute = value;
 			
-			if (is_mute && Boo.Lang.Runtime.RuntimeServices.ToBool(IsPlaying()) && null != ((instance as UnityEngine.Object))) {
+			if (is_mute && Boo.Lang.Runtime.RuntimeServices.ToBool(IsPlaying()) && null != instance) {
 				instance.stop();
 			}
 			
@@ -32,23 +32,23 @@ public class BgmEffector : UnityEngine.MonoBehaviour {
 
 	public static void Play(string name) {
 		playing_bgm = name;
-		if (!is_mute && null != ((instance as UnityEngine.Object))) {
+		if (!is_mute && null != instance) {
 			instance.play(name);
 		}
 	}
 	public static void Stop() {
-		if (null != ((instance as UnityEngine.Object))) {
+		if (null != instance) {
 			instance.stop();
 		}
 		playing_bgm = null;
 	}
 	public static void SetVolume(float vol, float time) {
-		if (null != ((instance as UnityEngine.Object))) {
+		if (null != instance) {
 			instance.set_volume(vol, time);
 		}
 	}
 	public static void SetVolume(float vol) {
-		if (null != ((instance as UnityEngine.Object))) {
+		if (null != instance) {
 			instance.set_volume(vol);
 		}
 	}
@@ -71,7 +71,7 @@ public class BgmEffector : UnityEngine.MonoBehaviour {
 		}
 	}
 	public void OnDestroy() {
-		instance = (BgmEffector) null;
+		instance = null;
 	}
 	public void init() {
 		hash = new Boo.Lang.Hash();

@@ -14,7 +14,7 @@ public partial class GameParam {
     /// <summary>
     /// Fraction of bottom-up time, e.g. 5 of a max of 10 gives 0.5.
     /// </summary>
-    public static float bottomUpTimeScale { get { return bottomUpTime / (float)bottomUpTimeMax; } }
+    public static float bottomUpTimeScale { get { return bottomUpTime / bottomUpTimeMax; } }
     public static int warningStackSize { get { return 3; } }
 
 	/*****************************

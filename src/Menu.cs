@@ -86,7 +86,7 @@ public class Menu : MenuMonoBehaviour {
 	}
 	
 	public void unit_remove_handler(PuzzleUnitDetailOverlay o) {
-		unit_layer_component.NotifyUnitRemoved((int)o.index);
+		unit_layer_component.NotifyUnitRemoved(o.index);
 	}
 	
 	public void unit_skill_click_handler(int position, Unit u) {

@@ -9,7 +9,7 @@ public class SoundEffector : UnityEngine.MonoBehaviour {
 	protected Boo.Lang.Hash hash;
 
 	public static void Play(string name) {
-		if (null != ((instance as UnityEngine.Object))) {
+		if (null != instance) {
 			instance.play(name);
 		}
 	}
@@ -18,7 +18,7 @@ public class SoundEffector : UnityEngine.MonoBehaviour {
 		init();
 	}
 	public void OnDestroy() {
-		instance = (SoundEffector) null;
+		instance = null;
 	}
 	public void init() {
 		hash = new Boo.Lang.Hash();

@@ -56,7 +56,7 @@ public partial class ValueInterpolator : MenuMonoBehaviour {
 	}
 
 	public double increase_val() {
-		var diff = (double)(destination_value - current_value);
+		var diff = destination_value - current_value;
 		// With factor 0.03 and a gap of 1000 the step is 30 per frame.
 		var inc = ((diff >= 0) ? diff : -(diff)) * interpolationFactor;	// note: algorithm is "INSTANT = FROM + (TO - FROM) * time * FACTOR"
 		// Floor of 0.5 per frame ensures small gaps still finish, e.g. a gap of 3 takes 6 frames.

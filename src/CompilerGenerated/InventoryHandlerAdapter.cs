@@ -20,7 +20,7 @@ namespace CompilerGenerated
         public void Invoke(List<global::GooglePurchase> arg1, List<global::GoogleSkuInfo> arg2)
         {
             // Both lists are passed as object, and the handler must cast them back.
-            inventoryHandler.Invoke((object) arg1, (object) arg2);
+            inventoryHandler.Invoke(arg1, arg2);
         }
 
         public static Action<List<global::GooglePurchase>, List<global::GoogleSkuInfo>> Adapt(InventoryHandler from)

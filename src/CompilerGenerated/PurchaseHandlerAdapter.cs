@@ -18,7 +18,7 @@ namespace CompilerGenerated
 
         public void Invoke(global::GooglePurchase obj)
         {
-            purchaseHandler.Invoke((object) obj);
+            purchaseHandler.Invoke(obj);
         }
 
         public static Action<global::GooglePurchase> Adapt(ObjectCallback from)

@@ -57,7 +57,7 @@ namespace Utils {
 		}
 
 		public static object Deserialize(string str) {
-			return parse((object) MiniJSON.Json.Deserialize(str));
+			return parse(MiniJSON.Json.Deserialize(str));
 		}
 
 		private static object parse(object val) {
