@@ -146,18 +146,18 @@ public class Lobby : BaconActor {
 			var dz1 = 0;
 
 			var fontsize1 = 40;
-			var id_text = BaconText.Create(scroll_base, id.ToString());
-			id_text.SetPosition(sx1+64, sy1, dz1);
-			id_text.fontSize = fontsize1;
-			id_text.anchor = TextAnchor.MiddleRight;
-			id_text = BaconText.Create (scroll_base, name);
-			id_text.fontSize = fontsize1;
-			id_text.SetPosition(sx1+80, sy1, dz1);
-			id_text.anchor = TextAnchor.MiddleLeft;
-			id_text = BaconText.Create (scroll_base, @params["rating"].ToString());
-			id_text.fontSize = fontsize1;
-			id_text.SetPosition(sx1+496, sy1, dz1);
-			id_text.anchor = TextAnchor.MiddleRight;
+			var row_text = BaconText.Create(scroll_base, id.ToString());
+			row_text.SetPosition(sx1+64, sy1, dz1);
+			row_text.fontSize = fontsize1;
+			row_text.anchor = TextAnchor.MiddleRight;
+			row_text = BaconText.Create (scroll_base, name);
+			row_text.fontSize = fontsize1;
+			row_text.SetPosition(sx1+80, sy1, dz1);
+			row_text.anchor = TextAnchor.MiddleLeft;
+			row_text = BaconText.Create (scroll_base, @params["rating"].ToString());
+			row_text.fontSize = fontsize1;
+			row_text.SetPosition(sx1+496, sy1, dz1);
+			row_text.anchor = TextAnchor.MiddleRight;
 
 			var sp_sx = 512;
 			var sp_sy = 48;
@@ -176,12 +176,12 @@ public class Lobby : BaconActor {
 
 	}
 
-	public void event_name_plate (BaconTouch touch, BaconTexture bacon) {
+	public void event_name_plate (BaconTouch touch, BaconTexture plate) {
 		if(touch.isEnded) {
 			// A tap counts only if the finger has not been dragged and this plate was marked
 			// active when the touch began or moved.
-			if (!is_moving && Equals(bacon.@params["is_active"], true)) {
-				user_login((string)bacon.@params["login"], Convert.ToInt32(bacon.@params["user_id"]));
+			if (!is_moving && Equals(plate.@params["is_active"], true)) {
+				user_login((string)plate.@params["login"], Convert.ToInt32(plate.@params["user_id"]));
 				set_screen_text("login connecting...", 0);
 				// Input stops being polled so no second plate can be tapped while the login scene
 				// loads.
@@ -203,8 +203,8 @@ public class Lobby : BaconActor {
 				}
 			} else {
 				reset_plates();
-				bacon.material.color = PLATE_ACTIVE_COLOR;
-				bacon.@params["is_active"] = true;
+				plate.material.color = PLATE_ACTIVE_COLOR;
+				plate.@params["is_active"] = true;
 				selected = true;
 			}
 
@@ -263,9 +263,9 @@ public class Lobby : BaconActor {
 		if(i == 0) {
 			// ResetAllData also wipes the chosen server index, so it is saved before the reset and
 			// put back afterwards.
-			int id = SaveData.server_name_index;
+			int server_index = SaveData.server_name_index;
 			Player.ResetAllData();
-			SaveData.server_name_index = id;
+			SaveData.server_name_index = server_index;
 		}
 
 		if(i == 1) {
@@ -305,21 +305,21 @@ public class Lobby : BaconActor {
 	}
 	public void debug_menu() {
 		string lang = PlatformStatus.CurrentLanguage();
-		string cont = PlatformStatus.CountryCode();
-		var ms = new List(new object[] {"STAGE(" + Player.stage + ")++", "STAGE(" + Player.stage + ")--", "----", lang + "-" + cont}, true);
+		string country = PlatformStatus.CountryCode();
+		var ms = new List(new object[] {"STAGE(" + Player.stage + ")++", "STAGE(" + Player.stage + ")--", "----", lang + "-" + country}, true);
 		draw_menu(0, 0.16f, ms, IntToObjectAdapter.Adapt(new ObjectCallback(OnDebugStageSelected)));
 	}
 
 	internal void OnDebugStageSelected(object i) {
 		if(Equals(i, 0) || Equals(i, 1)) {
-			var s = Player.stage;
-			if(Equals(i, 0)) { s++; }
-			else { s--; }
+			var stage = Player.stage;
+			if(Equals(i, 0)) { stage++; }
+			else { stage--; }
 			// Adding the stage count before the modulo keeps the result non-negative when stepping
 			// down from stage 0; with 10 stages, 0-1+10 = 9, and 9%10 = 9.
-			s += GameEnv.masterStages.Count;
-			s %= GameEnv.masterStages.Count;
-			Player.ResetStage(s);
+			stage += GameEnv.masterStages.Count;
+			stage %= GameEnv.masterStages.Count;
+			Player.ResetStage(stage);
 		}
 	}
 
