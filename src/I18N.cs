@@ -15,12 +15,12 @@ public class I18N
 		{
 			return key;
 		};
-		object obj0 = ((Hashtable)GameEnv.texts)[key];
-		if (!(obj0 is string))
+		object value = ((Hashtable)GameEnv.texts)[key];
+		if (!(value is string))
 		{
-			obj0 = RuntimeServices.Coerce(obj0, typeof(string));
+			value = RuntimeServices.Coerce(value, typeof(string));
 		};
-		string text = (string)obj0;
+		string text = (string)value;
 		// A missing key yields null, which falls back to the key itself.
 		return text == null ? key : text;
 	}

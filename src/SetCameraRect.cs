@@ -1,10 +1,10 @@
 [System.Serializable]
 public class SetCameraRect : BaconMonoBehaviour {
 	public void Awake() {
-		float o = Bacon.marginWidth;
+		float margin = Bacon.marginWidth;
 		UnityEngine.Rect rect = camera.rect;
-		rect.x = o;
-		rect.width = 1 - o * 2;
+		rect.x = margin;
+		rect.width = 1 - margin * 2;
 		camera.rect = rect;
 	}
 }

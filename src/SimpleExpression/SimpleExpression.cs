@@ -86,15 +86,15 @@ namespace SimpleExpression {
 
 		public decimal InvokeMethod(string name, System.Collections.Generic.List<Token> args) {
 			if (_methods.ContainsKey(name)) {
-				object[] ary = new object[args.Count - 1];
+				object[] method_args = new object[args.Count - 1];
 				for (int i = 1; i < args.Count; i++) {
 					if (args[i].type == Token.Type.Identifier) {
-						ary[i - 1] = args[i].text;
+						method_args[i - 1] = args[i].text;
 					} else if (args[i].type == Token.Type.Number) {
-						ary[i - 1] = args[i].number;
+						method_args[i - 1] = args[i].number;
 					}
 				}
-				return Boo.Lang.Runtime.RuntimeServices.UnboxDecimal(_methods[name].Second.Invoke(_methods[name].First, ary));
+				return Boo.Lang.Runtime.RuntimeServices.UnboxDecimal(_methods[name].Second.Invoke(_methods[name].First, method_args));
 			} else {
 				return 0;
 			}
@@ -216,36 +216,36 @@ namespace SimpleExpression {
 		private decimal eval(Scanner scanner) {
 			Token t = scanner.GetToken();
 			if (t.type == Token.Type.LP) {
-				System.Collections.Generic.List<Token> l = new System.Collections.Generic.List<Token>();
+				System.Collections.Generic.List<Token> tokens = new System.Collections.Generic.List<Token>();
 				while (true) {
 					t = scanner.GetToken();
 					if (t.type == Token.Type.LP) {
 						scanner.UngetToken(t);
 						scanner.Dump();
-						l.Add(new Token(Token.Type.Number, eval(scanner)));
+						tokens.Add(new Token(Token.Type.Number, eval(scanner)));
 					} else if (t.type == Token.Type.RP) {
-						BinaryHandler binaryHandler = handler[(int) l[0].type];
+						BinaryHandler binaryHandler = handler[(int) tokens[0].type];
 						if (binaryHandler != null) {
-							if (l.Count != 3) {
+							if (tokens.Count != 3) {
 								string text = "";
-								foreach (Token token in l) {
+								foreach (Token token in tokens) {
 									text += token.text + " ";
 								}
 								throw new System.Exception("invalid argument " + text);
 							}
-							return binaryHandler(l[1].number, l[2].number);
-						} else if (l[0].type == Token.Type.Identifier) {
-							return _parent.InvokeMethod(l[0].text, l);
+							return binaryHandler(tokens[1].number, tokens[2].number);
+						} else if (tokens[0].type == Token.Type.Identifier) {
+							return _parent.InvokeMethod(tokens[0].text, tokens);
 						} else {
 							string text = "";
-							foreach (Token token in l) {
+							foreach (Token token in tokens) {
 								text += token.text + " ";
 							}
 							UnityEngine.Debug.Log(text);
 							return 0;
 						}
 					} else {
-						l.Add(t);
+						tokens.Add(t);
 					}
 				}
 			} else {
