@@ -259,10 +259,10 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 					long amount = (long)Mathf.Max(1, sword_score * (unit.atk / atk_score));
 					float log_amount = Mathf.Log10(amount);
 					int j = 0;
-					float wait = 1F;
+					float scale = 1F;
 					// Spawns particles digit by digit, starting at the units digit. Digit k spawns
-					// as many particles as its value and starts 0.25 s later than the digit before
-					// it. Only the top three or four digits pass the j >= log10 - 3 test, so large
+					// as many particles as its value, each 0.25 larger than those of the digit
+					// before it. Only the top three or four digits pass the j >= log10 - 3 test, so large
 					// amounts stay cheap. For amount = 12345 (log10 ≈ 4.09), only j = 2..4 pass,
 					// giving 3 + 2 + 1 = 6 particles. For amount = 999 every digit passes.
 					for (int k = 0; amount > 0; ++k) {
@@ -270,11 +270,11 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 							for (int l = 0, m = (int)(amount % 10); l < m; ++l) {
 								GameObject particle = (GameObject)Instantiate(this.sword_particle_prefab);
 								particle.transform.parent = this.transform;
-								particle.GetComponent<SwordParticle>().Initialize(k, this.unit_position_of(i) + new Vector3(0, 70, 0), destination, wait);
+								particle.GetComponent<SwordParticle>().Initialize(k, this.unit_position_of(i) + new Vector3(0, 70, 0), destination, scale);
 							}
 						}
 						amount /= 10;
-						wait += 0.25F;
+						scale += 0.25F;
 						j++;
 					}
 				}
@@ -1404,19 +1404,19 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		object texture = o["texture"];
 		float log_amount = Mathf.Log10(amount);
 		int j = 0;
-		float wait = 0.5F;
-		// Same digit-by-digit scheme as the sword particles in stacked(), but the first digit
-		// waits only 0.5 s.
+		float scale = 0.5F;
+		// Same digit-by-digit scheme as the sword particles in stacked(), but the first digit's
+		// particles start at half the size.
 		for (int k = 0; amount > 0; ++k) {
 			if (j >= (log_amount - 3)) {
 				for (int i = 0, im = (int)(amount % 10); i < im; ++i) {
 					GameObject t = (GameObject)Instantiate(this.piece_particle_prefab);
 					t.transform.parent = this.transform;
-					t.GetComponent<PieceParticle>().Initialize(k, p, destination, wait, (string)texture);
+					t.GetComponent<PieceParticle>().Initialize(k, p, destination, scale, (string)texture);
 				}
 			}
 			amount /= 10;
-			wait += 0.25F;
+			scale += 0.25F;
 			j++;
 		}
 	}
