@@ -6,9 +6,9 @@ using Boo.Lang;
 /// </summary>
 [System.Serializable]
 public class PuzzleOverlayBase : MenuMonoBehaviour {
-	public CompilerGenerated.OverlayCloseHandler2 backgroundHandler = null;
-	public CompilerGenerated.OverlayCloseHandler2 closeRequestedHandler = null;
-	public CompilerGenerated.OverlayCloseHandler2 closeHandler = null;
+	public CompilerGenerated.PuzzleOverlayCloseHandler backgroundHandler = null;
+	public CompilerGenerated.PuzzleOverlayCloseHandler closeRequestedHandler = null;
+	public CompilerGenerated.PuzzleOverlayCloseHandler closeHandler = null;
 
 	protected GameObject title = null;
 	protected GameObject title_line = null;

@@ -99,8 +99,8 @@ public partial class PuzzleOverlayLayer : MenuMonoBehaviour {
 		Animate(TweenA(background, 0.4f, 0), false);
 
 		var overlay = component_of<T>(o);
-		overlay.closeRequestedHandler = new CompilerGenerated.OverlayCloseHandler2(overlay_close_requested_handler);
-		overlay.backgroundHandler = new CompilerGenerated.OverlayCloseHandler2(delegate {
+		overlay.closeRequestedHandler = new CompilerGenerated.PuzzleOverlayCloseHandler(overlay_close_requested_handler);
+		overlay.backgroundHandler = new CompilerGenerated.PuzzleOverlayCloseHandler(delegate {
 			// A request after the overlay was dismissed would replace the fade-out and its callback.
 			if (overlaies.Contains(overlay)) {
 				Animate(EaseOutSine(TweenA(background, 0.4f, 1)), animated);

@@ -41,8 +41,8 @@ namespace CompilerGenerated {
             this.Callback.Invoke();
         }
         
-        public static OverlayCloseHandler2 Adapt(VoidCallback from) {
-            return new OverlayCloseHandler2(new PuzzleOverlayAdapter(from).Invoke);
+        public static PuzzleOverlayCloseHandler Adapt(VoidCallback from) {
+            return new PuzzleOverlayCloseHandler(new PuzzleOverlayAdapter(from).Invoke);
         }
     }
 

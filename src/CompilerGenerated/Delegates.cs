@@ -12,7 +12,7 @@ namespace CompilerGenerated
 	public delegate void CellClickHandler(global::OverlayLabeledButtonCell cell);
 	public delegate void LightningCellClickHandler(global::LightningStoreCell cell);
 	public delegate void OverlayCloseHandler(global::OverlayBase overlay);
-	public delegate void OverlayCloseHandler2(global::PuzzleOverlayBase overlay);
+	public delegate void PuzzleOverlayCloseHandler(global::PuzzleOverlayBase overlay);
 	public delegate void ConfirmResultHandler(global::ConfirmOverlay overlay, bool positive);
 	public delegate void UnitInfoClickHandler(int position, global::Unit unit);
 	public delegate void UnitRemoveHandler(global::PuzzleUnitDetailOverlay overlay);
