@@ -55,15 +55,15 @@ public class AchievementBanner : MenuMonoBehaviour {
     internal class SlideInTweenFactory {
         internal AchievementBanner Banner;
         
-        internal AchievementBanner.SlideStartState Start2;
+        internal AchievementBanner.SlideStartState StartState;
         
         public SlideInTweenFactory(AchievementBanner banner, AchievementBanner.SlideStartState start) {
             this.Banner = banner;
-            this.Start2 = start;
+            this.StartState = start;
         }
         
         public UITweener Invoke() {
-            return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.Delay(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.TweenX(this.Banner.gameObject, 0.3f, this.Start2.OriginX + 220f)), 4f), true, new CompilerGenerated.VoidCallback(this.Banner.FinishAndDestroy));
+            return MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.Delay(MenuMonoBehaviour.EaseInCubic(MenuMonoBehaviour.TweenX(this.Banner.gameObject, 0.3f, this.StartState.OriginX + 220f)), 4f), true, new CompilerGenerated.VoidCallback(this.Banner.FinishAndDestroy));
         }
     }
 }

@@ -539,7 +539,7 @@ public class UnitSkill : BaconMonoBehaviour
     /// <summary>
     /// Yields only bomb pieces, like Piece.BombPieceGenerator.
     /// </summary>
-    internal sealed class PieceGenerator2 : GenericGenerator<Piece>
+    internal sealed class BombPieceGenerator : GenericGenerator<Piece>
     {
         public override IEnumerator<Piece> GetEnumerator()
         {
