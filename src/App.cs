@@ -15,7 +15,7 @@ public class App : BaconMonoBehaviour {
 		}
 	}
 
-	public static string isFrameRateMode {
+	public static string frameRateMode {
 		get {
 			return frame_rate_mode;
 		}

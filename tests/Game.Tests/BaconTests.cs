@@ -30,7 +30,7 @@ public class BaconTests
 		Player.debugCurrentLanguage = null;
 		new GameObject("App").AddComponent<App>();
 		Assert.Equal(60, Application.targetFrameRate);
-		Assert.Equal("defalut", App.isFrameRateMode);
+		Assert.Equal("defalut", App.frameRateMode);
 		Assert.Equal(5, EncryptedPlayerPrefs.keys.Length);
 		Assert.Equal(PlatformStatus.CurrentLanguage(), Player.currentLanguage);
 		Assert.Contains("BaconText (0, 100) [BaconText, TextMesh] text \"first draw\"", Engine.Dump());
