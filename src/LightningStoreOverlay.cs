@@ -30,7 +30,7 @@ public class LightningStoreOverlay : OverlayBase
         else
         {
             @add(make_label(I18NModule.Localize("Get more lightning:")));
-            @add(make_button().LabelText(I18NModule.Localize("Get some Lightnings for free")).Color(14993237u).LabelColor(208725u).ClickHandler(CompilerGenerated.CellClickHandlerAdapter.Adapt(new CompilerGenerated.VoidCallback(show_splash_ad))));
+            @add(make_button().LabelText(I18NModule.Localize("Get some Lightnings for free")).Color(14993237u).LabelColor(208725u).ClickHandler(CompilerGenerated.CellClickHandlerAdapter.Adapt(new CompilerGenerated.VoidCallback(show_offer_wall))));
             IAPProduct product;
             System.Collections.Generic.IEnumerator<IAPProduct> enumerator = products.GetEnumerator();
             try
@@ -180,7 +180,7 @@ public class LightningStoreOverlay : OverlayBase
     /// <summary>
     /// Opens the offer wall overlay before closing this one.
     /// </summary>
-    public void show_splash_ad()
+    public void show_offer_wall()
     {
         MenuMonoBehaviour.PresentOverlay<FetchPointBackOverlay>();
         Close();

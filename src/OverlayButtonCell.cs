@@ -40,8 +40,7 @@ public class OverlayButtonCell : OverlayLabeledButtonCell
 
     public OverlayButtonCell SE(string s)
     {
-        // Sets ButtonLabel, which is declared in the base class, despite the method's name.
-        ButtonLabel = s;
+        SoundEffect = s;
         return this;
     }
 

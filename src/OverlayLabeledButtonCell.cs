@@ -7,10 +7,7 @@ public class OverlayLabeledButtonCell : OverlayLabeledCell
     {
     }
 
-    /// <summary>
-    /// This property maps to the button's SoundEffect, not to its text.
-    /// </summary>
-    public string ButtonLabel
+    public string SoundEffect
     {
         get
         {
