@@ -80,8 +80,8 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
             ((int)(16777215)), 
             ((int)(16777215))}, 
             true);
-        // Repeated entries weight the random pick, e.g. three of the nine soldier entries give
-        // each of them a one-in-nine chance.
+        // Repeated entries weight the random pick, e.g. of the nine soldier entries two colours
+        // stand four times each and the third once, a one-in-nine chance.
         Hash colors = new Hash();
         colors.Add(((object)("geryon")), ((object)(new List(new System.Object[] {
             ((int)(13657666)), 

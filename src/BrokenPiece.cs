@@ -83,7 +83,7 @@ public class BrokenPiece : MenuMonoBehaviour{
 		if(!bounced && !(y >= BrokenPiece.BOUNCE_LINE)) {
 			bounced = true;
 			float new_y;
-			// Reflects the overshoot at 30%, e.g. y = -578 gives -568 + 3 = -565.
+			// Reflects the overshoot at 30%, e.g. y = -578 gives -578 + 3 = -575.
 			new_y = transform.localPosition.y + (BrokenPiece.BOUNCE_LINE - y) * 0.3f;
 			
 			Vector3 bounced_position = transform.localPosition;

@@ -112,8 +112,8 @@ public partial class Piece : BasicPiece
 	}
 
 	/// <summary>
-	/// The board grid is flattened row-major: slot = x + MAXX * y, so (2,3) with MAXX 7 lands at
-	/// 23. Sized for 100 rows.
+	/// The board grid is flattened row-major: slot = x + MAXX * y, so (2,3) with MAXX 8 lands at
+	/// 26. Sized for 100 rows.
 	/// </summary>
 	[NonSerialized]
 	protected static Piece[] piece_buffer = new Piece[BasicPiece.MAXX * 100];
