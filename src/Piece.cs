@@ -1088,7 +1088,6 @@ public partial class Piece : BasicPiece
 
 	public new void Update()
 	{
-		Piece ___self = this;
 		// While waiting the piece does nothing at all, including animation and the mode timer.
 		if (!(wait_time <= 0))
 		{
@@ -1103,17 +1102,17 @@ public partial class Piece : BasicPiece
 		// Firing takes this frame's turn in place of the swap and move tweens.
 		if (is_fire)
 		{
-			___self.trigger_bom();
-			___self.damage_saboteur();
+			trigger_bom();
+			damage_saboteur();
 			is_fire = false;
 		}
 		else if (is_swaping)
 		{
-			___self.move_to_swap_target();
+			move_to_swap_target();
 		}
 		else if (is_moving)
 		{
-			___self.move_to_target();
+			move_to_target();
 		}
 		if (mode == PieceMode.Idle)
 		{
@@ -1125,17 +1124,17 @@ public partial class Piece : BasicPiece
 			{
 				rotation += ((0 - rotation) * 12f) * BaconMonoBehaviour.dt;
 			}
-			z = ___self.target_position().z;
+			z = target_position().z;
 		}
 		else if (mode == PieceMode.Touching)
 		{
 			scale = 1.5f;
-			z = ___self.target_position().z - 1;
+			z = target_position().z - 1;
 		}
 		else if (mode == PieceMode.PreZipping)
 		{
 			float a = Mathf.Min(1.0f, mode_timer / 0.3f);
-			position = ___self.target_position() + new Vector3(0, -pre_zip_floating, 0) * a;
+			position = target_position() + new Vector3(0, -pre_zip_floating, 0) * a;
 			rotation = pre_zip_rotation * a;
 			((BaconPlain)this).SetPosition(position);
 		}
@@ -1148,8 +1147,8 @@ public partial class Piece : BasicPiece
 				if (!zip_count_updated)
 				{
 					zip_count_updated = true;
-					___self.box_upgrade();
-					___self.update_zip_count_text();
+					box_upgrade();
+					update_zip_count_text();
 				}
 				float bounceTime = mode_timer - 0.32f;
 				if (bounceTime < 0.4f)
@@ -1166,7 +1165,7 @@ public partial class Piece : BasicPiece
 				else
 				{
 					scale = 1f;
-					___self.SetMode(PieceMode.Idle);
+					SetMode(PieceMode.Idle);
 				}
 			}
 			else
@@ -1179,38 +1178,38 @@ public partial class Piece : BasicPiece
 			// Only in the first frame of Damaged; the scale then grows from 0.5 to 1 over 0.25 s.
 			if (mode_timer == 0)
 			{
-				___self.push_broke_event();
+				push_broke_event();
 				scale = 0.5f;
 			}
 			scale += BaconMonoBehaviour.dt * 2;
 			if (scale >= 1)
 			{
 				scale = 1;
-				___self.SetMode(PieceMode.Idle);
+				SetMode(PieceMode.Idle);
 			}
 		}
 		else if (mode == PieceMode.Matched)
 		{
-			___self.push_broke_event();
+			push_broke_event();
 			scale = 0;
-			___self.SetMode(PieceMode.Deleting);
+			SetMode(PieceMode.Deleting);
 		}
 		else if (mode == PieceMode.Deleting)
 		{
 			if (mode_timer >= 0.1f)
 			{
-				___self.destroy_gameobject();
+				destroy_gameobject();
 			}
 		}
 		else if (mode == PieceMode.DelayedDeleting)
 		{
-			___self.push_broke_event();
-			___self.destroy_gameobject();
+			push_broke_event();
+			destroy_gameobject();
 		}
 		else if (mode == PieceMode.ChangingColor)
 		{
 			SetTexture(BasicPiece.texture_name(color_index));
-			___self.SetMode(PieceMode.Idle);
+			SetMode(PieceMode.Idle);
 		}
 		float speed = 8f;
 		Color color;
@@ -1220,11 +1219,11 @@ public partial class Piece : BasicPiece
 			color = Color.white * 2;
 			if (mode_timer >= 0.1f)
 			{
-				___self.update_zip_count_text();
-				___self.SetMode(PieceMode.Idle);
+				update_zip_count_text();
+				SetMode(PieceMode.Idle);
 			}
 		}
-		else if (flash_timer > 0 && !(___self.isBox))
+		else if (flash_timer > 0 && !(isBox))
 		{
 			float flash_strength = 0.28f;
 			color = Color.white * (1f + flash_strength - (Mathf.Cos(flash_timer) * flash_strength));
@@ -1248,43 +1247,42 @@ public partial class Piece : BasicPiece
 
 	public void trigger_bom()
 	{
-		Piece ___self = this;
-		if (___self.isHLineBom)
+		if (isHLineBom)
 		{
-			___self.trigger_hline_bom();
+			trigger_hline_bom();
 			Hash hash = new Hash();
 			hash["name"] = "HLineBom";
-			hash["color"] = ___self.colorIndex;
+			hash["color"] = colorIndex;
 			PuzzleEvent.Push(hash);
-			___self.AddEffect("HLineBom");
+			AddEffect("HLineBom");
 		}
-		else if (___self.isVLineBom)
+		else if (isVLineBom)
 		{
-			___self.trigger_vline_bom();
+			trigger_vline_bom();
 			Hash hash_0 = new Hash();
 			hash_0["name"] = "VLineBom";
-			hash_0["color"] = ___self.colorIndex;
+			hash_0["color"] = colorIndex;
 			PuzzleEvent.Push(hash_0);
-			___self.AddEffect("VLineBom");
+			AddEffect("VLineBom");
 		}
-		else if (___self.isCrossBom)
+		else if (isCrossBom)
 		{
-			___self.trigger_hline_bom();
-			___self.trigger_vline_bom();
+			trigger_hline_bom();
+			trigger_vline_bom();
 			Hash hash_1 = new Hash();
 			hash_1["name"] = "CrossLineBom";
-			hash_1["color"] = ___self.colorIndex;
+			hash_1["color"] = colorIndex;
 			PuzzleEvent.Push(hash_1);
-			___self.AddEffect("CrossLineBom");
+			AddEffect("CrossLineBom");
 		}
-		else if (___self.isSquareBom)
+		else if (isSquareBom)
 		{
-			___self.trigger_square_bom();
+			trigger_square_bom();
 			Hash hash_2 = new Hash();
 			hash_2["name"] = "SquareLineBom";
-			hash_2["color"] = ___self.colorIndex;
+			hash_2["color"] = colorIndex;
 			PuzzleEvent.Push(hash_2);
-			___self.AddEffect("SquareLineBom");
+			AddEffect("SquareLineBom");
 		}
 	}
 
@@ -1513,21 +1511,20 @@ public partial class Piece : BasicPiece
 
 	public void push_broke_event()
 	{
-		Piece ___self = this;
 		Hash hash = new Hash();
 		hash["name"] = "BrokePiece";
 		hash["mode"] = effect_mode;
 		hash["color_index"] = color_index;
-		hash["is_box"] = ___self.isBox;
-		hash["is_sword"] = ___self.isSword;
-		hash["is_bomb"] = ___self.isBomb;
-		hash["is_saboteur"] = ___self.isSaboteur;
-		hash["zip_count"] = ___self.zipCount;
-		hash["zip_score"] = ___self.zipScore;
+		hash["is_box"] = isBox;
+		hash["is_sword"] = isSword;
+		hash["is_bomb"] = isBomb;
+		hash["is_saboteur"] = isSaboteur;
+		hash["zip_count"] = zipCount;
+		hash["zip_score"] = zipScore;
 		hash["position"] = position;
 		hash["origin"] = effect_origin;
-		hash["side_effects"] = ___self.shift_side_effects();
-		hash["effects"] = ___self.shift_effects();
+		hash["side_effects"] = shift_side_effects();
+		hash["effects"] = shift_effects();
 		hash["texture"] = BasicPiece.texture_name_only(color_index);
 		PuzzleEvent.Push(hash);
 	}
