@@ -98,13 +98,13 @@ public partial class Piece : BasicPiece
 			int result = 0;
 			int i = 0;
 			Piece[] pieces = FindAll();
-			int length = ((Array)(pieces)).Length;
+			int length = pieces.Length;
 			for (; i < length; i++)
 			{
 				Piece piece = pieces[i];
-				if (((Piece)piece).zipCount > result)
+				if (piece.zipCount > result)
 				{
-					result = ((Piece)piece).zipCount;
+					result = piece.zipCount;
 				}
 			}
 			return result;
@@ -134,11 +134,11 @@ public partial class Piece : BasicPiece
 	{
 		int i = 0;
 		Piece[] pieces = FindAll();
-		int length = ((Array)(pieces)).Length;
+		int length = pieces.Length;
 		for (; i < length; i++)
 		{
 			Piece piece = pieces[i];
-			((Piece)piece).update_zip_count_text();
+			piece.update_zip_count_text();
 		}
 	}
 
@@ -165,7 +165,7 @@ public partial class Piece : BasicPiece
 	{
 		string texname = BasicPiece.texture_name(color_index);
 		Piece piece = Create(root, texname);
-		((Piece)piece).Init(color_index, x, y, offset);
+		piece.Init(color_index, x, y, offset);
 		return piece;
 	}
 
@@ -653,8 +653,8 @@ public partial class Piece : BasicPiece
 			Piece piece = (Piece)item;
 			if (piece != this)
 			{
-				zip_count = zip_count + ((Piece)piece).zipCount;
-				((Piece)piece).Damage(7, "stack", this);
+				zip_count = zip_count + piece.zipCount;
+				piece.Damage(7, "stack", this);
 			}
 		}
 		zip_count_updated = false;
@@ -691,12 +691,12 @@ public partial class Piece : BasicPiece
 		if (IsA("box0"))
 		{
 			ChangeColor(BasicPiece.NameToIndex("box1"));
-			zip_count = (int)((int)zip_count / 3);
+			zip_count = zip_count / 3;
 		}
 		else if (IsA("box1"))
 		{
 			ChangeColor(BasicPiece.NameToIndex("box2"));
-			zip_count = (int)((int)zip_count / 3);
+			zip_count = zip_count / 3;
 		}
 	}
 
@@ -844,11 +844,11 @@ public partial class Piece : BasicPiece
 	{
 		int index = 0;
 		Piece[] all = FindAll();
-		int length = ((Array)all).Length;
+		int length = all.Length;
 		for (; index < length; index++)
 		{
 			Piece piece = all[index];
-			if (((Piece)piece).is_counted_score || !((Piece)piece).isSword && !((Piece)piece).isBox)
+			if (piece.is_counted_score || !piece.isSword && !piece.isBox)
 			{
 				continue;
 			}
@@ -873,7 +873,7 @@ public partial class Piece : BasicPiece
 					item_1 = Boo.Lang.Runtime.RuntimeServices.Coerce(item_1, typeof(Piece));
 				}
 				Piece p = (Piece)item_1;
-				if (((Piece)p).isSword)
+				if (p.isSword)
 				{
 					// A sword lights when its chain has three or more pieces and the chain's
 					// attack damage reaches the border.
@@ -883,22 +883,22 @@ public partial class Piece : BasicPiece
 						reached = GameParam.AttackDamage(total_score, atk) >= border;
 					}
 					bool shined = reached;
-					((Piece)p).shine(shined);
+					p.shine(shined);
 					// A sword alone strong enough only lights its number, not the whole piece.
-					if (!(shined) && GameParam.AttackDamage(((Piece)p).score, atk) >= border)
+					if (!(shined) && GameParam.AttackDamage(p.score, atk) >= border)
 					{
-						((Piece)p).shine_text(true);
+						p.shine_text(true);
 					}
 				}
 				else
 				{
-					((Piece)p).shine(((ICollection)(pieces)).Count >= 3);
+					p.shine(((ICollection)(pieces)).Count >= 3);
 				}
 			}
 		}
 		int reset_index = 0;
 		Piece[] counted = FindAll();
-		int reset_length = ((Array)counted).Length;
+		int reset_length = counted.Length;
 		for (; reset_index < reset_length; reset_index++)
 		{
 			Piece piece = counted[reset_index];
@@ -1034,9 +1034,9 @@ public partial class Piece : BasicPiece
 				if (line_y + oy < BasicPiece.MAXY)
 				{
 					Piece around = Find(line_x + ox, line_y + oy);
-					if ((bool)around && ((Piece)around).isSaboteur)
+					if ((bool)around && around.isSaboteur)
 					{
-						((Piece)around).Damage(1, 0.05f, "saboteur", this);
+						around.Damage(1, 0.05f, "saboteur", this);
 					}
 				}
 			}
