@@ -36,13 +36,13 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
         // Unknown monster names fall back to DEFAULT_COLORS.
         colors = (((Hashtable)(BrokenMonsterPiece.COLORS))[((object)(name))] as List) ?? BrokenMonsterPiece.DEFAULT_COLORS;
         pieceColors.BaseColor = MenuMonoBehaviour.RGB(Boo.Lang.Runtime.RuntimeServices.UnboxUInt32(((Boo.Lang.List<object>)(colors))[UnityEngine.Random.Range(0, ((ICollection)(colors)).Count)]));
-        pieceColors.LightColor = MenuMonoBehaviour.Brightness(pieceColors.BaseColor, ((int)(34)));
+        pieceColors.LightColor = MenuMonoBehaviour.Brightness(pieceColors.BaseColor, 34);
         // The light colour gets extra red; Color channels are not clamped here.
         pieceColors.LightColor = new Color(pieceColors.LightColor.r + 0.75f, pieceColors.LightColor.g, pieceColors.LightColor.b, pieceColors.LightColor.a);
         // Shadow colour is the base colour's luma, from weighted RGB channels, darkened by 0.2.
-        bright = (float)((((pieceColors.BaseColor.r * 0.298912f) + (pieceColors.BaseColor.g * 0.586611f)) + (pieceColors.BaseColor.b * 0.114478f) - 0.2f));
-        pieceColors.ShadowColor = new Color(bright, bright, bright, ((float)(1f)));
-        MenuMonoBehaviour.Animate(MenuMonoBehaviour.TweenC(((GameObject)(this.gameObject)), ((float)(1d)), pieceColors.BaseColor), false);
+        bright = ((pieceColors.BaseColor.r * 0.298912f) + (pieceColors.BaseColor.g * 0.586611f)) + (pieceColors.BaseColor.b * 0.114478f) - 0.2f;
+        pieceColors.ShadowColor = new Color(bright, bright, bright, 1f);
+        MenuMonoBehaviour.Animate(MenuMonoBehaviour.TweenC(this.gameObject, 1f, pieceColors.BaseColor), false);
         // Colour sequence: flash to the light colour, return to the base colour in 0.4s, then fade
         // to the shadow colour in 0.5s after 0.25s.
         MenuMonoBehaviour.AnimateAndThen(MenuMonoBehaviour.Delay(MenuMonoBehaviour.TweenC(this.gameObject, (float)(0.15 + UnityEngine.Random.Range(0f, 0.1f)), pieceColors.LightColor), 0.1f), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(new BrokenMonsterPiece.ColorTweenFactory(this, pieceColors).Invoke)));
@@ -76,137 +76,137 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
     static BrokenMonsterPiece() {
         BOUNCE_LINE = -568;
         BrokenMonsterPiece.DEFAULT_COLORS = new List(new System.Object[] {
-            ((int)(16777215)), 
-            ((int)(16777215)), 
-            ((int)(16777215))}, 
+            16777215, 
+            16777215, 
+            16777215}, 
             true);
         // Repeated entries weight the random pick, e.g. of the nine soldier entries two colours
         // stand four times each and the third once, a one-in-nine chance.
         Hash colors = new Hash();
         colors.Add(((object)("geryon")), ((object)(new List(new System.Object[] {
-            ((int)(13657666)), 
-            ((int)(10961702)), 
-            ((int)(13657666)), 
-            ((int)(10961702)), 
-            ((int)(3485994))}, 
+            13657666, 
+            10961702, 
+            13657666, 
+            10961702, 
+            3485994}, 
             true))));
         colors.Add(((object)("minotaur")), ((object)(new List(new System.Object[] {
-            ((int)(3420464)), 
-            ((int)(3420464)), 
-            ((int)(0)), 
-            ((int)(9328415))}, 
+            3420464, 
+            3420464, 
+            0, 
+            9328415}, 
             true))));
         colors.Add(((object)("hydra")), ((object)(new List(new System.Object[] {
-            ((int)(0)), 
-            ((int)(0)), 
-            ((int)(6441546)), 
-            ((int)(11419455))}, 
+            0, 
+            0, 
+            6441546, 
+            11419455}, 
             true))));
         colors.Add(((object)("chimera")), ((object)(new List(new System.Object[] {
-            ((int)(12868645)), 
-            ((int)(5531282)), 
-            ((int)(3104514)), 
-            ((int)(3420464))}, 
+            12868645, 
+            5531282, 
+            3104514, 
+            3420464}, 
             true))));
         colors.Add(((object)("cyclops")), ((object)(new List(new System.Object[] {
-            ((int)(15240284)), 
-            ((int)(15240284)), 
-            ((int)(13657666))}, 
+            15240284, 
+            15240284, 
+            13657666}, 
             true))));
         colors.Add(((object)("nemean lion")), ((object)(new List(new System.Object[] {
-            ((int)(12868645)), 
-            ((int)(14786409)), 
-            ((int)(6235917))}, 
+            12868645, 
+            14786409, 
+            6235917}, 
             true))));
         colors.Add(((object)("gorgon")), ((object)(new List(new System.Object[] {
-            ((int)(11458181)), 
-            ((int)(3825152)), 
-            ((int)(1058835))}, 
+            11458181, 
+            3825152, 
+            1058835}, 
             true))));
         colors.Add(((object)("ceto")), ((object)(new List(new System.Object[] {
-            ((int)(3513730)), 
-            ((int)(678733)), 
-            ((int)(12971490))}, 
+            3513730, 
+            678733, 
+            12971490}, 
             true))));
         colors.Add(((object)("kerberos")), ((object)(new List(new System.Object[] {
-            ((int)(1709847)), 
-            ((int)(1709847)), 
-            ((int)(1709847)), 
-            ((int)(5990242)), 
-            ((int)(9328415))}, 
+            1709847, 
+            1709847, 
+            1709847, 
+            5990242, 
+            9328415}, 
             true))));
         colors.Add(((object)("hades")), ((object)(new List(new System.Object[] {
-            ((int)(1709847)), 
-            ((int)(1709847)), 
-            ((int)(5990242)), 
-            ((int)(11981524)), 
-            ((int)(9328415))}, 
+            1709847, 
+            1709847, 
+            5990242, 
+            11981524, 
+            9328415}, 
             true))));
         colors.Add(((object)("soldier")), ((object)(new List(new System.Object[] {
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(14024794))}, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            14024794}, 
             true))));
         colors.Add(((object)("soldierdouble")), ((object)(new List(new System.Object[] {
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(14024794))}, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            14024794}, 
             true))));
         colors.Add(((object)("soldiertriple")), ((object)(new List(new System.Object[] {
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(14024794))}, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            14024794}, 
             true))));
         colors.Add(((object)("knight")), ((object)(new List(new System.Object[] {
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(14024794))}, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            14024794}, 
             true))));
         colors.Add(((object)("knightdouble")), ((object)(new List(new System.Object[] {
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(14024794))}, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            14024794}, 
             true))));
         colors.Add(((object)("knighttriple")), ((object)(new List(new System.Object[] {
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(525316)), 
-            ((int)(525316)), 
-            ((int)(2039840)), 
-            ((int)(2039840)), 
-            ((int)(14024794))}, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            525316, 
+            525316, 
+            2039840, 
+            2039840, 
+            14024794}, 
             true))));
         BrokenMonsterPiece.COLORS = colors;
     }
