@@ -462,17 +462,17 @@ public partial class Piece : BasicPiece
 		Object.Destroy(((Component)this).gameObject);
 	}
 
-	public void shine(bool flag)
+	public void shine(bool on)
 	{
-		is_shining = flag;
-		shine_text(flag);
+		is_shining = on;
+		shine_text(on);
 	}
 
-	public void shine_text(bool flag)
+	public void shine_text(bool on)
 	{
 		if ((bool)zip_text)
 		{
-			if (flag)
+			if (on)
 			{
 				((BaconPlain)zip_text).color = new Color(1f, 1f, 0.3333f);
 			}
@@ -1439,9 +1439,9 @@ public partial class Piece : BasicPiece
 		return z;
 	}
 
-	public void set_moving(bool flag)
+	public void set_moving(bool moving)
 	{
-		if (flag && !(is_moving))
+		if (moving && !(is_moving))
 		{
 			is_moving = true;
 			moving_count = moving_count + 1;
@@ -1450,23 +1450,23 @@ public partial class Piece : BasicPiece
 			move_duration = 0.22f + 0.065f * (target_position() - position).magnitude / (float)BasicPiece.WIDTH;
 			move_start_position = position;
 		}
-		else if (is_moving && !flag)
+		else if (is_moving && !moving)
 		{
 			is_moving = false;
 			moving_count = moving_count - 1;
 		}
 	}
 
-	public void set_swaping(bool flag)
+	public void set_swaping(bool swaping)
 	{
-		if (flag && !(is_swaping))
+		if (swaping && !(is_swaping))
 		{
 			is_swaping = true;
 			move_time = 0;
 			move_duration = 0.5f;
 			move_start_position = position;
 		}
-		else if (is_swaping && !flag)
+		else if (is_swaping && !swaping)
 		{
 			is_swaping = false;
 		}
