@@ -1259,29 +1259,29 @@ public partial class Piece : BasicPiece
 		else if (isVLineBom)
 		{
 			trigger_vline_bom();
-			Hash hash_0 = new Hash();
-			hash_0["name"] = "VLineBom";
-			hash_0["color"] = colorIndex;
-			PuzzleEvent.Push(hash_0);
+			Hash hash = new Hash();
+			hash["name"] = "VLineBom";
+			hash["color"] = colorIndex;
+			PuzzleEvent.Push(hash);
 			AddEffect("VLineBom");
 		}
 		else if (isCrossBom)
 		{
 			trigger_hline_bom();
 			trigger_vline_bom();
-			Hash hash_1 = new Hash();
-			hash_1["name"] = "CrossLineBom";
-			hash_1["color"] = colorIndex;
-			PuzzleEvent.Push(hash_1);
+			Hash hash = new Hash();
+			hash["name"] = "CrossLineBom";
+			hash["color"] = colorIndex;
+			PuzzleEvent.Push(hash);
 			AddEffect("CrossLineBom");
 		}
 		else if (isSquareBom)
 		{
 			trigger_square_bom();
-			Hash hash_2 = new Hash();
-			hash_2["name"] = "SquareLineBom";
-			hash_2["color"] = colorIndex;
-			PuzzleEvent.Push(hash_2);
+			Hash hash = new Hash();
+			hash["name"] = "SquareLineBom";
+			hash["color"] = colorIndex;
+			PuzzleEvent.Push(hash);
 			AddEffect("SquareLineBom");
 		}
 	}
