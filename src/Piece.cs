@@ -234,13 +234,9 @@ public partial class Piece : BasicPiece
 	/// </summary>
 	public static void piece_buffer_swap(int x0, int y0, int x1, int y1)
 	{
-		Piece[] first = piece_buffer;
-		Piece tmp = first[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(first, x0 + BasicPiece.MAXX * y0)];
-		Piece[] target = piece_buffer;
-		Piece[] source = piece_buffer;
-		target[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(target, x0 + BasicPiece.MAXX * y0)] = source[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(source, x1 + BasicPiece.MAXX * y1)];
-		Piece[] second = piece_buffer;
-		second[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(second, x1 + BasicPiece.MAXX * y1)] = tmp;
+		Piece tmp = piece_buffer[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(piece_buffer, x0 + BasicPiece.MAXX * y0)];
+		piece_buffer[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(piece_buffer, x0 + BasicPiece.MAXX * y0)] = piece_buffer[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(piece_buffer, x1 + BasicPiece.MAXX * y1)];
+		piece_buffer[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(piece_buffer, x1 + BasicPiece.MAXX * y1)] = tmp;
 	}
 
 	/// <summary>
