@@ -1380,7 +1380,7 @@ public partial class Piece : BasicPiece
 	public void move_to_target()
 	{
 		Vector3 target_position = this.target_position();
-		move_time += (float)BaconMonoBehaviour.dt;
+		move_time += BaconMonoBehaviour.dt;
 		if (move_time >= move_duration)
 		{
 			position = target_position;
@@ -1390,7 +1390,7 @@ public partial class Piece : BasicPiece
 		{
 			Vector3 start_position = move_start_position;
 			Vector3 diff_position = target_position - start_position;
-			position = start_position + diff_position * (float)UITweener.easeOutBounce(move_time, 0, 1f, move_duration);
+			position = start_position + diff_position * UITweener.easeOutBounce(move_time, 0, 1f, move_duration);
 		}
 		((BaconPlain)this).SetPosition(position);
 	}
@@ -1398,7 +1398,7 @@ public partial class Piece : BasicPiece
 	public void move_to_swap_target()
 	{
 		Vector3 target_position = this.target_position();
-		move_time += (float)BaconMonoBehaviour.dt;
+		move_time += BaconMonoBehaviour.dt;
 		if (move_time >= move_duration)
 		{
 			position = target_position;
@@ -1408,7 +1408,7 @@ public partial class Piece : BasicPiece
 		{
 			Vector3 start_position = move_start_position;
 			Vector3 diff_position = target_position - start_position;
-			position = start_position + diff_position * (float)UITweener.easeInBack(move_time, 0, 1f, move_duration);
+			position = start_position + diff_position * UITweener.easeInBack(move_time, 0, 1f, move_duration);
 		}
 		((BaconPlain)this).SetPosition(position);
 	}
