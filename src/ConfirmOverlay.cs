@@ -59,31 +59,27 @@ public class ConfirmOverlay : OverlayBase {
 	}
 
 	public override void Initialize() {
-		var self = this;
-
-		self.Message("Confirm");
-		self.PositiveLabelText(I18NModule.Localize(
+		Message("Confirm");
+		PositiveLabelText(I18NModule.Localize(
 			"OK"
 		));
-		self.NegativeLabelText(I18NModule.Localize(
+		NegativeLabelText(I18NModule.Localize(
 			"Cancel"
 		));
 	}
 
 	public override void Prepare() {
-		var self = this;
-
-		self.@add(message_cell = self.make_text(
-			self.message
+		@add(message_cell = make_text(
+			message
 		));
-		self.@add(ok_cell = self.make_ok().
-			LabelText(self.positiveLabelText).
+		@add(ok_cell = make_ok().
+			LabelText(positiveLabelText).
 			ClickHandler(delegate {
 				ok_click_handler();
 			})
 		);
-		self.@add(cancel_cell = self.make_close().
-			LabelText(self.negativeLabelText).
+		@add(cancel_cell = make_close().
+			LabelText(negativeLabelText).
 			ClickHandler(delegate {
 				cancel_click_handler();
 			})
@@ -106,23 +102,17 @@ public class ConfirmOverlay : OverlayBase {
 	}
 
 	public ConfirmOverlay Message(string m) {
-		var self = this;
-
-		self.message = m;
+		message = m;
 		return this;
 	}
 
 	public ConfirmOverlay PositiveLabelText(string s) {
-		var self = this;
-
-		self.positiveLabelText = s;
+		positiveLabelText = s;
 		return this;
 	}
 	
 	public ConfirmOverlay NegativeLabelText(string s) {
-		var self = this;
-
-		self.negativeLabelText = s;
+		negativeLabelText = s;
 		return this;
 	}
 

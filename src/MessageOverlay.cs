@@ -43,37 +43,29 @@ public class MessageOverlay : OverlayBase {
 	}
 
 	public override void Initialize() {
-		var self = this;
-
 		// These are defaults, and they are expected to be overridden through the fluent setters.
-		self.Message("Message");
-		self.CloseLabelText(I18NModule.Localize(
+		Message("Message");
+		CloseLabelText(I18NModule.Localize(
 			"Close"
 		));
 	}
 
 	public override void Prepare() {
-		var self = this;
-
-		self.@add(message_cell = self.make_text(
-			self.message
+		@add(message_cell = make_text(
+			message
 		));
-		self.footer(close_cell = self.make_close().
+		footer(close_cell = make_close().
 			LabelText(close_label_text)
 		);
 	}
 
 	public MessageOverlay Message(string m) {
-		var self = this;
-
-		self.message = m;
+		message = m;
 		return this;
 	}
 	
 	public MessageOverlay CloseLabelText(string s) {
-		var self = this;
-
-		self.closeLabelText = s;
+		closeLabelText = s;
 		return this;
 	}
 	

@@ -82,9 +82,7 @@ public class OverlayBase : MenuMonoBehaviour {
 
 	*/
 	public void add(OverlayCell cell) {
-		var self = this;
-
-		self.attach(cell);
+		attach(cell);
 		// Only the scrolling rows follow a drag.
 		cell.pressHandler = new CompilerGenerated.BoolHandler(cell_press_handler);
 		cell.dragHandler = new CompilerGenerated.VoidCallback(cell_drag_handler);
@@ -92,16 +90,12 @@ public class OverlayBase : MenuMonoBehaviour {
 	}
 
 	public void header(OverlayCell cell) {
-		var self = this;
-
-		self.attach(cell);
+		attach(cell);
 		header_cells.Add(cell);
 	}
 
 	public void footer(OverlayCell cell) {
-		var self = this;
-
-		self.attach(cell);
+		attach(cell);
 		footer_cells.Add(cell);
 	}
 
@@ -114,21 +108,15 @@ public class OverlayBase : MenuMonoBehaviour {
 	}
 
 	public OverlayTextCell make_text(string text) {
-		var self = this;
-
-		return self.make<OverlayTextCell>().Text(text);
+		return make<OverlayTextCell>().Text(text);
 	}
 
 	public OverlayLabelCell make_label(string text) {
-		var self = this;
-
-		return self.make<OverlayLabelCell>().LabelText(text);
+		return make<OverlayLabelCell>().LabelText(text);
 	}
 
 	public OverlayButtonCell make_button() {
-		var self = this;
-
-		return self.make<OverlayButtonCell>();
+		return make<OverlayButtonCell>();
 	}
 
 	/// <summary>
@@ -136,9 +124,7 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// cancel_click_handler, both of which close.
 	/// </summary>
 	public OverlayButtonCell make_ok() {
-		var self = this;
-
-		return self.make_button().LabelText(I18NModule.Localize(
+		return make_button().LabelText(I18NModule.Localize(
 			"OK"
 		)).ClickHandler(delegate {
 			ok_click_handler();
@@ -146,9 +132,7 @@ public class OverlayBase : MenuMonoBehaviour {
 	}
 
 	public OverlayButtonCell make_close() {
-		var self = this;
-
-		return self.make_button().Color(0x333333).LabelColor(0xEEEEEE).LabelText(I18NModule.Localize(
+		return make_button().Color(0x333333).LabelColor(0xEEEEEE).LabelText(I18NModule.Localize(
 			"Close"
 		)).SE(
 			"menu_cansel"
@@ -168,16 +152,14 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// Removes every row and builds them again through Prepare.
 	/// </summary>
 	public void Reload(bool animated) {
-		var self = this;
-
-		foreach (var cell in self.all_cells()) {
+		foreach (var cell in all_cells()) {
 			Destroy(cell.gameObject);
 		}
 		header_cells.Clear();
 		cells.Clear();
 		footer_cells.Clear();
-		self.Prepare();
-		self.Show(animated);
+		Prepare();
+		Show(animated);
 	}
 
 	/*
@@ -197,10 +179,8 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// The furthest the rows can scroll: what does not fit between header and footer.
 	/// </summary>
 	public float max_scroll_amount() {
-		var self = this;
-
-		float visible = 1136.0f - (self.lines_of(header_cells) + self.lines_of(footer_cells)) * 128.0f;
-		return Mathf.Max(0, self.lines_of(cells) * 128.0f - visible);
+		float visible = 1136.0f - (lines_of(header_cells) + lines_of(footer_cells)) * 128.0f;
+		return Mathf.Max(0, lines_of(cells) * 128.0f - visible);
 	}
 
 	/// <summary>
@@ -208,20 +188,18 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// by scrollAmount, and footers stack up from the bottom edge (-568).
 	/// </summary>
 	public void layout(bool animated) {
-		var self = this;
-
 		float line = 0;
 		foreach (var cell in header_cells) {
-			self.place(cell, 568.0f - (line + cell.cellHeight / 2) * 128.0f, animated);
+			place(cell, 568.0f - (line + cell.cellHeight / 2) * 128.0f, animated);
 			line += cell.cellHeight;
 		}
 		foreach (var cell in cells) {
-			self.place(cell, 568.0f - (line + cell.cellHeight / 2) * 128.0f + scroll_amount, animated);
+			place(cell, 568.0f - (line + cell.cellHeight / 2) * 128.0f + scroll_amount, animated);
 			line += cell.cellHeight;
 		}
 		line = 0;
 		foreach (var cell in footer_cells) {
-			self.place(cell, -568.0f + (line + cell.cellHeight / 2) * 128.0f, animated);
+			place(cell, -568.0f + (line + cell.cellHeight / 2) * 128.0f, animated);
 			line += cell.cellHeight;
 		}
 	}
@@ -244,11 +222,9 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// The rows rise from a screen below their places, one after another.
 	/// </summary>
 	public void Show(bool animated) {
-		var self = this;
-
-		self.layout(false);
+		layout(false);
 		float delay = 0;
-		foreach (var cell in self.all_cells()) {
+		foreach (var cell in all_cells()) {
 			var o = cell.gameObject;
 			float y = o.transform.localPosition.y;
 			Animate(EaseOutCubic(Delay(FromY(TweenY(o, 0.3f, y), y - 1136.0f), delay)), animated);
@@ -261,10 +237,8 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// A glide stops, so no layout restarts their tweens.
 	/// </summary>
 	public void Hide(bool animated, CompilerGenerated.VoidCallback done) {
-		var self = this;
-
 		scroll_velocity = 0;
-		var all = self.all_cells();
+		var all = all_cells();
 		if (((ICollection)all).Count == 0) {
 			done();
 			return;
@@ -273,7 +247,7 @@ public class OverlayBase : MenuMonoBehaviour {
 		int n = 0;
 		foreach (var cell in all) {
 			var o = cell.gameObject;
-			self.set_touch_enabled(cell, false);
+			set_touch_enabled(cell, false);
 			var t = EaseInExpo(Delay(TweenY(o, 0.3f, o.transform.localPosition.y - 1136.0f), delay));
 			if (++n == ((ICollection)all).Count) {
 				AnimateAndThen(t, animated, done);
@@ -289,10 +263,8 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// Every row but cell fades back, and no row takes touches until EndHighlight.
 	/// </summary>
 	public void StartHighlight(OverlayCell cell, bool animated) {
-		var self = this;
-
-		foreach (var c in self.all_cells()) {
-			self.set_touch_enabled(c, false);
+		foreach (var c in all_cells()) {
+			set_touch_enabled(c, false);
 			if (c != cell) {
 				Animate(EaseOutSine(TweenA(c.gameObject, 0.2f, 0.3f)), animated);
 			}
@@ -300,10 +272,8 @@ public class OverlayBase : MenuMonoBehaviour {
 	}
 
 	public void EndHighlight(bool animated) {
-		var self = this;
-
-		foreach (var c in self.all_cells()) {
-			self.set_touch_enabled(c, true);
+		foreach (var c in all_cells()) {
+			set_touch_enabled(c, true);
 			Animate(EaseOutSine(TweenA(c.gameObject, 0.2f, 1)), animated);
 		}
 	}
@@ -332,33 +302,27 @@ public class OverlayBase : MenuMonoBehaviour {
 	/// The rows follow the finger, never past either end.
 	/// </summary>
 	public void cell_drag_handler() {
-		var self = this;
-
 		float total = UICamera.currentTouch.totalDelta.y;
 		scroll_velocity = total - drag_total;
 		drag_total = total;
-		self.scroll_by(scroll_velocity);
+		scroll_by(scroll_velocity);
 	}
 
 	public void scroll_by(float amount) {
-		var self = this;
-
-		scroll_amount = Mathf.Clamp(scroll_amount + amount, 0, self.max_scroll_amount());
-		self.layout(false);
+		scroll_amount = Mathf.Clamp(scroll_amount + amount, 0, max_scroll_amount());
+		layout(false);
 	}
 
 	/// <summary>
 	/// After a release the rows glide on, slowing by a tenth each frame.
 	/// </summary>
 	public override void Update() {
-		var self = this;
-
 		if (!is_dragging && scroll_velocity != 0) {
 			scroll_velocity *= 0.9f;
 			if (Mathf.Abs(scroll_velocity) < 0.5f) {
 				scroll_velocity = 0;
 			}
-			self.scroll_by(scroll_velocity);
+			scroll_by(scroll_velocity);
 		}
 	}
 }

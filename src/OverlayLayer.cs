@@ -20,33 +20,25 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 	}
 	
 	public void Awake() {
-		var self = this;
-
-		self.RemoveAllChildren();
+		RemoveAllChildren();
 	}
 
 	public T Present<T>(bool animated) where T : OverlayBase {
-		var self = this;
-
-		return self.Present<T>(animated, null);
+		return Present<T>(animated, null);
 	}
 
 	/// <summary>
 	/// Dismisses the topmost overlay. The stack must not be empty, or the index is -1.
 	/// </summary>
 	public void Dismiss(bool animated) {
-		var self = this;
-
-		self.dismiss_at(((ICollection)overlaies).Count - 1, animated);
+		dismiss_at(((ICollection)overlaies).Count - 1, animated);
 	}
 	
 	public void Dismiss(OverlayBase overlay, bool animated) {
-		var self = this;
-
 		// Overlays not in the stack are ignored.
 		int index = overlaies.IndexOf(overlay);
 		if (index >= 0) {
-			self.dismiss_at(index, animated);
+			dismiss_at(index, animated);
 		}
 	}
 
@@ -105,9 +97,7 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 	}
 	
 	public void overlay_close_requested_handler(OverlayBase o) {
-		var self = this;
-
-		self.Dismiss(o, true);
+		Dismiss(o, true);
 	}
 
 	/// <summary>
@@ -116,8 +106,6 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 	/// setup runs after Initialize and before Prepare.
 	/// </summary>
 	public T Present<T>(bool animated, CompilerGenerated.ObjectCallback setup) where T : OverlayBase {
-		var self = this;
-
 		int count = ((ICollection)overlaies).Count;
 		if (count == 0) {
 			pause_for_overlays(ref player_pausing, ref puzzle_controller_touch_enabled);
@@ -125,8 +113,8 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 
 		// The background goes under the overlay, so destroying the overlay takes it along. Each
 		// level of the stack draws 100 above the one below it.
-		var o = self.add_child(overlayPrefab, transform);
-		var background = self.add_child(backgroundPrefab, o.transform);
+		var o = add_child(overlayPrefab, transform);
+		var background = add_child(backgroundPrefab, o.transform);
 		AdjustDepth(o, count * 100);
 		Animate(EaseOutSine(FromA(TweenA(background, 0.4f, 1), 0)), animated);
 
