@@ -65,11 +65,11 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["unit_exps"];
+			object value = master["unit_exps"];
 			// Boo coercion converts a value of another type to a List; an incompatible value
 			// raises an error rather than returning null.
-			if (!(obj1 is List)) obj1 = RuntimeServices.Coerce(obj1, typeof(List));
-			return (List)obj1;
+			if (!(value is List)) value = RuntimeServices.Coerce(value, typeof(List));
+			return (List)value;
 		}
 	}
 
@@ -77,9 +77,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["const"];
-			if (!(obj1 is Hash)) obj1 = RuntimeServices.Coerce(obj1, typeof(Hash));
-			return (Hash)obj1;
+			object value = master["const"];
+			if (!(value is Hash)) value = RuntimeServices.Coerce(value, typeof(Hash));
+			return (Hash)value;
 		}
 	}
 
@@ -103,18 +103,18 @@ public class GameEnv
 	/// </summary>
 	public static string const_string(string key, string default_value)
 	{
-		string obj1;
+		string result;
 		if (@const.ContainsKey(key))
 		{
-			object obj2 = @const[key];
-			if (!(obj2 is string)) obj2 = RuntimeServices.Coerce(obj2, typeof(string));
-			obj1 = (string)obj2;
+			object value = @const[key];
+			if (!(value is string)) value = RuntimeServices.Coerce(value, typeof(string));
+			result = (string)value;
 		}
 		else
 		{
-			obj1 = default_value;
+			result = default_value;
 		}
-		return obj1;
+		return result;
 	}
 
 	/// <summary>
@@ -125,9 +125,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["units"];
-			if (!(obj1 is Hash)) obj1 = RuntimeServices.Coerce(obj1, typeof(Hash));
-			return (Hash)obj1;
+			object value = master["units"];
+			if (!(value is Hash)) value = RuntimeServices.Coerce(value, typeof(Hash));
+			return (Hash)value;
 		}
 	}
 
@@ -135,9 +135,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["stages"];
-			if (!(obj1 is List)) obj1 = RuntimeServices.Coerce(obj1, typeof(List));
-			return (List)obj1;
+			object value = master["stages"];
+			if (!(value is List)) value = RuntimeServices.Coerce(value, typeof(List));
+			return (List)value;
 		}
 	}
 
@@ -145,9 +145,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["pop_bomb"];
-			if (!(obj1 is List)) obj1 = RuntimeServices.Coerce(obj1, typeof(List));
-			return (List)obj1;
+			object value = master["pop_bomb"];
+			if (!(value is List)) value = RuntimeServices.Coerce(value, typeof(List));
+			return (List)value;
 		}
 	}
 
@@ -155,9 +155,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["drop_items"];
-			if (!(obj1 is List)) obj1 = RuntimeServices.Coerce(obj1, typeof(List));
-			return (List)obj1;
+			object value = master["drop_items"];
+			if (!(value is List)) value = RuntimeServices.Coerce(value, typeof(List));
+			return (List)value;
 		}
 	}
 
@@ -165,9 +165,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["picture_stories"];
-			if (!(obj1 is Hash)) obj1 = RuntimeServices.Coerce(obj1, typeof(Hash));
-			return (Hash)obj1;
+			object value = master["picture_stories"];
+			if (!(value is Hash)) value = RuntimeServices.Coerce(value, typeof(Hash));
+			return (Hash)value;
 		}
 	}
 
@@ -175,9 +175,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["products"];
-			if (!(obj1 is List)) obj1 = RuntimeServices.Coerce(obj1, typeof(List));
-			return (List)obj1;
+			object value = master["products"];
+			if (!(value is List)) value = RuntimeServices.Coerce(value, typeof(List));
+			return (List)value;
 		}
 	}
 
@@ -185,9 +185,9 @@ public class GameEnv
 	{
 		get
 		{
-			object obj1 = master["achievements"];
-			if (!(obj1 is Hash)) obj1 = RuntimeServices.Coerce(obj1, typeof(Hash));
-			return (Hash)obj1;
+			object value = master["achievements"];
+			if (!(value is Hash)) value = RuntimeServices.Coerce(value, typeof(Hash));
+			return (Hash)value;
 		}
 	}
 }
