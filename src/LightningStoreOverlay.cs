@@ -86,7 +86,7 @@ public class LightningStoreOverlay : OverlayBase
 
     public void product_list_received_handler(Boo.Lang.List<IAPProduct> result)
     {
-        object key, product;
+        object index, product;
         System.Collections.Generic.IEnumerator<object[]> enumerator;
         object[] entry;
         LightningStoreOverlay.ProductOrderContext context = new LightningStoreOverlay.ProductOrderContext();
@@ -100,9 +100,9 @@ public class LightningStoreOverlay : OverlayBase
             while (enumerator.MoveNext())
             {
                 entry = enumerator.Current;
-                key = entry[0];
+                index = entry[0];
                 product = entry[1];
-                Util.UtilModule.Log((object)new System.Text.StringBuilder("Product[").Append(key).Append("]: ").Append(product).ToString());
+                Util.UtilModule.Log((object)new System.Text.StringBuilder("Product[").Append(index).Append("]: ").Append(product).ToString());
             }
         }
         finally
