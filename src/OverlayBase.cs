@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using Boo.Lang;
 
 /// <summary>
@@ -239,7 +238,7 @@ public class OverlayBase : MenuMonoBehaviour {
 	public void Hide(bool animated, CompilerGenerated.VoidCallback done) {
 		scroll_velocity = 0;
 		var all = all_cells();
-		if (((ICollection)all).Count == 0) {
+		if (all.Count == 0) {
 			done();
 			return;
 		}
@@ -249,7 +248,7 @@ public class OverlayBase : MenuMonoBehaviour {
 			var o = cell.gameObject;
 			set_touch_enabled(cell, false);
 			var t = EaseInExpo(Delay(TweenY(o, 0.3f, o.transform.localPosition.y - 1136.0f), delay));
-			if (++n == ((ICollection)all).Count) {
+			if (++n == all.Count) {
 				AnimateAndThen(t, animated, done);
 			}
 			else {

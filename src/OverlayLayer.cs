@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using Boo.Lang;
 
 [System.Serializable]
@@ -31,7 +30,7 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 	/// Dismisses the topmost overlay. The stack must not be empty, or the index is -1.
 	/// </summary>
 	public void Dismiss(bool animated) {
-		dismiss_at(((ICollection)overlaies).Count - 1, animated);
+		dismiss_at(overlaies.Count - 1, animated);
 	}
 	
 	public void Dismiss(OverlayBase overlay, bool animated) {
@@ -43,9 +42,9 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 	}
 
 	public void dismiss_at(int index, bool animated) {
-		var overlay = (OverlayBase)overlaies[index];
+		var overlay = overlaies[index];
 		var o = overlay.gameObject;
-		var background = (GameObject)backgrounds[index];
+		var background = backgrounds[index];
 
 		// Both entries are removed at once so the indices stay paired for the next dismissal.
 		overlaies.RemoveAt(index);
@@ -53,7 +52,7 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 
 		// Touch and pause state are restored at once, when the last overlay leaves, not after the
 		// animations finish.
-		if (((ICollection)overlaies).Count == 0) {
+		if (overlaies.Count == 0) {
 			if (puzzle_controller_touch_enabled) {
 				PuzzleController p;
 				if ((p = GetPuzzleController()) != null) {
@@ -106,7 +105,7 @@ public partial class OverlayLayer : MenuMonoBehaviour {
 	/// setup runs after Initialize and before Prepare.
 	/// </summary>
 	public T Present<T>(bool animated, CompilerGenerated.ObjectCallback setup) where T : OverlayBase {
-		int count = ((ICollection)overlaies).Count;
+		int count = overlaies.Count;
 		if (count == 0) {
 			pause_for_overlays(ref player_pausing, ref puzzle_controller_touch_enabled);
 		}
