@@ -58,34 +58,31 @@ public class UnitListCell : OverlayLabeledButtonCell {
         // A null master leaves the name, image and box marks as they were; only the deploy cost is
         // refreshed.
         set {
-            UnitListCell self_ = (UnitListCell)this;
             this.master_value = value;
             if ((this.master_value != null)) {
-                self_.LabelText(((string)(self_.master.localizedName)));
+                this.LabelText(this.master.localizedName);
                 UISprite uISprite = this.image_sprite;
                 // Spaces in the master name become underscores to form the sprite name, e.g.
                 // "nemean lion" gives "character_nemean_lion".
-                uISprite.spriteName = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)("character_")), self_.master.name.Replace(((string)(" ")), ((string)("_"))))));
+                uISprite.spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition("character_", this.master.name.Replace(" ", "_"));
                 List box = master_value.boxs;
                 // There are always exactly three box slots. Slots past the end of boxs get a null
                 // sprite name, and if boxs has more than three entries only the first three are
                 // shown.
                 for (int i = 0; i < 3; i++) {
-                    GameObject goTmp1;
-                    goTmp1 = (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject);
-                    UISprite component = goTmp1.GetComponent<UISprite>();
+                    UISprite component = (((Boo.Lang.List<object>)this.box_marks)[i] as GameObject).GetComponent<UISprite>();
                     string spriteName;
-                    if ((i < ((int)(((ICollection)(box)).Count)))) {
+                    if (i < ((ICollection)box).Count) {
                         spriteName = new System.Text.StringBuilder("mark_box_").Append(((Boo.Lang.List<object>)(box))[i]).ToString();
                     } else {
-                        spriteName = ((string)(null));
+                        spriteName = null;
                     }
                     component.spriteName = spriteName;
                 }
                 // The "OR" mark appears only when there is at least one box.
-                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.or_g), ((bool)((((int)(((ICollection)(box)).Count)) > ((int)(0))))));
+                MenuMonoBehaviour.SetWidgetActive(this.or_g, ((ICollection)box).Count > 0);
             }
-            self_.update_deploy_cost();
+            this.update_deploy_cost();
         }
     }
     
@@ -94,12 +91,11 @@ public class UnitListCell : OverlayLabeledButtonCell {
             return this.unit_value;
         }
         set {
-            UnitListCell self_ = (UnitListCell)this;
             this.unit_value = value;
             // A null unit means the unit is not owned: the image is half transparent and the
             // status reads "NOT GET YET".
             if ((this.unit_value == null)) {
-                self_.LabelColor(((uint)(11849681)));
+                this.LabelColor(11849681);
                 UIWidget uIWidget = ((UIWidget)(UIWidget)this.image_sprite);
                 float alpha = ((float)(0.5f));
                 ((UIWidget)(uIWidget)).alpha = ((float)(alpha));
@@ -108,7 +104,7 @@ public class UnitListCell : OverlayLabeledButtonCell {
                 UIWidget uIWidget0 = ((UIWidget)this.status_label);
                 uIWidget0.color = MenuMonoBehaviour.RGB(((uint)(15493239)));
             } else {
-                self_.LabelColor(((uint)(20595)));
+                this.LabelColor(20595);
                 UIWidget uIWidget1 = ((UIWidget)(UIWidget)this.image_sprite);
                 float alpha0 = ((float)(1f));
                 ((UIWidget)(uIWidget1)).alpha = ((float)(alpha0));
@@ -142,7 +138,7 @@ public class UnitListCell : OverlayLabeledButtonCell {
                     }
                 }
             }
-            self_.update_deploy_cost();
+            this.update_deploy_cost();
         }
     }
     
@@ -179,38 +175,37 @@ public class UnitListCell : OverlayLabeledButtonCell {
     }
     
     public override void Awake() {
-        UnitListCell self_ = (UnitListCell)this;
         base.Awake();
-        UISprite uISprite = ((UISprite)(self_.GetChild(((string)("Image"))).GetComponent<UISprite>() as UISprite));
+        UISprite uISprite = this.GetChild("Image").GetComponent<UISprite>();
         this.image_sprite = uISprite;
-        UILabel uILabel = ((UILabel)(self_.GetChild(((string)("Status"))).GetComponent<UILabel>() as UILabel));
+        UILabel uILabel = this.GetChild("Status").GetComponent<UILabel>();
         this.status_label = uILabel;
         this.box_marks = new List(new object[] {
-            self_.GetChild(((string)("Box_0"))), 
-            self_.GetChild(((string)("Box_1"))), 
-            self_.GetChild(((string)("Box_2")))}, 
+            this.GetChild("Box_0"), 
+            this.GetChild("Box_1"), 
+            this.GetChild("Box_2")}, 
             true);
-        this.or_g = self_.GetChild(((string)("OR")));
-        this.deploy_cost = self_.GetChild(((string)("DeployCost")));
+        this.or_g = this.GetChild("OR");
+        this.deploy_cost = this.GetChild("DeployCost");
         GameObject component = this.deploy_cost;
         UILabel deploy_cost_label = (component.GetComponent<UILabel>() as UILabel);
-        self_.deploy_cost_label = ((UILabel)(deploy_cost_label));
-        this.deploy_lightning = self_.GetChild(((string)("MarkLightning")));
+        this.deploy_cost_label = deploy_cost_label;
+        this.deploy_lightning = this.GetChild("MarkLightning");
         this.weapons = new List(new object[] {
-            self_.GetChild(((string)("Weapon_0"))), 
-            self_.GetChild(((string)("Weapon_1"))), 
-            self_.GetChild(((string)("Weapon_2")))}, 
+            this.GetChild("Weapon_0"), 
+            this.GetChild("Weapon_1"), 
+            this.GetChild("Weapon_2")}, 
             true);
         this.weapon_sprite_names = new List();
         for (int i = 0; i < ((ICollection)(this.weapons)).Count; i++) {
             ((Boo.Lang.List<object>)this.weapon_sprite_names).Add((object)(((Boo.Lang.List<object>)this.weapons)[i] as GameObject).GetComponent<UISprite>().spriteName);
         }
-        self_.Color(((uint)(14221240)));
-        self_.LabelColor(((uint)(20595)));
+        this.Color(14221240);
+        this.LabelColor(20595);
         // Reapplying the current values runs the setters once the child widgets exist, so values
         // assigned before Awake still reach the widgets.
-        self_.Master(((UnitMaster)self_.master));
-        self_.Unit(((Unit)self_.unit));
+        this.Master(this.master);
+        this.Unit(this.unit);
     }
     
     public override void Start() {
