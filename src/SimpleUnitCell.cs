@@ -50,19 +50,19 @@ public class SimpleUnitCell : GridCell<Unit> {
 
   public void start_congratulations(){
     // A random 0 to 0.5 second start keeps the cells from celebrating in unison.
-    Invoke("congratulations", UnityEngine.Random.Range(((float)(0)), 0.5f));
+    Invoke("congratulations", UnityEngine.Random.Range(0f, 0.5f));
   }
 
   public void congratulations(){
     // Squash to 0.72 then stretch to 0.8 while the image dips 3 units, rises 36 above rest, and
     // bounces back down.
-    AnimateAndThen(EaseOutSine(TweenSY(this.unit_image, ((float)(0.05)), 0.72f)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
-      return EaseInSine(TweenSY(this.unit_image, ((float)(0.1)), 0.8f));
+    AnimateAndThen(EaseOutSine(TweenSY(this.unit_image, 0.05f, 0.72f)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+      return EaseInSine(TweenSY(this.unit_image, 0.1f, 0.8f));
     })));
-    AnimateAndThen(EaseOutSine(TweenY(this.unit_image, ((float)(0.05)), (this.unit_image_y - 3))), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
-      return AnimateAndThen(EaseInSine(TweenY(this.unit_image, ((float)(0.3)), (this.unit_image_y + 36))), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+    AnimateAndThen(EaseOutSine(TweenY(this.unit_image, 0.05f, (this.unit_image_y - 3))), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+      return AnimateAndThen(EaseInSine(TweenY(this.unit_image, 0.3f, (this.unit_image_y + 36))), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
         // Each finished hop schedules the next, so the celebration loops with no stop shown here.
-        return AnimateAndThen(EaseOutBounce(TweenY(this.unit_image, ((float)(0.2)), this.unit_image_y)), true, (() => {
+        return AnimateAndThen(EaseOutBounce(TweenY(this.unit_image, 0.2f, this.unit_image_y)), true, (() => {
           this.start_congratulations();
         }));
       })));
@@ -81,17 +81,17 @@ public class SimpleUnitCell : GridCell<Unit> {
         this.unit_image_visible = true;
         this.activate(this.unit_image);
         // Scale is reset to 1 without animation because the hide tween leaves it at 0.
-        Animate(TweenS(this.unit_image, ((float)(1)), 1f), false);
-        Animate(Delay(EaseOutSine(FromA(TweenA(this.unit_image, ((float)(0.3)), 1f), 0)), delay), animated);
+        Animate(TweenS(this.unit_image, 1f, 1f), false);
+        Animate(Delay(EaseOutSine(FromA(TweenA(this.unit_image, 0.3f, 1f), 0)), delay), animated);
         // Enters by fading in while dropping 80 units onto its rest y.
-        Animate(Delay(EaseOutBounce(FromY(TweenY(this.unit_image, ((float)(0.5)), this.unit_image_y), (this.unit_image_y + 80))), delay), animated);
+        Animate(Delay(EaseOutBounce(FromY(TweenY(this.unit_image, 0.5f, this.unit_image_y), (this.unit_image_y + 80))), delay), animated);
       }
     }
     else {
       delay = 0;
       if (this.unit_image_visible) {
         this.unit_image_visible = false;
-        AnimateAndThen(EaseInBack(FromS(TweenS(this.unit_image, ((float)(0.4)), 0), 1f)), animated, (() => {
+        AnimateAndThen(EaseInBack(FromS(TweenS(this.unit_image, 0.4f, 0), 1f)), animated, (() => {
           this.deactivate(this.unit_image);
         }));
         // The sprite name is kept while the shrink plays, so the old unit stays visible until it
@@ -105,13 +105,13 @@ public class SimpleUnitCell : GridCell<Unit> {
         this.shadow_visible = true;
         this.activate(this.shadow);
         // The shadow fades in 0.45 seconds late, after the unit has mostly landed.
-        Animate(Delay(EaseOutSine(TweenA(this.shadow, ((float)(0.3)), 1f)), ((float)(0.45))), animated);
+        Animate(Delay(EaseOutSine(TweenA(this.shadow, 0.3f, 1f)), 0.45f), animated);
       }
     }
     else {
       if (this.shadow_visible) {
         this.shadow_visible = false;
-        AnimateAndThen(EaseOutSine(TweenA(this.shadow, ((float)(0.3)), 0)), animated, (() => {
+        AnimateAndThen(EaseOutSine(TweenA(this.shadow, 0.3f, 0)), animated, (() => {
           this.deactivate(this.shadow);
         }));
       }

@@ -19,14 +19,14 @@ public class UseSkill : MenuMonoBehaviour {
   /// Fades in over 0.3 seconds, waits 2, then fade starts the cycle.
   /// </summary>
   public void reset(){
-    Animate(TweenA(this.gameObject, ((float)(0.3)), 1f), false);
+    Animate(TweenA(this.gameObject, 0.3f, 1f), false);
     Invoke("fade", 2f);
   }
 
   public void fade(){
     // Out over 2 seconds, a 2 second pause, in over 2, then reset again, so it pulses endlessly.
-    AnimateAndThen(EaseInOutSine(TweenA(this.gameObject, ((float)(2)), 0)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
-      return AnimateAndThen(Delay(EaseInOutSine(TweenA(this.gameObject, ((float)(2)), 1f)), 2f), true, (() => {
+    AnimateAndThen(EaseInOutSine(TweenA(this.gameObject, 2f, 0)), true, CompilerGenerated.DelegateAdapter.Adapt(new CompilerGenerated.TweenFactory(() => {
+      return AnimateAndThen(Delay(EaseInOutSine(TweenA(this.gameObject, 2f, 1f)), 2f), true, (() => {
         this.reset();
       }));
     })));
