@@ -10,14 +10,14 @@ public class GotGem : MenuMonoBehaviour{
 	protected Vector3 force = Vector3.zero;
 	protected bool goal = false;
 	/// <summary>
-	/// Pops in after d seconds, then is pushed by f, whose share decays by 30% a frame, before
+	/// Pops in after delay_time seconds, then is pushed by push, whose share decays by 30% a frame, before
 	/// homing on the destination.
 	/// </summary>
-	public void Initialize(Vector3 p, Vector3 f, float d) {
-		this.delay = d;
+	public void Initialize(Vector3 position, Vector3 push, float delay_time) {
+		this.delay = delay_time;
 		float full_scale = 0.75f;
-		this.force = f;
-		this.transform.localPosition = p;
+		this.force = push;
+		this.transform.localPosition = position;
 		this.transform.localScale = Vector3.zero;
 		AnimateAndThen(Delay(EaseOutExpo(FromS(TweenS(this.gameObject, 0.3f, full_scale), 0)), this.delay), true, () => {
 				EaseInSine(FromS(TweenS(this.gameObject, 0.6f, 0.4f), full_scale));
