@@ -142,8 +142,8 @@ public class UnitSkill : BaconMonoBehaviour
 		// Only stages with a positive turn limit get extra turns.
 		if (Player.monster.maxTurn <= 0) return;
 
-		int n = Convert.ToInt32(GameEnv.@const["skill_add_turn"]);
-		Player.monster.turn += n;
+		int turns = Convert.ToInt32(GameEnv.@const["skill_add_turn"]);
+		Player.monster.turn += turns;
 	}
 
 	public static void skill_cool_down(Unit u)
@@ -156,10 +156,10 @@ public class UnitSkill : BaconMonoBehaviour
 			if (unit != null && unit != u && unit.coolDownCount > 0) units.Add(unit);
 		}
 
-		int n = Convert.ToInt32(GameEnv.@const["skill_cool_down"]);
+		int turns = Convert.ToInt32(GameEnv.@const["skill_cool_down"]);
 		// Each pass advances every unit one turn, the caster included, which also counts down its
 		// freshly started cooldown only if it is applied before Use calls DoCoolDown.
-		for (int i = 0; i < n; i++)
+		for (int i = 0; i < turns; i++)
 		{
 			foreach (Unit unit in Player.units)
 			{
@@ -320,7 +320,7 @@ public class UnitSkill : BaconMonoBehaviour
 	public static void skill_change_stack1_to_stack2_or_bomb(Unit u)
 	{
 		List affected = new List();
-		int n = 0;
+		int changed = 0;
 		// Random probing capped at 1024 tries so a board with too few matching pieces cannot loop
 		// forever; fewer than three may change. Empty cells are skipped.
 		for (int i = 0; i < 1024; i++)
@@ -331,8 +331,8 @@ public class UnitSkill : BaconMonoBehaviour
 				int color = BasicPiece.CROSSBOM_COLOR_INDEX;
 				p.ChangeColor(CHANGE_WAIT_TIME, color);
 				affected.Add(p);
-				n += 1;
-				if (n >= 3) break;
+				changed += 1;
+				if (changed >= 3) break;
 			}
 		}
 
@@ -397,12 +397,12 @@ public class UnitSkill : BaconMonoBehaviour
 	}
 
 	/// <summary>
-	/// Converts up to num non-bomb pieces at random cells into the named bomb; a cell can be picked
+	/// Converts up to count non-bomb pieces at random cells into the named bomb; a cell can be picked
 	/// twice while its color change is still pending.
 	/// </summary>
-	public static void create_bom(string name, int num)
+	public static void create_bom(string name, int count)
 	{
-		int n = 0;
+		int created = 0;
 		for (int i = 0; i < 1024; i++)
 		{
 			Piece p = Piece.Find(rand(BasicPiece.MAXX), rand(BasicPiece.MAXY));
@@ -410,8 +410,8 @@ public class UnitSkill : BaconMonoBehaviour
 			{
 				int index = BasicPiece.NameToIndex(name);
 				p.ChangeColor(CHANGE_WAIT_TIME, index);
-				n += 1;
-				if (n >= num) break;
+				created += 1;
+				if (created >= count) break;
 			}
 		}
 	}
@@ -487,8 +487,8 @@ public class UnitSkill : BaconMonoBehaviour
 	/// </summary>
 	internal static void SwapWithRandomPiece(Piece piece)
 	{
-		Piece also_piece = Piece.Find(rand(BasicPiece.MAXX), rand(BasicPiece.MAXY));
-		if (also_piece && piece != also_piece) piece.Swap(also_piece);
+		Piece other_piece = Piece.Find(rand(BasicPiece.MAXX), rand(BasicPiece.MAXY));
+		if (other_piece && piece != other_piece) piece.Swap(other_piece);
 	}
 
 	/// <summary>
@@ -501,10 +501,10 @@ public class UnitSkill : BaconMonoBehaviour
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				Piece also_piece = Piece.Find(rand(BasicPiece.MAXX), rand(BasicPiece.MAXY));
-				if (also_piece && piece != also_piece && !also_piece.isBomb)
+				Piece other_piece = Piece.Find(rand(BasicPiece.MAXX), rand(BasicPiece.MAXY));
+				if (other_piece && piece != other_piece && !other_piece.isBomb)
 				{
-					piece.Swap(also_piece);
+					piece.Swap(other_piece);
 					break;
 				}
 			}
