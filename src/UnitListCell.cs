@@ -114,8 +114,7 @@ public class UnitListCell : OverlayLabeledButtonCell {
                 uILabel.text = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(I18NModule.Localize(((string)("%0 / Level:%1")), ((System.Object[])(new System.Object[] {
                     ((string)((!Player.HasUnit(((string)(this.unit_value.name))) ? I18NModule.Localize(((string)("Not In Unit"))) : I18NModule.Localize(((string)("In Unit")))))), ((string)(new System.Text.StringBuilder().Append(this.unit_value.lv).ToString()))}))), ((string)(" / "))))), ((string)(I18NModule.Localize(((string)("Attack:+%0%")), ((System.Object[])(new System.Object[] {
                     ((string)(new System.Text.StringBuilder().Append(((object)((((int)(this.unit_value.atk * 1000f))) / 10f))).ToString()))}))))))));
-                UIWidget gameObject = ((UIWidget)this.status_label);
-                gameObject.color = MenuMonoBehaviour.RGB(((uint)(20595)));
+                this.status_label.color = MenuMonoBehaviour.RGB(20595);
             }
             // An empty list stands in for no unit. The lookup in Player.weapons can still return
             // null, and the loop below treats that like an empty list.
