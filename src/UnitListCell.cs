@@ -96,22 +96,15 @@ public class UnitListCell : OverlayLabeledButtonCell {
             // status reads "NOT GET YET".
             if ((this.unit_value == null)) {
                 this.LabelColor(11849681);
-                UIWidget uIWidget = ((UIWidget)(UIWidget)this.image_sprite);
-                float alpha = ((float)(0.5f));
-                ((UIWidget)(uIWidget)).alpha = ((float)(alpha));
-                UILabel uILabel0 = this.status_label;
-                uILabel0.text = ((string)(I18NModule.Localize(((string)("NOT GET YET")))));
-                UIWidget uIWidget0 = ((UIWidget)this.status_label);
-                uIWidget0.color = MenuMonoBehaviour.RGB(((uint)(15493239)));
+                this.image_sprite.alpha = 0.5f;
+                this.status_label.text = I18NModule.Localize("NOT GET YET");
+                this.status_label.color = MenuMonoBehaviour.RGB(15493239);
             } else {
                 this.LabelColor(20595);
-                UIWidget uIWidget1 = ((UIWidget)(UIWidget)this.image_sprite);
-                float alpha0 = ((float)(1f));
-                ((UIWidget)(uIWidget1)).alpha = ((float)(alpha0));
-                UILabel uILabel = this.status_label;
+                this.image_sprite.alpha = 1f;
                 // The status joins three parts: in-unit state, level, and attack. Attack is atk
                 // times 100, cut to one decimal place, e.g. atk 0.1234 gives 1234/10 = 12.3.
-                uILabel.text = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(I18NModule.Localize(((string)("%0 / Level:%1")), ((System.Object[])(new System.Object[] {
+                this.status_label.text = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition(I18NModule.Localize(((string)("%0 / Level:%1")), ((System.Object[])(new System.Object[] {
                     ((string)((!Player.HasUnit(((string)(this.unit_value.name))) ? I18NModule.Localize(((string)("Not In Unit"))) : I18NModule.Localize(((string)("In Unit")))))), ((string)(new System.Text.StringBuilder().Append(this.unit_value.lv).ToString()))}))), ((string)(" / "))))), ((string)(I18NModule.Localize(((string)("Attack:+%0%")), ((System.Object[])(new System.Object[] {
                     ((string)(new System.Text.StringBuilder().Append(((object)((((int)(this.unit_value.atk * 1000f))) / 10f))).ToString()))}))))))));
                 this.status_label.color = MenuMonoBehaviour.RGB(20595);
@@ -125,14 +118,12 @@ public class UnitListCell : OverlayLabeledButtonCell {
                     // A slot with no entry or a value of zero or less shows the empty base sprite;
                     // otherwise it shows the sprite name recorded in Awake for that slot.
                     if (((weapons == null || ((int)(((ICollection)(weapons)).Count)) <= i0) ? 0 : ((int)(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(((Boo.Lang.List<object>)(weapons))[i0])))) <= 0) {
-                        UISprite uISprite0 = ((UISprite)(weapon.GetComponent<UISprite>() as UISprite));
-                        uISprite0.spriteName = ((string)("mark_equip_base"));
+                        weapon.GetComponent<UISprite>().spriteName = "mark_equip_base";
                     } else {
                         if ((this.weapon_sprite_names != null)) {
-                            UISprite uISprite1 = ((UISprite)(weapon.GetComponent<UISprite>() as UISprite));
-                            UISprite uISprite2 = uISprite1;
-                            object expr0_ = (((Boo.Lang.List<object>)weapon_sprite_names)[i0]);
-                            uISprite2.spriteName = (!((expr0_ is string)) ? ((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(((object)(expr0_)), typeof(string)))) : ((string)(expr0_)));
+                            UISprite sprite = weapon.GetComponent<UISprite>();
+                            object sprite_name = (((Boo.Lang.List<object>)weapon_sprite_names)[i0]);
+                            sprite.spriteName = (!((sprite_name is string)) ? ((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(sprite_name, typeof(string)))) : ((string)(sprite_name)));
                         }
                     }
                 }
@@ -148,37 +139,29 @@ public class UnitListCell : OverlayLabeledButtonCell {
     public void update_deploy_cost() {
         if ((unit_value != null) && unit_value.master.canUnlockforce) {
             this.deploy_cost_visible = true;
-            MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_cost), true);
-            MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_lightning), true);
-            UILabel deploy_cost_label0 = this.deploy_cost_label;
-            object[] deploy_cost_label_tmp_arg0 = new object[] {
-                ((object)(Boo.Lang.Runtime.RuntimeServices.op_Modulus(((string)("{0:#,0}")), ((System.Collections.IEnumerable)(new int[] {
-                    ((int)(this.unit_value.master.cost))})))))};
-            deploy_cost_label0.text = ((string)(I18NModule.Localize(((string)("x %0")), ((System.Object[])(deploy_cost_label_tmp_arg0)))));
+            MenuMonoBehaviour.SetWidgetActive(this.deploy_cost, true);
+            MenuMonoBehaviour.SetWidgetActive(this.deploy_lightning, true);
+            this.deploy_cost_label.text = I18NModule.Localize("x %0", new object[] {
+                Boo.Lang.Runtime.RuntimeServices.op_Modulus("{0:#,0}", new int[] { this.unit_value.master.cost })});
         } else {
             if ((master_value != null) && master_value.canUnlockforce) {
                 this.deploy_cost_visible = true;
-                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_cost), true);
-                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_lightning), true);
-                UILabel deploy_cost_label1 = this.deploy_cost_label;
-                object[] deploy_cost_label_tmp_arg1 = new object[] {
-                    ((object)(Boo.Lang.Runtime.RuntimeServices.op_Modulus(((string)("{0:#,0}")), ((System.Collections.IEnumerable)(new int[] {
-                        ((int)(this.master_value.unlockCost))})))))};
-                deploy_cost_label1.text = ((string)(I18NModule.Localize(((string)("x %0")), ((System.Object[])(deploy_cost_label_tmp_arg1)))));
+                MenuMonoBehaviour.SetWidgetActive(this.deploy_cost, true);
+                MenuMonoBehaviour.SetWidgetActive(this.deploy_lightning, true);
+                this.deploy_cost_label.text = I18NModule.Localize("x %0", new object[] {
+                    Boo.Lang.Runtime.RuntimeServices.op_Modulus("{0:#,0}", new int[] { this.master_value.unlockCost })});
             } else {
                 this.deploy_cost_visible = false;
-                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_cost), false);
-                MenuMonoBehaviour.SetWidgetActive(((GameObject)this.deploy_lightning), false);
+                MenuMonoBehaviour.SetWidgetActive(this.deploy_cost, false);
+                MenuMonoBehaviour.SetWidgetActive(this.deploy_lightning, false);
             }
         }
     }
     
     public override void Awake() {
         base.Awake();
-        UISprite uISprite = this.GetChild("Image").GetComponent<UISprite>();
-        this.image_sprite = uISprite;
-        UILabel uILabel = this.GetChild("Status").GetComponent<UILabel>();
-        this.status_label = uILabel;
+        this.image_sprite = this.GetChild("Image").GetComponent<UISprite>();
+        this.status_label = this.GetChild("Status").GetComponent<UILabel>();
         this.box_marks = new List(new object[] {
             this.GetChild("Box_0"), 
             this.GetChild("Box_1"), 
@@ -186,9 +169,7 @@ public class UnitListCell : OverlayLabeledButtonCell {
             true);
         this.or_g = this.GetChild("OR");
         this.deploy_cost = this.GetChild("DeployCost");
-        GameObject component = this.deploy_cost;
-        UILabel deploy_cost_label = (component.GetComponent<UILabel>() as UILabel);
-        this.deploy_cost_label = deploy_cost_label;
+        this.deploy_cost_label = this.deploy_cost.GetComponent<UILabel>();
         this.deploy_lightning = this.GetChild("MarkLightning");
         this.weapons = new List(new object[] {
             this.GetChild("Weapon_0"), 
