@@ -83,66 +83,66 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
         // Repeated entries weight the random pick, e.g. of the nine soldier entries two colours
         // stand four times each and the third once, a one-in-nine chance.
         Hash colors = new Hash();
-        colors.Add(((object)("geryon")), ((object)(new List(new System.Object[] {
+        colors.Add("geryon", new List(new System.Object[] {
             13657666, 
             10961702, 
             13657666, 
             10961702, 
             3485994}, 
-            true))));
-        colors.Add(((object)("minotaur")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("minotaur", new List(new System.Object[] {
             3420464, 
             3420464, 
             0, 
             9328415}, 
-            true))));
-        colors.Add(((object)("hydra")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("hydra", new List(new System.Object[] {
             0, 
             0, 
             6441546, 
             11419455}, 
-            true))));
-        colors.Add(((object)("chimera")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("chimera", new List(new System.Object[] {
             12868645, 
             5531282, 
             3104514, 
             3420464}, 
-            true))));
-        colors.Add(((object)("cyclops")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("cyclops", new List(new System.Object[] {
             15240284, 
             15240284, 
             13657666}, 
-            true))));
-        colors.Add(((object)("nemean lion")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("nemean lion", new List(new System.Object[] {
             12868645, 
             14786409, 
             6235917}, 
-            true))));
-        colors.Add(((object)("gorgon")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("gorgon", new List(new System.Object[] {
             11458181, 
             3825152, 
             1058835}, 
-            true))));
-        colors.Add(((object)("ceto")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("ceto", new List(new System.Object[] {
             3513730, 
             678733, 
             12971490}, 
-            true))));
-        colors.Add(((object)("kerberos")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("kerberos", new List(new System.Object[] {
             1709847, 
             1709847, 
             1709847, 
             5990242, 
             9328415}, 
-            true))));
-        colors.Add(((object)("hades")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("hades", new List(new System.Object[] {
             1709847, 
             1709847, 
             5990242, 
             11981524, 
             9328415}, 
-            true))));
-        colors.Add(((object)("soldier")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("soldier", new List(new System.Object[] {
             525316, 
             525316, 
             2039840, 
@@ -152,8 +152,8 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
             2039840, 
             2039840, 
             14024794}, 
-            true))));
-        colors.Add(((object)("soldierdouble")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("soldierdouble", new List(new System.Object[] {
             525316, 
             525316, 
             2039840, 
@@ -163,8 +163,8 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
             2039840, 
             2039840, 
             14024794}, 
-            true))));
-        colors.Add(((object)("soldiertriple")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("soldiertriple", new List(new System.Object[] {
             525316, 
             525316, 
             2039840, 
@@ -174,8 +174,8 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
             2039840, 
             2039840, 
             14024794}, 
-            true))));
-        colors.Add(((object)("knight")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("knight", new List(new System.Object[] {
             525316, 
             525316, 
             2039840, 
@@ -185,8 +185,8 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
             2039840, 
             2039840, 
             14024794}, 
-            true))));
-        colors.Add(((object)("knightdouble")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("knightdouble", new List(new System.Object[] {
             525316, 
             525316, 
             2039840, 
@@ -196,8 +196,8 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
             2039840, 
             2039840, 
             14024794}, 
-            true))));
-        colors.Add(((object)("knighttriple")), ((object)(new List(new System.Object[] {
+            true));
+        colors.Add("knighttriple", new List(new System.Object[] {
             525316, 
             525316, 
             2039840, 
@@ -207,7 +207,7 @@ public class BrokenMonsterPiece : MenuMonoBehaviour {
             2039840, 
             2039840, 
             14024794}, 
-            true))));
+            true));
         BrokenMonsterPiece.COLORS = colors;
     }
 

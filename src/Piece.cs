@@ -176,7 +176,7 @@ public partial class Piece : BasicPiece
 
 	public static Piece Create(BaconPlain parent, string texname)
 	{
-		return (Piece)((BaconTexture)BaconTexture.Create(parent, texname, typeof(Piece)));
+		return (Piece)BaconTexture.Create(parent, texname, typeof(Piece));
 	}
 
 	public static Piece Find(int x, int y)
@@ -1223,7 +1223,7 @@ public partial class Piece : BasicPiece
 		{
 			float flash_strength = 0.28f;
 			color = Color.white * (1f + flash_strength - (Mathf.Cos(flash_timer) * flash_strength));
-			flash_timer -= ((float)(Mathf.PI * 4)) * BaconMonoBehaviour.dt;
+			flash_timer -= (Mathf.PI * 4) * BaconMonoBehaviour.dt;
 			speed = 10f;
 		}
 		else if (is_shining)
